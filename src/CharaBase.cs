@@ -494,7 +494,7 @@ public class CharaBase : MonoBehaviour
 					// NowAttackEnemy is non-null here because AttackStart returns earlier when it
 					// is null.
 					var state = _charaBase_TargetMove.NowAttackEnemy.GetCondition ();
-					if (state == EnemyStatus.ENEMY_CONDITION.NON) {
+					if (state == EnemyStatus.ENEMY_CONDITION.NORMAL) {
 						continue;
 					}
 				}

@@ -55,10 +55,10 @@ public class DebugTitle : MonoBehaviour {
         addx += 20;
 
         if (GUI.Button(new Rect(10, mina + addx, 210, 20), "全スキル習得")) {
-            // Loops over the seven CharaKind values 0 to 6; charaMax itself saves and reloads the
+            // Loops over the seven CHARA_KIND values 0 to 6; charaMax itself saves and reloads the
             // scene on the first pass.
             for (int i = 0; i < 7; i++) {
-                charaMax((CharaBase.CharaKind)i);
+                charaMax(i);
             }
             SaveLoad.SaveAll();
         }
@@ -111,13 +111,13 @@ public class DebugTitle : MonoBehaviour {
 
 
         if (GUI.Button(new Rect(10, mina + addx, 210, 20), "ゆうしゃテスト")) {
-            CharaBase.CharaKind skillType = CharaBase.CharaKind.YUUSHA;
+            SkillStatusFixingManager.CHARA_KIND skillType = SkillStatusFixingManager.CHARA_KIND.CHARA_BRAVER;
             charaTest(skillType);
         }
         addx += 20;
 
         if (GUI.Button(new Rect(10, mina + addx, 210, 20), "テスト")) {
-            CharaBase.CharaKind skillType = CharaBase.CharaKind.SENSI;
+            SkillStatusFixingManager.CHARA_KIND skillType = SkillStatusFixingManager.CHARA_KIND.CHARA_SENSHI;
             charaTest(skillType);
         }
         addx += 20;
@@ -177,8 +177,8 @@ public class DebugTitle : MonoBehaviour {
         {
 
             // Zeroing the start times resets the time-based timers kept in the save.
-            SaveLoad.MySystemData.saveDataValLong[(int)SystemData.SaveLong.STARTTIME] = 0;
-            SaveLoad.MySystemData.saveDataValLong[(int)SystemData.SaveLong.BOSSSTARTTIME] = 0;
+            SaveLoad.MySystemData.saveDataValLong[(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_RANDOM_TIMER] = 0;
+            SaveLoad.MySystemData.saveDataValLong[(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GACHA_TIMER] = 0;
 
             SaveLoad.SaveAll();
         }
@@ -218,13 +218,13 @@ public class DebugTitle : MonoBehaviour {
      
     }
 
-    private void charaTest(CharaBase.CharaKind skillType) {
+    private void charaTest(SkillStatusFixingManager.CHARA_KIND skillType) {
         SaveLoad.set_party_List(0, (int)skillType);
         // 100 is written into party slots 1 and 2 so that the chosen character fights alone.
         SaveLoad.set_party_List(1, 100);
         SaveLoad.set_party_List(2, 100);
 
-        charaMax(skillType);
+        charaMax((int)skillType);
     }
 
     private void AllLevelUp()
@@ -232,14 +232,14 @@ public class DebugTitle : MonoBehaviour {
         for (int i = 0; i < 7; i++)
         {
             // int.MaxValue experience sends each character to its highest level.
-            GameManager.getInstance().charaStatusSaveData.Add_player_Exps((CharaBase.CharaKind)i, int.MaxValue);
+            GameManager.getInstance().charaStatusSaveData.Add_player_Exps(i, int.MaxValue);
 
         }
     }
     /// <summary>
     /// Adds a level and 100 awakening to skills 0 to 5, then saves and reloads the scene.
     /// </summary>
-    private void charaMax(CharaBase.CharaKind skillType) {
+    private void charaMax(int skillType) {
 
         SaveLoad.add_skill_Levels(skillType, 0);
         SaveLoad.AddSkillAwakeningPar(skillType, 0, 100);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using EnemyWeapon;
+using static EnemyWeapon;
 using UnityEngine.UI;
 
 public class EnemyMove : MonoBehaviour

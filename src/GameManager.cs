@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GameEnum;
 using System;
 
 public class GameManager : MonoBehaviour {

@@ -272,7 +272,7 @@ public class HitMain : MonoBehaviour {
             if (enemy.targetWeak) {
                 damageMagnification += 0.5f;
             }
-            effectNum.setNum( agdam ,damageMagnification , damageColor ,damageTextFlag:isDefDown );
+            effectNum.setNum( agdam ,damageMagnification , damageColor ,critical:isDefDown );
 		
 			effectMain.transform.position = enemy.transform.position;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GameEnum;
 /// <summary>
 /// Owns the home scene; HomeIsOpenTitleOrHome is its entry point each time home opens.
 /// </summary>

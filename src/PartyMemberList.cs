@@ -44,7 +44,7 @@ public class PartyMemberList : MonoBehaviour
         memberIconList = new List<ViewLabels>();
 
         //パーティ人数分
-        for (int i = 0; i < (int)GameManager.PARTY_NUM.MAX; i++)
+        for (int i = 0; i < GameConst.PARTY_PLAYER_MAX; i++)
         {
             //生成
             ViewLabels memberObj = Instantiate(OriginalPartyIcon) as ViewLabels;

@@ -43,7 +43,7 @@ public class PartySelectButtonsManager : MonoBehaviour
         _firstPointList = new List<Vector3>();
 
         //キャラ数分
-        for (int i = 0; i < (int)SkillStatusFixingManager.CHARA_KIND.MAX; i++)
+        for (int i = 0; i < (int)SkillStatusFixingManager.CHARA_KIND.CHARA_MAX; i++)
         {
             var buttonObject = Instantiate(buttonOriginal) as UIButton;
             // Buttons go in a 4-wide grid: kind 5 is at column 1, row 1, so its position is (-70,
@@ -138,7 +138,7 @@ public class PartySelectButtonsManager : MonoBehaviour
         nowSelect = -1;
 
         //全員最初の場所に戻す
-        for (int i = 0; i < (int)SkillStatusFixingManager.CHARA_KIND.MAX; i++)
+        for (int i = 0; i < (int)SkillStatusFixingManager.CHARA_KIND.CHARA_MAX; i++)
         {
             _uiCharacterAnimationMaker.CharaAnimeList[i].transform.localPosition = _firstPointList[i];
             iTween.Stop(_uiCharacterAnimationMaker.CharaAnimeList[i].gameObject);

@@ -153,7 +153,7 @@ public class PlayerManagerMap : MonoBehaviour
         if (targetWayObj != null && wayObj.name == targetWayObj.name)
         {
             //目的地が街か何も置かれてない場合は何もしない
-            if (targetWayObj.displayType == RouteManager.RouteDisplayTypes.Nothing)
+            if (targetWayObj.displayType == UI_HOME.ACTION_KIND_MAPROUTE.NONE)
             {
                 return;
             }

@@ -7,6 +7,20 @@ using UnityEngine;
 /// </summary>
 public class PrivateHomeDropEffect
 {
+    // The kinds of treasure, indexing the sprites below and the drop rows of privateHome_master:
+    // the house search rolls the first four, the castle chests the last four.
+    public enum TREASURE_TYPE
+    {
+        NORMAL = 0,
+        CLOVER,
+        CHANNEL,
+        CHANCE,
+        TREASURE5,
+        TREASURE6,
+        TREASURE7,
+        TREASURE8,
+    }
+
     //宝物たち
     List<tk2dSpriteAnimator> dropObjList;
 

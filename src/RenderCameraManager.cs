@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ANDRoidle;
-using protocol.game;
 
 /// <summary>
 /// Cameras are indexed by the integer value of CharaBase.charakind, so list order must match that

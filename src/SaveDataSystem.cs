@@ -429,6 +429,15 @@ public static class SaveLoad
 	public	const	int		SKILL_NEW			= 1;
 	public	const	int		SKILL_EVO			= 2;
 
+	/// <summary>
+	/// Tutorial steps (GetTutorialHelp): the first victory leaves 8, the ranking screen then moves
+	/// it to 9, which GameManager also sets when a battle starts at 8.
+	/// </summary>
+	public	enum	TUTORIAL_KIND{
+		RANK_PRESENT		= 8,
+		STEP_BOSS_INIT		= 9,
+	}
+
 	public	enum	SaveDataType{
 		System,
 	}

@@ -299,7 +299,7 @@ public class StageDataSaveLoad
 		if (!first && keys.Count >= 1)
 		{
 			DateTime now = DateTime.Now;
-			_saveSystemData.saveDataValLong[(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_RANDOM_STAGE_PICK] = now.Ticks;
+			_saveSystemData.saveDataValLong[(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_RANDOM_TIMER] = now.Ticks;
 		}
 
 		SaveLoad.SaveAll();

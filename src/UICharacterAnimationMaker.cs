@@ -27,9 +27,9 @@ public class UICharacterAnimationMaker : MonoBehaviour
             };
 
         //生成
-        for (int i = 0; i < (int)SkillStatusFixingManager.CHARA_KIND.MAX; i++)
+        for (int i = 0; i < (int)SkillStatusFixingManager.CHARA_KIND.CHARA_MAX; i++)
         {
-            // If the count of CHARA_KIND.MAX is greater than this array, this throws
+            // If the count of CHARA_KIND.CHARA_MAX is greater than this array, this throws
             // IndexOutOfRange.
             Object preb = Resources.Load("Character/" + charaList[i]);
 

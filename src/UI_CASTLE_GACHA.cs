@@ -109,19 +109,19 @@ public class UI_CASTLE_GACHA : UI_PrivateHome
         //高確率
         if (num < 50)
         {
-            kind = (int)WindowEffectBG.TREASURE_TYPE.TREASURE5;
+            kind = (int)PrivateHomeDropEffect.TREASURE_TYPE.TREASURE5;
         }
         else if (num < 75)
         {
-            kind = (int)WindowEffectBG.TREASURE_TYPE.TREASURE6;
+            kind = (int)PrivateHomeDropEffect.TREASURE_TYPE.TREASURE6;
         }
         else if (num < 97)
         {
-            kind = (int)WindowEffectBG.TREASURE_TYPE.TREASURE7;
+            kind = (int)PrivateHomeDropEffect.TREASURE_TYPE.TREASURE7;
         }
         else
         {
-            kind = (int)WindowEffectBG.TREASURE_TYPE.TREASURE8;
+            kind = (int)PrivateHomeDropEffect.TREASURE_TYPE.TREASURE8;
         }
         return kind;
     }

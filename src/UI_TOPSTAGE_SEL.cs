@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using RPG_Libarary;
 
 /// <summary>
 /// Quest-type menu: routes to the stage list by type, shows per-type notice marks, and sells a
@@ -284,7 +283,7 @@ public class UI_TOPSTAGE_SEL : UIBase {
         }
 
         // ---- BOSSステージが追加されている
-        List<string> bossIdList = StageDataBaseManager.getInstance().GetBossStageIdList();
+        List<int> bossIdList = StageDataBaseManager.getInstance().GetBossStageIdList();
         // Mark shows whenever at least one boss stage id exists.
         if(bossIdList.Count >= 1)
         {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using ProjectEnum;
-using RPG_Libarary;
 
 /// <summary>
 /// Title scene: waits for a touch, fades, then loads the first scene to play.

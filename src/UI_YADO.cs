@@ -218,7 +218,7 @@ public class UI_YADO : UIBase
         ItemButton.enabled = true;
 
         //backButton
-        BackButton.enabled = true;
+        CloseButton.enabled = true;
 
         // 全キャラを非表示にする
         for (int i = 0; i < _uiCharacterAnimationMaker.CharaAnimeList.Count; i++)
@@ -291,7 +291,7 @@ public class UI_YADO : UIBase
         ItemButton.enabled = false;
 
         //backButton
-        BackButton.enabled = true;
+        CloseButton.enabled = true;
     }
 
     /// <summary>
@@ -307,6 +307,6 @@ public class UI_YADO : UIBase
         ItemButton.enabled = false;
 
         //backButton
-        BackButton.enabled = true;
+        CloseButton.enabled = true;
     }
 }

@@ -339,7 +339,7 @@ public class WebApi
 		//送信データに認証のヘッダを付けて送信
 		WWW www = new WWW(url1, rawData, getPassHeader());
 
-		SaveLoad.MySystemData.saveDataVal[(int)SaveLoad.MySystemData.SYSTEM_SAVE_DATA.VARSION] = 0;
+		SaveLoad.MySystemData.saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_SAVER_VAR] = 0;
 		yield return www;
 		
 		try
@@ -354,7 +354,7 @@ public class WebApi
 			}
 			string debugRetText = Encoding.GetEncoding("utf-8").GetString(www.bytes);
 			Library.LogNumber("get_text " + debugRetText, 3);
-			SaveLoad.MySystemData.saveDataVal[(int)SaveLoad.MySystemData.SYSTEM_SAVE_DATA.VARSION] = Int32.Parse(debugRetText);
+			SaveLoad.MySystemData.saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_SAVER_VAR] = Int32.Parse(debugRetText);
 			SaveLoad.SaveAll();
 
 		}

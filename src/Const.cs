@@ -1,0 +1,7 @@
+public class Const
+{
+	public enum GAME_LAYER
+	{
+		UI = 5,
+	}
+}

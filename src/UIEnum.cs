@@ -1,0 +1,35 @@
+/// <summary>
+/// The screens that UIManager holds, one of each.
+/// </summary>
+public class UIEnum
+{
+	public enum UI_TYPE
+	{
+		UI_HOME = 0,
+		UI_BATTLE,
+		UI_NEW_TITLE,
+		UI_STORY,
+		UI_TOP_STAGE_SEL,
+		UI_STAGE_SEL,
+		UI_YADO,
+		UI_CHARA,
+		UI_PARTY_SELECT,
+		UI_SKILL_LEARNING,
+		UI_SPECIAL_ITEM,
+		UI_TOP_GACHA_SEL,
+		UI_PRIVATE_HOME,
+		UI_CASTLE_GACHA,
+		UI_TOP_SHOP_SEL,
+		UI_RANK,
+		UI_SETTING,
+		UI_HELP,
+		UI_ITEM_RESULT,
+		UI_ITEM_RESULT_GACHA,
+		UI_EXP_RESULT,
+		UI_AUTO_RESULT_GAGE,
+		UI_GAMEOVER,
+		UI_BOSS_MSG,
+
+		Num,
+	}
+}
