@@ -1,0 +1,186 @@
+// Stand-in for NGUI (Tasharen): the widgets, buttons, slider, input and EventDelegate that the game uses.
+// They keep their values and draw nothing; the command loop taps buttons, sets sliders and types into inputs.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class EventDelegate
+{
+    public delegate void Callback();
+
+    readonly Callback callback;
+    public bool oneShot;
+
+    public EventDelegate(Callback call) { callback = call; }
+
+    public bool isValid => callback != null;
+    public void Execute() => callback?.Invoke();
+
+    // Runs each delegate in turn; the list may change while it runs.
+    public static void Execute(List<EventDelegate> list)
+    {
+        if (list == null) return;
+        for (int i = 0; i < list.Count; i++)
+        {
+            var d = list[i];
+            if (d == null) continue;
+            d.Execute();
+            if (i >= list.Count || list[i] != d) continue;
+            if (d.oneShot) { list.RemoveAt(i); i--; }
+        }
+    }
+
+    public static EventDelegate Add(List<EventDelegate> list, Callback call)
+    {
+        var d = new EventDelegate(call);
+        list.Add(d);
+        return d;
+    }
+
+    public static void Set(List<EventDelegate> list, Callback call)
+    {
+        list.Clear();
+        list.Add(new EventDelegate(call));
+    }
+}
+
+public abstract class UIRect : MonoBehaviour
+{
+    public virtual float alpha { get; set; } = 1f;
+}
+
+public class UIWidget : UIRect
+{
+    Color mColor = Color.white;
+    public Color color { get => mColor; set => mColor = value; }
+    public override float alpha { get => mColor.a; set => mColor.a = value; }
+    public int width { get; set; } = 100;
+    public int height { get; set; } = 100;
+    public int depth { get; set; }
+    public void SetDimensions(int w, int h) { width = w; height = h; }
+}
+
+public class UILabel : UIWidget
+{
+    public string text { get; set; } = "";
+    public int fontSize { get; set; } = 16;
+}
+
+public class UIBasicSprite : UIWidget
+{
+    float mFill = 1f;
+    public float fillAmount { get => mFill; set => mFill = Mathf.Clamp01(value); }
+}
+
+public class UISprite : UIBasicSprite
+{
+    public string spriteName { get; set; } = "";
+}
+
+public class UITexture : UIBasicSprite
+{
+    public Texture mainTexture { get; set; }
+}
+
+public class UIPanel : UIRect
+{
+    public int depth { get; set; }
+}
+
+public class UIScrollView : MonoBehaviour
+{
+    public void ResetPosition() { }
+}
+
+public class UIButton : MonoBehaviour
+{
+    public static UIButton current;
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+
+    bool clickable = true;
+    // False blocks taps (NGUI turns the collider off); `enabled` is separate.
+    public bool isEnabled { get => enabled && clickable; set => clickable = value; }
+
+    // What a tap does: run the onClick list.
+    public void Click()
+    {
+        if (!isEnabled) return;
+        var prev = current;
+        current = this;
+        try { EventDelegate.Execute(onClick); }
+        finally { current = prev; }
+    }
+}
+
+public class UIProgressBar : MonoBehaviour
+{
+    public static UIProgressBar current;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+
+    float mValue = 1f;
+    // Setting a new value runs onChange (while the bar's object is active), as NGUI does.
+    public float value
+    {
+        get => mValue;
+        set
+        {
+            float v = Mathf.Clamp01(value);
+            if (v == mValue) return;
+            mValue = v;
+            if (current == null && gameObject != null && gameObject.activeInHierarchy)
+            {
+                current = this;
+                try { EventDelegate.Execute(onChange); }
+                finally { current = null; }
+            }
+        }
+    }
+}
+
+public class UISlider : UIProgressBar { }
+
+public class UIInput : MonoBehaviour
+{
+    public static UIInput current;
+    public UILabel label;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    public List<EventDelegate> onSubmit = new List<EventDelegate>();
+
+    string mValue = "";
+    string mDefault = "";
+
+    // The label shows the value, or the default text while the value is empty.
+    public string value
+    {
+        get => mValue;
+        set
+        {
+            value ??= "";
+            if (value == mValue) return;
+            mValue = value;
+            UpdateLabel();
+            Run(onChange);
+        }
+    }
+    public string defaultText { get => mDefault; set { mDefault = value ?? ""; UpdateLabel(); } }
+
+    void UpdateLabel()
+    {
+        if (label != null) label.text = mValue.Length > 0 ? mValue : mDefault;
+    }
+
+    // What the `input` command does: type the text, then submit it.
+    public void Submit(string text)
+    {
+        value = text;
+        Run(onSubmit);
+    }
+
+    void Run(List<EventDelegate> list)
+    {
+        var prev = current;
+        current = this;
+        try { EventDelegate.Execute(list); }
+        finally { current = prev; }
+    }
+}

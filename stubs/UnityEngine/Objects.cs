@@ -1,0 +1,359 @@
+// Stand-in for the Unity engine: the object model (Object, GameObject, Component, Behaviour, MonoBehaviour, Transform).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum Space { World, Self }
+
+    public class Object
+    {
+        static int nextId;
+        internal int instanceId = ++nextId;
+        internal static int NewId() => ++nextId;
+        internal bool destroyedFlag;
+        string objName = "";
+
+        public virtual string name { get => objName; set => objName = value; }
+        public int GetInstanceID() => instanceId;
+        public override string ToString() => name + " (" + GetType().Name + ")";
+        public override bool Equals(object o) => ReferenceEquals(this, o) || (o == null && destroyedFlag);
+        public override int GetHashCode() => instanceId;
+
+        internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyedFlag;
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = IsNull(a), bn = IsNull(b);
+            if (an || bn) return an && bn;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public static implicit operator bool(Object o) => !IsNull(o);
+
+        internal Object ShallowCopy() => (Object)MemberwiseClone();
+
+        public static Object Instantiate(Object original) => Engine.Clone(original, null, false, null, null);
+        public static Object Instantiate(Object original, Transform parent) => Engine.Clone(original, parent, false, null, null);
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Engine.Clone(original, parent, instantiateInWorldSpace, null, null);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, null, false, position, rotation);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Engine.Clone(original, parent, true, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, false, null, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent, false, null, null);
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Engine.Clone(original, parent, worldPositionStays, null, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, null, false, position, rotation);
+
+        public static void Destroy(Object obj) => Engine.QueueDestroy(obj, 0f);
+        public static void Destroy(Object obj, float t) => Engine.QueueDestroy(obj, t);
+        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
+        public static void DontDestroyOnLoad(Object obj)
+        {
+            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.persistent = true;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+        public static Object FindObjectOfType(Type type)
+        {
+            foreach (var o in Engine.FindObjects(type)) return o;
+            return null;
+        }
+        public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindObjects(typeof(T)).ConvertAll(o => (T)o).ToArray();
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool activeFlag = true;
+        internal bool isTemplateRoot;
+        internal bool persistent;
+        readonly Transform trans;
+
+        public int layer;
+        public string tag = "Untagged";
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name)
+        {
+            this.name = name;
+            trans = new Transform();
+            Engine.AttachComponent(this, trans);
+            Engine.Register(this);
+        }
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (var t in components) AddComponent(t);
+        }
+
+        public Transform transform => trans;
+        public GameObject gameObject => this;
+        public bool activeSelf => activeFlag;
+        public bool activeInHierarchy => !destroyedFlag && ActiveInTree && !IsTemplate;
+        internal bool ActiveInTree => activeFlag && (trans.parentT == null || trans.parentT.gameObject.ActiveInTree);
+        internal bool IsTemplate => trans.root.gameObject.isTemplateRoot;
+
+        public void SetActive(bool value)
+        {
+            if (activeFlag == value) return;
+            activeFlag = value;
+            Engine.RefreshTree(this);
+        }
+        public bool CompareTag(string t) => tag == t;
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+        public Component AddComponent(Type type) => Engine.AddComponent(this, type);
+
+        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+        public Component GetComponent(Type type)
+        {
+            foreach (var c in components) if (!c.destroyedFlag && type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+        public T[] GetComponents<T>()
+        {
+            var list = new List<T>();
+            foreach (var c in components) if (!c.destroyedFlag && c is T t) list.Add(t);
+            return list.ToArray();
+        }
+        public T GetComponentInChildren<T>(bool includeInactive = false)
+        {
+            var all = GetComponentsInChildren<T>(includeInactive);
+            return all.Length > 0 ? all[0] : default;
+        }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            var list = new List<T>();
+            Collect(this, includeInactive, list);
+            return list.ToArray();
+        }
+        static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
+        {
+            if (go.destroyedFlag || (!includeInactive && !go.ActiveInTree)) return;
+            foreach (var c in go.components) if (!c.destroyedFlag && c is T t) list.Add(t);
+            foreach (var ch in go.trans.children.ToArray()) Collect(ch.gameObject, includeInactive, list);
+        }
+        public T GetComponentInParent<T>()
+        {
+            for (var t = trans; t != null; t = t.parentT)
+            {
+                var c = t.gameObject.GetComponent(typeof(T));
+                if (c != null) return (T)(object)c;
+            }
+            return default;
+        }
+
+        public void SendMessage(string methodName) => Engine.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, SendMessageOptions options) => Engine.SendMessage(this, methodName, null, false, options);
+        public void SendMessage(string methodName, object value) => Engine.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, object value, SendMessageOptions options) => Engine.SendMessage(this, methodName, value, true, options);
+        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            foreach (var go in GetComponentsInChildren<Transform>()) Engine.SendMessage(go.gameObject, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
+        }
+
+        // Finds an active object by name (or by a path "a/b" from a root).
+        public static GameObject Find(string name)
+        {
+            if (name == null) return null;
+            if (name.Contains("/"))
+            {
+                string trimmed = name.TrimStart('/');
+                int i = trimmed.IndexOf('/');
+                string first = trimmed.Substring(0, i);
+                foreach (var root in Engine.LiveRoots())
+                {
+                    if (root.name != first || !root.activeInHierarchy) continue;
+                    var t = root.transform.Find(trimmed.Substring(i + 1));
+                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                }
+                return null;
+            }
+            foreach (var go in Engine.LiveObjects()) if (go.name == name && go.activeInHierarchy) return go;
+            return null;
+        }
+        public static GameObject FindWithTag(string tag)
+        {
+            foreach (var go in Engine.LiveObjects()) if (go.tag == tag && go.activeInHierarchy) return go;
+            return null;
+        }
+        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
+    }
+
+    public abstract class Component : Object
+    {
+        internal GameObject gameObj;
+        internal int creationOrder;
+
+        public GameObject gameObject => gameObj;
+        public Transform transform => gameObj?.transform;
+        public override string name { get => gameObj != null ? gameObj.name : base.name; set { if (gameObj != null) gameObj.name = value; else base.name = value; } }
+        public string tag { get => gameObj.tag; set => gameObj.tag = value; }
+        public bool CompareTag(string t) => gameObj.tag == t;
+
+        public T GetComponent<T>() => gameObj.GetComponent<T>();
+        public Component GetComponent(Type type) => gameObj.GetComponent(type);
+        public T[] GetComponents<T>() => gameObj.GetComponents<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObj.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObj.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInParent<T>() => gameObj.GetComponentInParent<T>();
+
+        public void SendMessage(string methodName) => gameObj.SendMessage(methodName);
+        public void SendMessage(string methodName, object value) => gameObj.SendMessage(methodName, value);
+        public void SendMessage(string methodName, object value, SendMessageOptions options) => gameObj.SendMessage(methodName, value, options);
+        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObj.BroadcastMessage(methodName, value, options);
+    }
+
+    public abstract class Behaviour : Component
+    {
+        internal bool enabledFlag = true;
+        public bool enabled
+        {
+            get => enabledFlag;
+            set
+            {
+                if (enabledFlag == value) return;
+                enabledFlag = value;
+                if (this is MonoBehaviour mb) Engine.Refresh(mb);
+            }
+        }
+        public bool isActiveAndEnabled => enabledFlag && gameObj != null && gameObj.activeInHierarchy;
+    }
+
+    public abstract class MonoBehaviour : Behaviour
+    {
+        internal bool awokenFlag, startedFlag, onEnabledFlag, startQueuedFlag;
+
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public Coroutine StartCoroutine(string methodName, object value = null)
+        {
+            var r = Engine.CallMethod(this, methodName, value, value != null, out bool found) as IEnumerator;
+            return found && r != null ? StartCoroutine(r) : null;
+        }
+        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(this, routine, null);
+        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, null, routine);
+        public void StopAllCoroutines() => Engine.StopCoroutines(this);
+
+        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
+        public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
+        public void CancelInvoke() => Engine.CancelInvoke(this, null);
+        public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
+        public bool IsInvoking() => Engine.IsInvoking(this, null);
+        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
+
+        public bool useGUILayout { get; set; } = true;
+        public static void print(object message) => Debug.Log(message);
+    }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal Transform parentT;
+        internal readonly List<Transform> children = new List<Transform>();
+        Vector3 lp;
+        Quaternion lr = Quaternion.identity;
+        Vector3 ls = Vector3.one;
+
+        internal Transform() { }
+
+        public Vector3 localPosition { get => lp; set => lp = value; }
+        public Quaternion localRotation { get => lr; set => lr = value; }
+        public Vector3 localScale { get => ls; set => ls = value; }
+        public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
+
+        public Vector3 position
+        {
+            get => parentT == null ? lp : parentT.TransformPoint(lp);
+            set => lp = parentT == null ? value : parentT.InverseTransformPoint(value);
+        }
+        public Quaternion rotation
+        {
+            get => parentT == null ? lr : parentT.rotation * lr;
+            set => lr = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
+        }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 lossyScale => parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls);
+        public Vector3 right => rotation * Vector3.right;
+        public Vector3 up => rotation * Vector3.up;
+        public Vector3 forward => rotation * Vector3.forward;
+
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            Vector3 v = lr * Vector3.Scale(ls, p) + lp;
+            return parentT == null ? v : parentT.TransformPoint(v);
+        }
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            if (parentT != null) p = parentT.InverseTransformPoint(p);
+            p = Quaternion.Inverse(lr) * (p - lp);
+            return new Vector3(Div(p.x, ls.x), Div(p.y, ls.y), Div(p.z, ls.z));
+        }
+        public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        static float Div(float a, float b) => b == 0 ? 0 : a / b;
+
+        public void Translate(Vector3 v, Space space = Space.Self) => position += space == Space.Self ? rotation * v : v;
+        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+        public void Rotate(Vector3 euler, Space space = Space.Self)
+        {
+            var q = Quaternion.Euler(euler);
+            if (space == Space.Self) lr = lr * q; else rotation = q * rotation;
+        }
+        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
+
+        public Transform parent { get => parentT; set => SetParent(value, true); }
+        public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
+        public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
+        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
+        public void SetSiblingIndex(int i)
+        {
+            if (parentT == null) return;
+            parentT.children.Remove(this);
+            parentT.children.Insert(Math.Clamp(i, 0, parentT.children.Count), this);
+        }
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+        public bool IsChildOf(Transform p)
+        {
+            for (var t = this; t != null; t = t.parentT) if (t == p) return true;
+            return false;
+        }
+        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null, true); }
+        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
+
+        // A direct child by name, or a path "a/b/c" of children.
+        public Transform Find(string n)
+        {
+            Transform cur = this;
+            foreach (var part in n.Split('/'))
+            {
+                if (part.Length == 0) continue;
+                Transform next = null;
+                foreach (var c in cur.children) if (!c.destroyedFlag && c.name == part) { next = c; break; }
+                if (next == null) return null;
+                cur = next;
+            }
+            return cur;
+        }
+        public Transform FindChild(string n) => Find(n);
+
+        public void SetParent(Transform p) => SetParent(p, true);
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (ReferenceEquals(p, parentT)) return;
+            if (p != null && p.IsChildOf(this)) { Debug.LogError("SetParent: a transform cannot be parented under itself or its children"); return; }
+            Vector3 wp = position, ws = lossyScale;
+            Quaternion wr = rotation;
+            parentT?.children.Remove(this);
+            parentT = p;
+            p?.children.Add(this);
+            if (worldPositionStays)
+            {
+                position = wp;
+                rotation = wr;
+                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                ls = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
+            }
+            Engine.RefreshTree(gameObject);
+        }
+    }
+}
