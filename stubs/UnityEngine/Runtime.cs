@@ -79,8 +79,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 640;
-        public static int height { get; private set; } = 960;
+        public static int width { get; private set; } = 960;
+        public static int height { get; private set; } = 640;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
         public static float dpi => 326f;
         public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
