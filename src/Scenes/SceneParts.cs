@@ -42,6 +42,9 @@ public static class SceneParts
 		ViewLabels view = Add<ViewLabels>(name, parent);
 		view.labels = Children<UILabel>(view, labels);
 		view.buttons = Children<UIButton>(view, buttons);
+		foreach (UIButton button in view.buttons) {
+			button.gameObject.AddComponent<UISprite>();
+		}
 		view.sprites = Children<UISprite>(view, sprites);
 		view.Textures = Children<UITexture>(view, textures > 0 ? new string[textures] : null);
 		view.objs = new GameObject[objs == null ? 0 : objs.Length];
@@ -74,7 +77,7 @@ public static class SceneParts
 					continue;
 				}
 				Component part = f.FieldType == typeof(ViewLabels)
-					? (Component)View(f.Name, owner.transform, Names("label", 10), Names(f.Name + "Button", 3), Names("sprite", 6), Names("obj", 3), 1)
+					? (Component)View(f.Name, owner.transform, Names("label", 10), Names(f.Name + "Button", 1), Names("sprite", 6), Names("obj", 3), 1)
 					: Add(f.Name, f.FieldType, owner.transform);
 				f.SetValue(owner, part);
 				if (depth < 3) {

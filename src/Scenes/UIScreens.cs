@@ -50,15 +50,26 @@ public static class UIScreens
 		HelpCommentManager battleHelp = SceneParts.Add<HelpCommentManager>("HelpCommentBattle", home.transform);
 		SceneParts.Wire(battleHelp);
 		SceneParts.Set(home, "HelpCommentManagerObjectBattle", battleHelp);
+		UI_HOME_UnderUI under = SceneParts.Add<UI_HOME_UnderUI>("underUI", home.transform);
+		SceneParts.Set(under, "OriginalButton", SceneParts.View("OriginalButton", under.transform, SceneParts.Names("label", 2), new[] { "UnderButton" }, SceneParts.Names("sprite", 1), SceneParts.Names("obj", 1)));
+		SceneParts.Set(home, "underUI", under);
 
 		UI_YADO yado = (UI_YADO)uis[(int)UIEnum.UI_TYPE.UI_YADO];
 		YadoCharaAction yadoAction = SceneParts.Add<YadoCharaAction>("YadoCharaAction", yado.transform);
 		SceneParts.Wire(yadoAction);
 		SceneParts.Set(yado, "_uiCharacterAnimationMaker", Engine.Get<UICharacterAnimationMaker>(yadoAction, "_uiCharacterAnimationMaker"));
 
+		UI_STAGESEL stageSel = (UI_STAGESEL)uis[(int)UIEnum.UI_TYPE.UI_STAGE_SEL];
+		SceneParts.Set(stageSel, "StageOriginal", SceneParts.View("StageOriginal", stageSel.transform, SceneParts.Names("label", 4), new[] { "StageButton", "ResetButton" }, SceneParts.Names("sprite", 1)));
+		CustomChara chara = (CustomChara)uis[(int)UIEnum.UI_TYPE.UI_CHARA];
+		SceneParts.Set(chara, "skillButtonOriginal", SceneParts.View("skillButtonOriginal", chara.transform, SceneParts.Names("label", 10), new[] { "LevelUpButton", "DetailButton" }, SceneParts.Names("sprite", 3), SceneParts.Names("obj", 1)));
+		BattleScreen((UI_Battle)uis[(int)UIEnum.UI_TYPE.UI_BATTLE]);
+
 		foreach (UIBase ui in uis) {
 			SceneParts.Wire(ui);
 		}
+		UI_PARTY_SELECT party = (UI_PARTY_SELECT)uis[(int)UIEnum.UI_TYPE.UI_PARTY_SELECT];
+		Engine.Get<PartySelectButtonsManager>(party, "partySelectButtonsManager").gameObject.AddComponent<UICharacterAnimationMaker>();
 
 		CommentaryWindow window = SceneParts.Prefab<CommentaryWindow>("CommentaryWindow");
 		SceneParts.Set(manager, "commentaryWindowPrefab", window);
@@ -67,13 +78,52 @@ public static class UIScreens
 			charas.Add(SceneParts.Prefab(name));
 		}
 
-		DialogBase dialog = SceneParts.Prefab<DialogBase>("Dialog");
-		SceneParts.Set(dialog, "threeButtonLabels", new[] {
-			SceneParts.Add<UILabel>("OneLabel", dialog.transform), SceneParts.Add<UILabel>("TwoLabel", dialog.transform), SceneParts.Add<UILabel>("ThreeLabel", dialog.transform) });
-		SceneParts.Set(dialogs, "originalDigalog", dialog);
-		NameDialog nameDialog = SceneParts.Prefab<NameDialog>("NameDialog");
-		UIInput input = Engine.Get<UIInput>(nameDialog, "UiInput");
-		input.label = Engine.Get<UILabel>(nameDialog, "NameLabel");
+		SceneParts.Set(dialogs, "originalDigalog", Dialog<DialogBase>("Dialog"));
+		NameDialog nameDialog = Dialog<NameDialog>("NameDialog");
+		// The name dialog answers with yes or no only.
+		Engine.Get<GameObject>(nameDialog, "OkObj").SetActive(false);
+		Engine.Get<GameObject>(nameDialog, "ThreeButtonObj").SetActive(false);
+		Engine.Get<UIInput>(nameDialog, "UiInput").label = Engine.Get<UILabel>(nameDialog, "NameLabel");
 		SceneParts.Set(dialogs, "originalNameDigalog", nameDialog);
+	}
+
+	// The dialog's button rows: the dialog shows one of them, with its buttons inside.
+	private static T Dialog<T>(string name) where T : DialogBase
+	{
+		T dialog = SceneParts.Prefab<T>(name);
+		string[][] rows = { new[] { "YesNoObj", "YesButton", "NoButton" }, new[] { "OkObj", "OkButton" }, new[] { "ThreeButtonObj", "OneButton", "TwoButton", "ThreeButton" } };
+		foreach (string[] row in rows) {
+			Transform rowObj = Engine.Get<GameObject>(dialog, row[0]).transform;
+			for (int i = 1; i < row.Length; i++) {
+				Engine.Get<UIButton>(dialog, row[i]).transform.SetParent(rowObj, false);
+			}
+		}
+		UILabel[] labels = new UILabel[3];
+		for (int i = 0; i < labels.Length; i++) {
+			labels[i] = Engine.Get<UIButton>(dialog, rows[2][i + 1]).gameObject.AddComponent<UILabel>();
+		}
+		SceneParts.Set(dialog, "threeButtonLabels", labels);
+		return dialog;
+	}
+
+	// The battle screen's panels: the speed and auto buttons, the life bars, and the template of a
+	// hero's special panel with its skill icons.
+	private static void BattleScreen(UI_Battle battle)
+	{
+		foreach (string name in new[] { "speedButton", "autoButton" }) {
+			ViewLabels button = SceneParts.View(name, battle.transform, SceneParts.Names("label", 1), new[] { name }, null);
+			button.gameObject.AddComponent<UISprite>();
+			SceneParts.Set(battle, name, button);
+		}
+		foreach (string name in new[] { "PlayerLifeViews", "EnemyLifeViews" }) {
+			ViewLabels bar = SceneParts.View(name, battle.transform, SceneParts.Names(name + "Label", 3), null, SceneParts.Names("sprite", 3));
+			bar.sprites[2].gameObject.AddComponent<FlashIcon>();
+			SceneParts.Set(battle, name, bar);
+		}
+		ViewLabels special = SceneParts.View("originalPlayerSpecialSkill", battle.transform, SceneParts.Names("special", 3), new[] { "SpecialButton" }, SceneParts.Names("sprite", 2), SceneParts.Names("obj", 3));
+		special.sprites[1].gameObject.AddComponent<FlashIcon>();
+		ViewLabels skillIcon = special.objs[1].AddComponent<ViewLabels>();
+		skillIcon.sprites = new[] { SceneParts.Add<UISprite>("SkillIcon", skillIcon.transform) };
+		SceneParts.Set(battle, "originalPlayerSpecialSkill", special);
 	}
 }

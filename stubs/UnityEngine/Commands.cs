@@ -146,7 +146,7 @@ namespace UnityEngine
             int nameEnd = parts.Length;
             if (parts.Length > 2 && int.TryParse(parts[^1], out n)) nameEnd--; else n = 1;
             string name = string.Join(" ", parts.Skip(1).Take(nameEnd - 1));
-            var buttons = Visible().SelectMany(g => g.GetComponents<UIButton>()).Where(b => b.enabled && b.gameObject.name == name).ToList();
+            var buttons = Visible().SelectMany(g => g.GetComponents<UIButton>()).Where(b => b.enabled && (b.gameObject.name == name || ButtonPath(b.gameObject) == name)).ToList();
             if (buttons.Count >= n && n >= 1)
             {
                 var b = buttons[n - 1];
@@ -172,6 +172,9 @@ namespace UnityEngine
             return list;
         }
 
+        // A button whose name is not unique on the screen is shown and tapped as PARENT/NAME.
+        static string ButtonPath(GameObject g) => g.transform.parentT == null ? g.name : g.transform.parentT.gameObject.name + "/" + g.name;
+
         static string OneLine(string s) => s.Replace("\r", "").Replace("\n", " / ");
 
         // What the screen holds: hook lines, then labels, buttons, sliders, inputs and texts in hierarchy order,
@@ -188,7 +191,9 @@ namespace UnityEngine
                 }
                 catch (Exception e) { LogException(e, "show hook"); }
             }
-            foreach (var g in Visible())
+            var visible = Visible();
+            var shared = new HashSet<string>(visible.Where(g => g.GetComponent<UIButton>() != null).GroupBy(g => g.name).Where(n => n.Count() > 1).Select(n => n.Key));
+            foreach (var g in visible)
                 foreach (var c in g.components.ToArray())
                 {
                     string name = g.name;
@@ -197,7 +202,7 @@ namespace UnityEngine
                         case UILabel l when l.enabled && !string.IsNullOrEmpty(l.text):
                             sb.Append("label ").Append(name).Append(": ").Append(OneLine(l.text)).Append('\n'); break;
                         case UIButton b when b.enabled:
-                            sb.Append("button ").Append(name).Append(b.isEnabled ? "" : " (disabled)").Append('\n'); break;
+                            sb.Append("button ").Append(shared.Contains(name) ? ButtonPath(g) : name).Append(b.isEnabled ? "" : " (disabled)").Append('\n'); break;
                         case UISlider sl when sl.enabled:
                             sb.Append("slider ").Append(name).Append(": ").Append(sl.value.ToString("0.##", CultureInfo.InvariantCulture)).Append('\n'); break;
                         case UIInput inp when inp.enabled:
