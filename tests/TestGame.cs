@@ -17,8 +17,29 @@ public static class TestGame
 		Engine.Out = TextWriter.Null;
 		UnityEngine.Random.InitState(1);
 		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+		GameStart.Setup();
 		Restart();
 		return PlayerPrefs.FilePath;
+	}
+
+	// The start command: the title scene, then the commands a player would pipe in.
+	public static void Launch(params string[] commands)
+	{
+		Restart();
+		Engine.Start("title");
+		Run(commands);
+	}
+
+	public static void Run(params string[] commands)
+	{
+		foreach (string command in commands) {
+			Engine.Command(command);
+		}
+	}
+
+	public static bool IsOpen(UIEnum.UI_TYPE type)
+	{
+		return UIManager.getInstance() != null && UIManager.getInstance().is_UI_Open(type);
 	}
 
 	// What a restart of the process forgets: the loaded save and the engine's objects.
@@ -27,5 +48,6 @@ public static class TestGame
 		Engine.Reset(true);
 		Engine.Out = TextWriter.Null;
 		typeof(SaveLoad).GetField("Inisitilzed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		PlayerManagerMap.First_Point_Type = PlayerManagerMap.FIRST_POINT_TYPE.TITLE;
 	}
 }
