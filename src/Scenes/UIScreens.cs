@@ -64,6 +64,11 @@ public static class UIScreens
 		CustomChara chara = (CustomChara)uis[(int)UIEnum.UI_TYPE.UI_CHARA];
 		SceneParts.Set(chara, "skillButtonOriginal", SceneParts.View("skillButtonOriginal", chara.transform, SceneParts.Names("label", 10), new[] { "LevelUpButton", "DetailButton" }, SceneParts.Names("sprite", 3), SceneParts.Names("obj", 1)));
 		BattleScreen((UI_Battle)uis[(int)UIEnum.UI_TYPE.UI_BATTLE]);
+		UI_TOPSTAGE_SEL topStage = (UI_TOPSTAGE_SEL)uis[(int)UIEnum.UI_TYPE.UI_TOP_STAGE_SEL];
+		SceneParts.Set(topStage, "HelpButtons", HelpButtons(topStage, 5));
+		// The marks beside the normal, boss, training and revenge buttons.
+		SceneParts.Set(topStage, "ActionMarks", new List<GameObject>(Array.ConvertAll(new[] { "NormalMark", "BossMark", "SpecialMark", "RevengeMark" }, n => SceneParts.Obj(n, topStage.transform))));
+		SceneParts.Set(yado, "HelpButtons", HelpButtons(yado, 4));
 
 		foreach (UIBase ui in uis) {
 			SceneParts.Wire(ui);
@@ -85,6 +90,17 @@ public static class UIScreens
 		Engine.Get<GameObject>(nameDialog, "ThreeButtonObj").SetActive(false);
 		Engine.Get<UIInput>(nameDialog, "UiInput").label = Engine.Get<UILabel>(nameDialog, "NameLabel");
 		SceneParts.Set(dialogs, "originalNameDigalog", nameDialog);
+	}
+
+	// A screen's help buttons; the screen names each after its index.
+	private static List<UIButton> HelpButtons(UIBase screen, int count)
+	{
+		List<UIButton> buttons = new List<UIButton>();
+		GameObject help = SceneParts.Obj("Help", screen.transform);
+		for (int i = 0; i < count; i++) {
+			buttons.Add(SceneParts.Add<UIButton>("Help" + i, help.transform));
+		}
+		return buttons;
 	}
 
 	// The dialog's button rows: the dialog shows one of them, with its buttons inside.

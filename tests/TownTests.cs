@@ -1,0 +1,45 @@
+using UnityEngine;
+using Xunit;
+
+public class TownTests
+{
+	// A save past the first story steps and the tutorial, with a party of three.
+	private static void PastTutorial(int tutorialStep)
+	{
+		TestGame.NewSave();
+		SaveLoad.InitializeAuto();
+		SaveLoad.SetStoryProgress(SaveStoryTool.STORY_PROGRESS.SLIME_KING_END_CHECK);
+		SaveLoad.SetTutorialFirstHelp(tutorialStep);
+		for (int i = 0; i < 3; i++) {
+			SaveLoad.set_party_List(i, i);
+		}
+		SaveLoad.SaveAll();
+	}
+
+	[Fact]
+	public void ABottomButtonWalksThePartyIntoItsBuilding()
+	{
+		PastTutorial(11);
+		TestGame.Launch("touch 480 320", "wait 3", "touch 480 320", "wait 3", "tap 1/UnderButton", "wait 1");
+		Assert.False(TestGame.IsOpen(UIEnum.UI_TYPE.UI_YADO));
+
+		TestGame.Run("wait 5");
+		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_YADO));
+		Assert.True(PlayerManagerMap.GetInstance().CheckAllBuilding_Erase());
+
+		TestGame.Run("tap CloseButton", "wait 1");
+		Assert.False(UIManager.getInstance().is_UI_OpenToOutside(UIEnum.UI_TYPE.UI_HOME));
+		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_HOME));
+	}
+
+	[Fact]
+	public void TheTutorialOpensTheBottomButtonsOneByOne()
+	{
+		PastTutorial(0);
+		TestGame.Launch("touch 480 320", "wait 3", "touch 480 320", "wait 3", "tap 0/UnderButton", "wait 6");
+		Assert.False(TestGame.IsOpen(UIEnum.UI_TYPE.UI_TOP_STAGE_SEL));
+
+		TestGame.Run("tap 2/UnderButton", "wait 6");
+		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_TOP_GACHA_SEL));
+	}
+}
