@@ -72,8 +72,16 @@ public static class SceneParts
 	{
 		for (Type t = owner.GetType(); t != typeof(MonoBehaviour); t = t.BaseType) {
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				if (!typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) || f.FieldType.Assembly != typeof(SceneParts).Assembly
-					|| (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || !ReferenceEquals(f.GetValue(owner), null)) {
+				if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || !ReferenceEquals(f.GetValue(owner), null)) {
+					continue;
+				}
+				// An NGUI button carries its background sprite.
+				if (f.FieldType == typeof(UIButton)) {
+					UIButton button = Add<UIButton>(f.Name, owner.transform);
+					button.gameObject.AddComponent<UISprite>();
+					f.SetValue(owner, button);
+				}
+				if (!typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) || f.FieldType.Assembly != typeof(SceneParts).Assembly) {
 					continue;
 				}
 				Component part = f.FieldType == typeof(ViewLabels)

@@ -99,6 +99,7 @@ public static class UIScreens
 		GameObject help = SceneParts.Obj("Help", screen.transform);
 		for (int i = 0; i < count; i++) {
 			buttons.Add(SceneParts.Add<UIButton>("Help" + i, help.transform));
+			buttons[i].gameObject.AddComponent<UISprite>();
 		}
 		return buttons;
 	}
