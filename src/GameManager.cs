@@ -459,9 +459,8 @@ public class GameManager : MonoBehaviour {
 		//ガチャの通知登録
 		if(SaveLoad.MySystemData.GetNotificationGacha () >= 1
 		   && !SaveLoad.GachaData.IsMaxFreeGachaOk()) {
-			// Draw reminder uses 36000 s but reads the quest reshuffle timer, not a draw timer.
 			int spentTime = 36000;
-			TimeSpan onTime = SaveLoad.getRestTimeSpan (SpecialTimerManager.RESET_TYPE.SPECIAL_QUEST_RESHUFFLE);
+			TimeSpan onTime = SaveLoad.getRestTimeSpan (SpecialTimerManager.RESET_TYPE.SPECIAL_FREE_GACHA);
 			int restTime = spentTime -  (int)onTime.TotalSeconds;
 			UniLocalNotification.Register (restTime,"可以抢劫・・不对，是搜索民家！", "民家扭蛋");
 		}
