@@ -82,6 +82,7 @@ public static class UIScreens
 		SceneParts.Set(topStage, "ActionMarks", new List<GameObject>(Array.ConvertAll(new[] { "NormalMark", "BossMark", "SpecialMark", "RevengeMark" }, n => SceneParts.Obj(n, topStage.transform))));
 		SceneParts.Set(yado, "HelpButtons", HelpButtons(yado, 4));
 
+		GachaScreens.Build(uis);
 		foreach (UIBase ui in uis) {
 			SceneParts.Wire(ui);
 		}
