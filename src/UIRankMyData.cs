@@ -44,7 +44,7 @@ public class UIRankMyData : MonoBehaviour {
             SaveLoad.GetUserName(),
             SaveLoad.MaterialData.GetScore().ToString(),
             SaveLoad.CalculationBattlePoint().ToString(),
-            SaveLoad.get_player_Id_List()
+            SaveLoad.MySystemData.party_List
             );
     }
 

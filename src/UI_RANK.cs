@@ -239,12 +239,12 @@ public class UI_RANK : UIBase {
             // A bad entry only logs and leaves its row hidden, so the rows around it still fill.
             try
             {
-                UIRankersObjectList[i].ChangeMyRankColor((SaveLoad.MySystemData.getRanking() == rankerArray[i].Rank) ? true : false);
                 UIRankersObjectList[i].UpdateData(
                                                                    rankerArray[i].Rank + ":" + rankerArray[i].Name,
                                                                    "スコア:" + rankerArray[i].Score,
                                                                    "戦闘力:" + rankerArray[i].BattlePower,
                                                                    SaveLoad_Ranking.ConvertRankingPartyTextToIdList(rankerArray[i].Party));
+                UIRankersObjectList[i].ChangeMyRankColor((SaveLoad.MySystemData.getRanking() == rankerArray[i].Rank) ? true : false);
                 UIRankersObjectList[i].gameObject.SetActive(true);
             }catch
             {

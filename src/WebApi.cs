@@ -19,6 +19,9 @@ public class WebApi
 
 	MonoBehaviour _monoBehaviour;
 
+	// The server's address; RANKING_URL (e.g. http://127.0.0.1:8080) points the calls at another one.
+	static string RankingHost() { return Environment.GetEnvironmentVariable("RANKING_URL") ?? "http://ranking.example"; }
+
 	public WebApi(MonoBehaviour mono)
 	{
 		_monoBehaviour = mono;
@@ -45,7 +48,7 @@ public class WebApi
 	}
 	IEnumerator TestRanking()
 	{
-		string url1 = "http://ranking.example/kaihatu/yudora/Yudora_TestRanking.php";
+		string url1 = RankingHost() + "/kaihatu/yudora/Yudora_TestRanking.php";
 
 		//エンコードのためにフォームデータを作成する
 		byte[] rawData = new byte[2];
@@ -96,7 +99,7 @@ public class WebApi
 
 		_loadSuccess = false;
 		//初めてのアクセスはここでIDを作る
-		string url1 = "http://ranking.example/kaihatu/yudora/Yudora_idCreate.php";
+		string url1 = RankingHost() + "/kaihatu/yudora/Yudora_idCreate.php";
 
 		//エンコードのためにフォームデータを作成する
 		WWWForm form = new WWWForm();
@@ -150,7 +153,7 @@ public class WebApi
 
 		Library.LogNumber("RankingUpdateService" , 10);
 
-		string url1 = "http://ranking.example/kaihatu/yudora/Yudora_postRanking.php";
+		string url1 = RankingHost() + "/kaihatu/yudora/Yudora_postRanking.php";
 		
 		//エンコードのためにフォームデータを作成する
 		WWWForm form = new WWWForm();
@@ -212,12 +215,12 @@ public class WebApi
 			if (accessNum == 0)
 			{
 				//TOP5
-				url = "http://ranking.example/kaihatu/yudora/Yudora_getRanking.php";
+				url = RankingHost() + "/kaihatu/yudora/Yudora_getRanking.php";
 			}
 			else if (accessNum == 1)
 			{
 				//自分の順位取得
-				url = "http://ranking.example/kaihatu/yudora/Yudora_getRankingMy.php";
+				url = RankingHost() + "/kaihatu/yudora/Yudora_getRankingMy.php";
 			}
 			byte[] rawData = new byte[0];
 			WWWForm form = new WWWForm();
@@ -331,7 +334,7 @@ public class WebApi
 
 		_loadSuccess = false;
 
-		string url1 = "http://ranking.example/kaihatu/yudora/Yudora_VarSend.php";
+		string url1 = RankingHost() + "/kaihatu/yudora/Yudora_VarSend.php";
 
 		//エンコードのためにフォームデータを作成する
 		byte[] rawData = new byte[2];

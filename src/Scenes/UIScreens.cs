@@ -65,6 +65,7 @@ public static class UIScreens
 		SceneParts.Set(chara, "skillButtonOriginal", SceneParts.View("skillButtonOriginal", chara.transform, SceneParts.Names("label", 10), new[] { "LevelUpButton", "DetailButton" }, SceneParts.Names("sprite", 3), SceneParts.Names("obj", 1)));
 		BattleScreen((UI_Battle)uis[(int)UIEnum.UI_TYPE.UI_BATTLE]);
 
+		RankSettingScreens.Build(uis);
 		foreach (UIBase ui in uis) {
 			SceneParts.Wire(ui);
 		}
@@ -72,6 +73,7 @@ public static class UIScreens
 		Engine.Get<PartySelectButtonsManager>(party, "partySelectButtonsManager").gameObject.AddComponent<UICharacterAnimationMaker>();
 
 		CommentaryWindow window = SceneParts.Prefab<CommentaryWindow>("CommentaryWindow");
+		window.gameObject.AddComponent<UIPanel>();
 		SceneParts.Set(manager, "commentaryWindowPrefab", window);
 		List<GameObject> charas = Engine.Get<List<GameObject>>(manager, "commentCharaPrefabs");
 		foreach (string name in CommentCharas) {
