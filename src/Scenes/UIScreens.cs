@@ -83,6 +83,7 @@ public static class UIScreens
 		SceneParts.Set(yado, "HelpButtons", HelpButtons(yado, 4));
 
 		GachaScreens.Build(uis);
+		RankSettingScreens.Build(uis);
 		foreach (UIBase ui in uis) {
 			SceneParts.Wire(ui);
 		}
@@ -90,6 +91,7 @@ public static class UIScreens
 		Engine.Get<PartySelectButtonsManager>(party, "partySelectButtonsManager").gameObject.AddComponent<UICharacterAnimationMaker>();
 
 		CommentaryWindow window = SceneParts.Prefab<CommentaryWindow>("CommentaryWindow");
+		window.gameObject.AddComponent<UIPanel>();
 		SceneParts.Set(manager, "commentaryWindowPrefab", window);
 		List<GameObject> charas = Engine.Get<List<GameObject>>(manager, "commentCharaPrefabs");
 		foreach (string name in CommentCharas) {
