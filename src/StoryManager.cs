@@ -128,13 +128,13 @@ public class StoryManager
 			break;
 		case SaveStoryTool.STORY_PROGRESS.FIRST_PARTY_SETTING:
 			
+			UI_PARTY_SELECT.main.OnClose -= StoryWindowClose;
 			SaveLoad.SetStoryProgress (SaveStoryTool.STORY_PROGRESS.PARTY_SETTING_NEXT);
 			SaveLoad.SaveAll ();
 			_gameManager.StartCoroutine (StartEvent (0));
 			break;
 		case SaveStoryTool.STORY_PROGRESS.PARTY_SETTING_NEXT:
 			SaveLoad.SetStoryProgress (SaveStoryTool.STORY_PROGRESS.SLIME_KING_END_CHECK);
-			SaveLoad.SaveAll ();
 
 			UI_HOME home = UIManager.getInstance ().UI_Open (UIEnum.UI_TYPE.UI_HOME).GetComponent<UI_HOME> ();
 			PlayerManagerMap.GetInstance().SettingFirstMap ();
@@ -149,6 +149,7 @@ public class StoryManager
 			ItemManager.getInstance ().createItem (Vector3.zero, 90 , ItemMove.ITEM_TYPE.CRISTAL,false);
 			SaveLoad.MaterialData.addGold (30000);
 			ItemManager.getInstance ().createItem (Vector3.zero, 30000 , ItemMove.ITEM_TYPE.GOLD,false);
+			SaveLoad.SaveAll ();
 
 
 			DialogManager.GetInstance ().createDialog (null, "首先是扭蛋"
