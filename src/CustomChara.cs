@@ -26,7 +26,7 @@ public class CustomChara : UIBase
 	[SerializeField]
 	private ViewLabels					skillButtonOriginal;
 
-	private SettingCharaStatus			charaStatusClass;
+	public SettingCharaStatus			charaStatusClass;
 	[SerializeField]
 	private ViewLabels					charaStatusBase;
 
@@ -210,6 +210,7 @@ public class CustomSkill
 
 						SaveLoad.SaveAll();
 						SpriteSkillUpdate();
+						customChara.charaStatusClass.CharaStatusUpdate();
 					})
 				);
 			}
