@@ -141,6 +141,7 @@ public class UI_SkillLearning : UIBase
     {
         _skillLearningLevelSelect.OnKeySelect();
         _skillLearningLevelSelect.UpdateKeyWindow();
+        isOpenCharaSelectWindow = false;
     }
 
     public void SetTitleLabel(string text)

@@ -77,6 +77,9 @@ public class CampTests
 		Assert.Equal(0, SaveLoad.MaterialData.GetSkillBock(1));
 		TestGame.Run("tap 3", "wait 1");
 		Assert.Equal(awakening, SaveLoad.GetSkillAwakeningPar(3, 2));
+		// Back to the books, then Close leaves for the camp.
+		TestGame.Run("tap turnButton", "tap CloseButton", "wait 1");
+		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_YADO));
 
 		TestGame.Launch(ToTheCamp);
 		Assert.Equal(1, SaveLoad.get_skill_Level(3, 2));
