@@ -84,6 +84,7 @@ public static class UIScreens
 
 		GachaScreens.Build(uis);
 		RankSettingScreens.Build(uis);
+		CampScreens.Build(uis);
 		foreach (UIBase ui in uis) {
 			SceneParts.Wire(ui);
 		}
