@@ -258,6 +258,8 @@ public class GameManager : MonoBehaviour {
 		PlayerManagerMap.GetInstance ().OffMapMode ();
 		CameraManager.getInstance ().setCameraPoint(new Vector3(0, 0, 0));
 		PlayerManagerMap.GetInstance ().OffMapMode ();
+		// The party was hidden when it went into the quest building.
+		PlayerManager.GetInstance ().DisplayCharacter (true);
 
 		UIManager.getInstance ().UI_Open (UIEnum.UI_TYPE.UI_HOME);
 		UI_HOME.main.ChangeBatteMode (true);

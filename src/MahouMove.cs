@@ -85,28 +85,28 @@ public class MahouMove : CharaBase {
 
 		// The plain frost attack is the only spell with no charge-up.
 		case NORMAL_FROST:
-			setAnime( AnimeMahouType.magicFew );
+			setAnime( AnimeMahouType.magicFew, string.Empty, true );
 			break;
 
 		case MULTI_FROST:
 			// Stronger spells charge for longer: 1.0, 1.4, 2.2, 3.0 and 3.5 seconds.
 			ChargeMagicEffect(1.0f);
-			setAnime( AnimeMahouType.magic );
+			setAnime( AnimeMahouType.magic, string.Empty, true );
 			break;
 
 		case ICICLE:
 			ChargeMagicEffect(1.4f);
-			setAnime( AnimeMahouType.magic_Cofin );
+			setAnime( AnimeMahouType.magic_Cofin, string.Empty, true );
 			break;
 
 		case BARN:
 			ChargeMagicEffect(2.2f);
-			setAnime( AnimeMahouType.magic_Barn );
+			setAnime( AnimeMahouType.magic_Barn, string.Empty, true );
 			break;
 
 		case SKILL4:
 			ChargeMagicEffect(3.0f);
-			setAnime( AnimeMahouType.Skill4 );
+			setAnime( AnimeMahouType.Skill4, string.Empty, true );
 			break;
 
 		case BREATH_FROST:

@@ -65,6 +65,7 @@ public static class UIScreens
 		SceneParts.Set(chara, "skillButtonOriginal", SceneParts.View("skillButtonOriginal", chara.transform, SceneParts.Names("label", 10), new[] { "LevelUpButton", "DetailButton" }, SceneParts.Names("sprite", 3), SceneParts.Names("obj", 1)));
 		BattleScreen((UI_Battle)uis[(int)UIEnum.UI_TYPE.UI_BATTLE]);
 
+		BattleScreens.Build(uis);
 		foreach (UIBase ui in uis) {
 			SceneParts.Wire(ui);
 		}
