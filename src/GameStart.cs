@@ -28,6 +28,9 @@ public static class GameStart
 	private static string OpenScreens()
 	{
 		string line = "scene: " + SceneManager.GetActiveScene().name;
+		if (Time.timeScale != 1f) {
+			line += "\ntime scale: " + Time.timeScale;
+		}
 		UIManager ui = UIManager.getInstance();
 		if (ui != null) {
 			line += "\nscreens:";

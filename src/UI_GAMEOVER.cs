@@ -59,10 +59,9 @@ public class UI_GAMEOVER : UIBase {
                 dialog1.SetScreenSize(DialogBase.SCREEN_SIZE.S);
                 dialog1.OnClose += () =>
                 {
-                    GoHome();
-                    // The reward is granted after GoHome, when the dialog closes.
                     SaveLoad.MaterialData.AddSkillBock(0, 3);
                     SaveLoad.MaterialData.AddSkillBock(1, 3);
+                    GoHome();
                 };
                 break;
             case 1:
@@ -70,9 +69,9 @@ public class UI_GAMEOVER : UIBase {
                 dialog2.SetScreenSize(DialogBase.SCREEN_SIZE.S);
                 dialog2.OnClose += () =>
                 {
-                    GoHome();
                     SaveLoad.MaterialData.addGold(100000);
                     ItemManager.getInstance().createItem(Vector3.zero, 100000, ItemMove.ITEM_TYPE.GOLD, false);
+                    GoHome();
                 };
                 break;
             case 2:
@@ -89,7 +88,6 @@ public class UI_GAMEOVER : UIBase {
                 dialog4.SetScreenSize(DialogBase.SCREEN_SIZE.S);
                 dialog4.OnClose += () =>
                 {
-                    // Here the reward comes before GoHome, unlike the other cases.
                     SaveLoad.MaterialData.AddCristal(120);
                     ItemManager.getInstance().createItem(Vector3.zero, 120, ItemMove.ITEM_TYPE.CRISTAL, false);
                     GoHome();
