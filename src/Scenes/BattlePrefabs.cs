@@ -20,14 +20,16 @@ public static class BattlePrefabs
 		typeof(SamuraiMove), typeof(HimeMove), typeof(PichanMove),
 	};
 
-	// Each boss: its class and its parts in the order the class indexes AttackPoints (bone x y).
+	// Each boss: its class and its parts in the order the class indexes AttackPoints (bone x y), far
+	// enough apart that a one-target hit on the part a touch picks does not land on its neighbour, and
+	// inside the field once the boss stands (CharaBase_TargetMove drops a target at |x| >= 320).
 	private static readonly object[][] Bosses = {
 		new object[] { BossManager.BOSS_TYPE.KingSlime, typeof(BossSlime), "crown 0 150,eye_L -50 60,eye_R 50 60,bottom 0 -40" },
-		new object[] { BossManager.BOSS_TYPE.BossGolem, typeof(BossGolem), "core 0 0,finger1 -120 100,finger2 -60 140,finger3 0 150,finger4 60 140,finger5 120 100" },
+		new object[] { BossManager.BOSS_TYPE.BossGolem, typeof(BossGolem), "core 0 -60,finger1 -250 20,finger2 -150 140,finger3 -40 170,finger4 70 140,finger5 170 20" },
 		new object[] { BossManager.BOSS_TYPE.BossKuzira, typeof(BossKuzira), "head -60 0,spout 40 120,fin 100 -60" },
-		new object[] { BossManager.BOSS_TYPE.BossMukuro, typeof(BossMukuro), "skull 0 160,armor 0 40,blade1 -150 120,blade2 150 120,blade3 -170 40,blade4 170 40,blade5 -150 -40,blade6 150 -40" },
-		new object[] { BossManager.BOSS_TYPE.BossDarkKing, typeof(BossDarkKing), "body 0 60,orb 90 80,staff -90 80" },
-		new object[] { BossManager.BOSS_TYPE.BossDragon, typeof(BossDragon), "orb -120 80,head -220 160,upper_body -150 20,under_body -100 -100" },
+		new object[] { BossManager.BOSS_TYPE.BossMukuro, typeof(BossMukuro), "skull 0 150,armor 0 30,blade1 -170 150,blade2 170 150,blade3 -300 30,blade4 260 30,blade5 -170 -90,blade6 170 -90" },
+		new object[] { BossManager.BOSS_TYPE.BossDarkKing, typeof(BossDarkKing), "body 0 40,orb 100 120,staff -120 120" },
+		new object[] { BossManager.BOSS_TYPE.BossDragon, typeof(BossDragon), "orb -120 170,head -280 170,upper_body -180 40,under_body -80 -110" },
 	};
 
 	// The effects whose callers force a class (GetComponent<EffectMain>() as X), and those whose
