@@ -665,6 +665,7 @@ public class VictoryManager
         }
 
         _gameManager.StageFirstSetting(false);
+        PlayerManager.GetInstance().attackTargetInit();
         EnemyManager.getInstance().EnemyCountInit();
         UI_Battle.main.UpdateTopMsg();
         UI_Battle.main.TouchInit();
