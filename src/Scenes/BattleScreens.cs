@@ -32,6 +32,20 @@ public static class BattleScreens
 		SceneParts.Set(stageSel, "CloseButton", Button("CloseButton", normal));
 		SceneParts.Set(stageSel, "CloseButton_Random", Button("CloseButton_Random", random));
 		SceneParts.Set(stageSel, "RandomButton_Random", Button("RandomButton_Random", random));
+
+		// The result screens' templates: an item icon (its value or rank, the NEW mark, the frame of
+		// the one picked) and a hero's EXP line (the LEVEL UP mark shows on a level up).
+		UIBase item = uis[(int)UIEnum.UI_TYPE.UI_ITEM_RESULT];
+		ViewLabels icon = SceneParts.View("OriginalItemIcon", item.transform, new[] { "RankLabel", "NewLabel" }, new[] { "ItemButton" }, new[] { "ItemIcon" }, new[] { "Selected" });
+		icon.labels[1].text = "NEW";
+		SceneParts.Set(item, "OriginalItemIcon", icon);
+		UIBase exp = uis[(int)UIEnum.UI_TYPE.UI_EXP_RESULT];
+		ViewLabels line = SceneParts.View("expCharaWindowOriginal", exp.transform, new[] { "NameLabel", "LevelLabel", "GetExpLabel", "ExpAllLabel", "NextLabel", "LevelUpLabel" }, null, new[] { "CharaIcon", "ExpGage" });
+		line.labels[5].text = "LEVEL UP!";
+		SceneParts.Set(exp, "expCharaWindowOriginal", line);
+		UILabel gameOver = SceneParts.Add<UILabel>("msgObj", uis[(int)UIEnum.UI_TYPE.UI_GAMEOVER].transform);
+		gameOver.text = "GAME OVER";
+		SceneParts.Set(uis[(int)UIEnum.UI_TYPE.UI_GAMEOVER], "msgObj", gameOver.gameObject);
 	}
 
 	private static UIButton Button(string name, Transform parent)
