@@ -541,7 +541,7 @@ public class PlayerManager : PlayerManagerBase
     /// <summary>
     /// 獲得した経験値を保存する
     /// </summary>
-    public void SaveAddExp()
+    public void SaveAddExp(long[] addExps)
     {
         for (int i = 0; i < Players.Length; i++)
         {
@@ -553,7 +553,7 @@ public class PlayerManager : PlayerManagerBase
 
             //キャラID
             int partyCharaID = GameManager.getInstance().charaStatusSaveData.GetPartyCharaId(i);
-            GameManager.getInstance().charaStatusSaveData.Add_player_Exps(partyCharaID, auditor.status.GetItemAddExp());
+            GameManager.getInstance().charaStatusSaveData.Add_player_Exps(partyCharaID, addExps[i]);
 
             //獲得した経験値を初期化する
             auditor.status.InitExp();

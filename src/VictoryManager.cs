@@ -199,7 +199,7 @@ public class VictoryManager
                 expResultData.addExps[i] = (int)(expResultData.addExps[i] * 1.5f);
             }
         }
-        PlayerManager.GetInstance().SaveAddExp();
+        PlayerManager.GetInstance().SaveAddExp(expResultData.addExps);
 
         if (OnBattleVictory != null)
         {
