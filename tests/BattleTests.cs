@@ -1,0 +1,253 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Quests and battles through the real scenes: the quest board, the fight, the results or the game
+/// over, bosses and revenge bosses. Touches are screen points (the battle camera maps (x, y) to the
+/// field's (x - 480, y - 320)).
+/// </summary>
+public class BattleTests
+{
+	// The first normal quest from the town: the board, the stage list's first row, YES.
+	private static readonly string[] FirstQuest = { "tap 0/UnderButton", "wait 8", "tap NormalButton", "wait 1", "tap 0", "wait 1", "tap YesButton", "wait 3" };
+
+	// The town with the first party (the brawler, the samurai and the princess) at a tutorial step.
+	private static void Town(int tutorial, Action setup = null)
+	{
+		TestGame.NewSave();
+		SaveLoad.InitializeAuto();
+		SaveLoad.SetStoryProgress(SaveStoryTool.STORY_PROGRESS.SLIME_KING_END_CHECK);
+		for (int i = 0; i < 3; i++) {
+			SaveLoad.set_party_List(i, 3 + i);
+		}
+		SaveLoad.SetTutorialFirstHelp(tutorial);
+		if (setup != null) {
+			setup();
+		}
+		SaveLoad.SaveAll();
+		TestGame.Launch("touch 480 320", "wait 3", "touch 480 320", "wait 3");
+	}
+
+	private static GameManager.GAME_SCENE Scene()
+	{
+		return GameManager.getInstance().getScene();
+	}
+
+	private static void Level(int stageId, int level)
+	{
+		SaveLoad.MySystemData.save_stage_level[stageId] = level;
+		SaveLoad.MySystemData.save_stage_levelMemory[stageId] = level;
+	}
+
+	// The first quest in the tutorial: its dialogs, a touch on the field, the special, the leader.
+	private static void WinFirstQuest()
+	{
+		Town(2);
+		TestGame.Run(FirstQuest);
+		TestGame.Run("tap OkButton", "wait 2", "touch 700 320", "wait 10");
+		Assert.Equal(E_TUTORIAL_HELP_TYPE.SPECIAL_USE, SaveLoad.GetTutorialHelp());
+		TestGame.Run("tap OkButton", "tap 0", "wait 25");
+	}
+
+	[Fact]
+	public void ANormalQuestIsChosenFoughtAndWon()
+	{
+		WinFirstQuest();
+
+		Assert.Equal(GameManager.GAME_SCENE.VICTORY_SCENE, Scene());
+		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_ITEM_RESULT));
+		Assert.Equal(7, SaveLoad.GetTutorialHelp());
+		Assert.True(SaveLoad.MaterialData.getGold() > 0);
+		Assert.Equal(2, GameManager.getInstance().stageDataSaveLoad.GetStageLevel(1));
+	}
+
+	[Fact]
+	public void EveryResultScreenLeadsToTheTownAndTheRewardsOutliveARestart()
+	{
+		WinFirstQuest();
+		TestGame.Run("tap closeButton", "wait 1");
+		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_EXP_RESULT));
+		TestGame.Run("wait 8", "tap closeButton", "wait 1", "tap OkButton", "wait 1", "tap OkButton", "wait 1", "tap OkButton", "wait 3");
+		Assert.Equal(GameManager.GAME_SCENE.STAGE_SELECT, Scene());
+		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_HOME));
+		long gold = SaveLoad.MaterialData.getGold();
+		long[] exps = (long[])SaveLoad.MySystemData.player_Exps.Clone();
+
+		TestGame.Restart();
+		SaveLoad.InitializeAuto();
+		Assert.Equal(gold, SaveLoad.MaterialData.getGold());
+		Assert.Equal(1, SaveLoad.MaterialData.GetCristal());
+		Assert.Equal(exps, SaveLoad.MySystemData.player_Exps);
+		Assert.True(SaveLoad.MySystemData.player_Levels[4] >= 1);
+		Assert.Equal(8, SaveLoad.GetTutorialHelp());
+	}
+
+	[Fact]
+	public void TheTimerWaitsForATouchThenItsEndLosesAndTheConsolationIsSaved()
+	{
+		Town(10, () => Level(1, 60));
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 20");
+		Assert.Equal(GameManager.GAME_SCENE.BATTLE_SCENE, Scene());
+
+		TestGame.Run("touch 700 320", "wait 50");
+		Assert.Equal(GameManager.GAME_SCENE.GAMEOVER_SCENE, Scene());
+		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_GAMEOVER));
+		TestGame.Run("tap OkButton", "wait 3");
+		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_HOME));
+
+		TestGame.Restart();
+		SaveLoad.InitializeAuto();
+		Assert.Equal(1, SaveLoad.GetLose());
+		Assert.Equal(6, SaveLoad.MaterialData.GetSkillBock(0));
+		Assert.Equal(3, SaveLoad.MaterialData.GetSkillBock(1));
+	}
+
+	[Fact]
+	public void AfterLaterLossesTheQuestChoiceComesBackToTheDialogAndRetryFightsAgain()
+	{
+		Town(10, () => {
+			Level(1, 60);
+			SaveLoad.MySystemData.saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_LOSE] = 4;
+		});
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3", "touch 700 320", "wait 50", "tap ThreeButton", "wait 1");
+		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_TOP_STAGE_SEL));
+
+		TestGame.Run("tap CloseButton", "wait 1", "tap TwoButton", "wait 3");
+		Assert.Equal(GameManager.GAME_SCENE.BATTLE_SCENE, Scene());
+		Assert.False(TestGame.IsOpen(UIEnum.UI_TYPE.UI_GAMEOVER));
+		Assert.Equal(6, SaveLoad.GetLose());
+	}
+
+	[Fact]
+	public void LockedStagesHaveNoButtonUntilTheirConditionIsMet()
+	{
+		Town(10);
+		TestGame.Run("tap 0/UnderButton", "wait 8", "tap NormalButton", "wait 1");
+		Assert.Contains("button 0\n", Engine.Show());
+		Assert.DoesNotContain("button 1\n", Engine.Show());
+
+		Town(10, () => Level(1, 2));
+		TestGame.Run("tap 0/UnderButton", "wait 8", "tap NormalButton", "wait 1");
+		Assert.Contains("button 1\n", Engine.Show());
+	}
+
+	[Fact]
+	public void SpeedAndAutoAreSavedAndTheEscapeGoesHome()
+	{
+		Town(10);
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3", "touch 700 320", "tap speedButton", "tap autoButton");
+		Assert.Equal(1.5f, Time.timeScale);
+
+		TestGame.Run("pause", "resume");
+		Assert.Equal(0f, Time.timeScale);
+		TestGame.Run("tap YesButton", "wait 3");
+		Assert.Equal(GameManager.GAME_SCENE.STAGE_SELECT, Scene());
+		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_HOME));
+
+		TestGame.Restart();
+		SaveLoad.InitializeAuto();
+		Assert.Equal(1, SaveLoad.MySystemData.GetGameSpeed());
+		Assert.True(SaveLoad.MySystemData.GetGameAuto());
+	}
+
+	[Fact]
+	public void AutoPlayStepsThroughTheResultsAndStartsTheRetriedBattle()
+	{
+		Town(10);
+		// A draw in which the last target of the battle is an enemy that the retry brings back.
+		UnityEngine.Random.InitState(7);
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3", "touch 700 320", "wait 1", "tap autoButton");
+		for (int i = 0; i < 16 && GameManager.getInstance().stageDataSaveLoad.GetStageLevel(1) == 1; i++) {
+			TestGame.Run("wait 5");
+		}
+		for (int i = 0; i < 16 && Scene() != GameManager.GAME_SCENE.BATTLE_SCENE; i++) {
+			TestGame.Run("wait 1");
+		}
+		Assert.Equal(2, GameManager.getInstance().stageDataSaveLoad.GetStageLevel(1));
+		TestGame.Run("wait 20");
+		Assert.True(GameManager.getInstance().GetBattleManager().GetBattleTimer().IsStartTimer());
+	}
+
+	[Fact]
+	public void AFastClearSavesTheExpTheResultShows()
+	{
+		Town(10, () => {
+			for (int i = 0; i < 7; i++) {
+				SaveLoad.set_skill_Levels(i, 0, 60);
+			}
+		});
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3", "touch 700 320", "wait 25");
+		VictoryManager victory = GameManager.getInstance().VictoryManagerBase;
+		Assert.True(Engine.Get<bool>(victory, "_fastClearBonus"));
+		ExpResultData result = Engine.Get<ExpResultData>(victory, "expResultData");
+		TestGame.Run("tap closeButton", "wait 10");
+		Assert.Equal(result.allExps[0], SaveLoad.MySystemData.player_Exps[3]);
+	}
+
+	[Fact]
+	public void TheMageCastsAgainAfterHerFirstSpell()
+	{
+		Town(10, () => SaveLoad.set_party_List(2, (int)SkillStatusFixingManager.CHARA_KIND.CHARA_MAHOU));
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3", "touch 700 320", "wait 6");
+		long[] scores = Engine.Get<long[]>(UI_Battle_CharaStatus.main, "scores");
+		long first = scores[2];
+		TestGame.Run("wait 6");
+		Assert.True(first > 0);
+		Assert.True(scores[2] > first);
+	}
+
+	// The King Slime: the weak point is the bottom, then the left eye, the right eye, the crown.
+	private static readonly string[] SlimeWeakPoints = { "touch 610 280", "wait 7", "touch 560 380", "wait 7", "touch 660 380", "wait 7", "touch 610 470", "wait 7" };
+
+	[Fact]
+	public void TheFirstBossQuestIsWonPartByPartAndOpensItsRevenge()
+	{
+		Town(8);
+		TestGame.Run("tap 0/UnderButton", "wait 8", "tap BossButton", "wait 1", "tap 0", "wait 1", "tap YesButton", "wait 8", "tap OkButton", "wait 3");
+		Assert.Equal(GameManager.GAME_SCENE.BOSS_SCENE, Scene());
+		Assert.Contains("text Text:", Engine.Show());
+		var parts = BossManager.getInstance().getBossEnemyList();
+		Assert.True(parts[3].targetWeak);
+
+		TestGame.Run(SlimeWeakPoints[0], SlimeWeakPoints[1]);
+		Assert.Equal(0, parts[3].Status.hp);
+		Assert.True(parts[1].targetWeak);
+		TestGame.Run(SlimeWeakPoints);
+		TestGame.Run("wait 10");
+		Assert.Equal(GameManager.GAME_SCENE.VICTORY_SCENE, Scene());
+		Assert.Equal(10, SaveLoad.GetTutorialHelp());
+		Assert.True(StageDataBaseManager.getInstance().IsPlayOkStage(101, false));
+	}
+
+	[Fact]
+	public void ARevengeBossIsListedStandsInTheTownAndGoesWhenBeaten()
+	{
+		Town(11, () => {
+			Level(200, 2);
+			SaveLoad.addBossStage(101);
+			for (int i = 0; i < 7; i++) {
+				SaveLoad.set_skill_Levels(i, 0, 30);
+			}
+		});
+		HomeBossManager homeBoss = UnityEngine.Object.FindObjectOfType<HomeBossManager>();
+		Assert.NotNull(Engine.Get<BossObj>(homeBoss, "craftedBoss"));
+
+		TestGame.Run("tap 0/UnderButton", "wait 8", "tap RevengeButton", "wait 1", "tap 0", "wait 1", "tap YesButton", "wait 11");
+		Assert.Equal(GameManager.GAME_SCENE.BOSS_SCENE, Scene());
+		TestGame.Run(SlimeWeakPoints);
+		TestGame.Run("wait 10");
+		Assert.Equal(GameManager.GAME_SCENE.VICTORY_SCENE, Scene());
+		Assert.Empty(SaveLoad.getRaidStageList());
+
+		TestGame.Run("tap closeButton", "wait 1", "tap closeButton", "wait 1", "tap OkButton", "wait 1", "tap NoButton", "wait 3");
+		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_HOME));
+		Assert.Null(Engine.Get<BossObj>(homeBoss, "craftedBoss"));
+	}
+}
