@@ -84,7 +84,8 @@ public class CharaBase_TargetMove {
 			pos.y += targetdir.y * Time.deltaTime * 500.0f;
 
 			//敵のいる場所に到着
-			if( Vector2.Distance( NowTargetPoint, _charaBase.transform.position ) <= 10 ) {
+			// Arrived within one step too: at x1.5 a step (25 on 30 fps) can jump the 10 band both ways.
+			if( Vector2.Distance( NowTargetPoint, _charaBase.transform.position ) <= Mathf.Max( 10.0f, Time.deltaTime * 500.0f ) ) {
 
 				//到着した際に重なったら位置更新
 				if( Vector2.Distance( NowAttackEnemy.transform.position, _charaBase.transform.position ) <= 30 ) {

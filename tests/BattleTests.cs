@@ -203,6 +203,25 @@ public class BattleTests
 		Assert.True(scores[2] > first);
 	}
 
+	[Fact]
+	public void AtSpeedX15AHeroStillArrivesBesideItsTarget()
+	{
+		Town(10);
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3");
+		CharaBase hero = PlayerManager.GetInstance().GetPlayer(0);
+		CharaBase_TargetMove move = Engine.Get<CharaBase_TargetMove>(hero, "_charaBase_TargetMove");
+		move.SetNowTargetEnemy(Array.Find(UnityEngine.Object.FindObjectsOfType<EnemyMove>(), e => e.gameObject.activeInHierarchy));
+		// A step of 25 (500 a second at 1/30 s and x1.5) from 12 short of the spot lands 13 past it, then back.
+		hero.transform.position = move.NowTargetPoint - new Vector3(12f, 0f, 0f);
+		Library.timeScaleChange(1.5f);
+		int steps = 0;
+		while (move.TargetMove_ReturnResult() != CharaBase_TargetMove.TARGET_MOVE_RESULT.TARGET_EMD && steps < 10) {
+			steps++;
+		}
+		Assert.True(steps < 10);
+	}
+
 	// The King Slime: the weak point is the bottom, then the left eye, the right eye, the crown.
 	private static readonly string[] SlimeWeakPoints = { "touch 610 280", "wait 7", "touch 560 380", "wait 7", "touch 660 380", "wait 7", "touch 610 470", "wait 7" };
 
