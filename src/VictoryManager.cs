@@ -199,7 +199,7 @@ public class VictoryManager
                 expResultData.addExps[i] = (int)(expResultData.addExps[i] * 1.5f);
             }
         }
-        PlayerManager.GetInstance().SaveAddExp();
+        PlayerManager.GetInstance().SaveAddExp(expResultData.addExps);
 
         if (OnBattleVictory != null)
         {
@@ -665,6 +665,7 @@ public class VictoryManager
         }
 
         _gameManager.StageFirstSetting(false);
+        PlayerManager.GetInstance().attackTargetInit();
         EnemyManager.getInstance().EnemyCountInit();
         UI_Battle.main.UpdateTopMsg();
         UI_Battle.main.TouchInit();

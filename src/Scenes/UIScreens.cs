@@ -85,6 +85,7 @@ public static class UIScreens
 		GachaScreens.Build(uis);
 		RankSettingScreens.Build(uis);
 		CampScreens.Build(uis);
+		BattleScreens.Build(uis);
 		foreach (UIBase ui in uis) {
 			SceneParts.Wire(ui);
 		}
