@@ -2,7 +2,6 @@
 // PlayerPrefs (kept in a JSON file so a save survives a restart).
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Encodings.Web;
@@ -30,7 +29,6 @@ namespace UnityEngine
         }
 
         public static Object Load(string path) => Load(path, typeof(Object));
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static Object Load(string path, Type type)
         {
             path = Norm(path);
@@ -48,7 +46,6 @@ namespace UnityEngine
         }
 
         public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
         public static Object[] LoadAll(string path, Type type)
         {
             string prefix = Norm(path);
@@ -103,7 +100,6 @@ namespace UnityEngine
             bool soundFolder = top.Contains("sound") || top.Contains("audio") || top.Contains("bgm") || top == "se" || top.Contains("voice");
             if (type == typeof(AudioClip) || (type == typeof(Object) && soundFolder)) return new AudioClip(name);
             if (type == typeof(Texture) || type == typeof(Texture2D)) return new Texture2D(1, 1) { name = name };
-            if (type == typeof(Sprite)) return new Sprite { name = name };
             return null;
         }
 
@@ -159,18 +155,9 @@ namespace UnityEngine
         static void Set(string key, string kind, string value) { Data[key] = kind + value; Write(); }
 
         public static void SetString(string key, string value) => Set(key, "s:", value ?? "");
-        public static void SetInt(string key, int value) => Set(key, "i:", value.ToString(CultureInfo.InvariantCulture));
-        public static void SetFloat(string key, float value) => Set(key, "f:", value.ToString("R", CultureInfo.InvariantCulture));
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Get(key, "s:") ?? defaultValue;
-        public static int GetInt(string key, int defaultValue = 0) =>
-            int.TryParse(Get(key, "i:"), NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) =>
-            float.TryParse(Get(key, "f:"), NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : defaultValue;
         public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Data.Remove(key)) Write(); }
-        public static void DeleteAll() { Data.Clear(); Write(); }
-        public static void Save() => Write();
 
         internal static void ResetCache() { data = null; loadedPath = null; }
     }
