@@ -73,11 +73,10 @@ namespace UnityEngine
                     return;
                 case "key":
                     if (parts.Length < 2 || !Enum.TryParse(parts[1], true, out KeyCode key)) { Out.WriteLine("unknown key " + (parts.Length > 1 ? parts[1] : "")); return; }
-                    Input.keysDown.Add(key); Input.keysHeld.Add(key);
+                    Input.keysDown.Add(key);
                     Frame();
-                    Input.keysDown.Clear(); Input.keysHeld.Clear(); Input.keysUp.Add(key);
+                    Input.keysDown.Clear();
                     Frame();
-                    Input.keysUp.Clear();
                     return;
                 case "slide":
                     if (parts.Length < 3 || !Num(parts[2], out s)) { Out.WriteLine("usage: slide NAME VALUE"); return; }
@@ -135,9 +134,7 @@ namespace UnityEngine
             int held = (int)Math.Round(seconds / FrameTime) - 1;
             for (int i = 0; i < held && !HasQuit; i++) Frame();
             Input.mouseHeld = false;
-            Input.mouseUp = true;
             Frame();
-            Input.mouseUp = false;
         }
 
         static void Tap(string[] parts)

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum Space { World, Self }
 
     public class Object
     {
@@ -17,7 +16,6 @@ namespace UnityEngine
         string objName = "";
 
         public virtual string name { get => objName; set => objName = value; }
-        public int GetInstanceID() => instanceId;
         public override string ToString() => name + " (" + GetType().Name + ")";
         public override bool Equals(object o) => ReferenceEquals(this, o) || (o == null && destroyedFlag);
         public override int GetHashCode() => instanceId;
@@ -35,17 +33,9 @@ namespace UnityEngine
         internal Object ShallowCopy() => (Object)MemberwiseClone();
 
         public static Object Instantiate(Object original) => Engine.Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Engine.Clone(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Engine.Clone(original, parent, instantiateInWorldSpace, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, null, false, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Engine.Clone(original, parent, true, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Engine.Clone(original, parent, worldPositionStays, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, null, false, position, rotation);
 
         public static void Destroy(Object obj) => Engine.QueueDestroy(obj, 0f);
-        public static void Destroy(Object obj, float t) => Engine.QueueDestroy(obj, t);
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj)
         {
@@ -73,17 +63,12 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
             trans = new Transform();
             Engine.AttachComponent(this, trans);
             Engine.Register(this);
-        }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
         }
 
         public Transform transform => trans;
@@ -99,7 +84,6 @@ namespace UnityEngine
             activeFlag = value;
             Engine.RefreshTree(this);
         }
-        public bool CompareTag(string t) => tag == t;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type) => Engine.AddComponent(this, type);
@@ -116,11 +100,6 @@ namespace UnityEngine
             foreach (var c in components) if (!c.destroyedFlag && c is T t) list.Add(t);
             return list.ToArray();
         }
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            var all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default;
-        }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
@@ -133,24 +112,10 @@ namespace UnityEngine
             foreach (var c in go.components) if (!c.destroyedFlag && c is T t) list.Add(t);
             foreach (var ch in go.trans.children.ToArray()) Collect(ch.gameObject, includeInactive, list);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = trans; t != null; t = t.parentT)
-            {
-                var c = t.gameObject.GetComponent(typeof(T));
-                if (c != null) return (T)(object)c;
-            }
-            return default;
-        }
 
         public void SendMessage(string methodName) => Engine.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, SendMessageOptions options) => Engine.SendMessage(this, methodName, null, false, options);
-        public void SendMessage(string methodName, object value) => Engine.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value, SendMessageOptions options) => Engine.SendMessage(this, methodName, value, true, options);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var go in GetComponentsInChildren<Transform>()) Engine.SendMessage(go.gameObject, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
-        }
 
         // Finds an active object by name (or by a path "a/b" from a root).
         public static GameObject Find(string name)
@@ -172,12 +137,6 @@ namespace UnityEngine
             foreach (var go in Engine.LiveObjects()) if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (var go in Engine.LiveObjects()) if (go.tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
     }
 
     public abstract class Component : Object
@@ -188,20 +147,10 @@ namespace UnityEngine
         public GameObject gameObject => gameObj;
         public Transform transform => gameObj?.transform;
         public override string name { get => gameObj != null ? gameObj.name : base.name; set { if (gameObj != null) gameObj.name = value; else base.name = value; } }
-        public string tag { get => gameObj.tag; set => gameObj.tag = value; }
-        public bool CompareTag(string t) => gameObj.tag == t;
 
         public T GetComponent<T>() => gameObj.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObj.GetComponent(type);
         public T[] GetComponents<T>() => gameObj.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObj.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObj.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => gameObj.GetComponentInParent<T>();
-
-        public void SendMessage(string methodName) => gameObj.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => gameObj.SendMessage(methodName, value);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => gameObj.SendMessage(methodName, value, options);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObj.BroadcastMessage(methodName, value, options);
     }
 
     public abstract class Behaviour : Component
@@ -217,7 +166,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb) Engine.Refresh(mb);
             }
         }
-        public bool isActiveAndEnabled => enabledFlag && gameObj != null && gameObj.activeInHierarchy;
     }
 
     public abstract class MonoBehaviour : Behaviour
@@ -225,27 +173,15 @@ namespace UnityEngine
         internal bool awokenFlag, startedFlag, onEnabledFlag, startQueuedFlag;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            var r = Engine.CallMethod(this, methodName, value, value != null, out bool found) as IEnumerator;
-            return found && r != null ? StartCoroutine(r) : null;
-        }
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(this, routine, null);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, null, routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(this);
 
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Engine.CancelInvoke(this, null);
-        public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-        public bool IsInvoking() => Engine.IsInvoking(this, null);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
-
-        public bool useGUILayout { get; set; } = true;
-        public static void print(object message) => Debug.Log(message);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -272,9 +208,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls);
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -287,38 +220,17 @@ namespace UnityEngine
             p = Quaternion.Inverse(lr) * (p - lp);
             return new Vector3(Div(p.x, ls.x), Div(p.y, ls.y), Div(p.z, ls.z));
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
-
-        public void Translate(Vector3 v, Space space = Space.Self) => position += space == Space.Self ? rotation * v : v;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 euler, Space space = Space.Self)
-        {
-            var q = Quaternion.Euler(euler);
-            if (space == Space.Self) lr = lr * q; else rotation = q * rotation;
-        }
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
-        public void SetSiblingIndex(int i)
-        {
-            if (parentT == null) return;
-            parentT.children.Remove(this);
-            parentT.children.Insert(Math.Clamp(i, 0, parentT.children.Count), this);
-        }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
         public bool IsChildOf(Transform p)
         {
             for (var t = this; t != null; t = t.parentT) if (t == p) return true;
             return false;
         }
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null, true); }
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         // A direct child by name, or a path "a/b/c" of children.
         public Transform Find(string n)
@@ -334,9 +246,7 @@ namespace UnityEngine
             }
             return cur;
         }
-        public Transform FindChild(string n) => Find(n);
 
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (ReferenceEquals(p, parentT)) return;
