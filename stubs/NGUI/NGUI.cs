@@ -1,6 +1,5 @@
 // Stand-in for NGUI (Tasharen): the widgets, buttons, slider, input and EventDelegate that the game uses.
 // They keep their values and draw nothing; the command loop taps buttons, sets sliders and types into inputs.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,11 +8,9 @@ public class EventDelegate
     public delegate void Callback();
 
     readonly Callback callback;
-    public bool oneShot;
 
     public EventDelegate(Callback call) { callback = call; }
 
-    public bool isValid => callback != null;
     public void Execute() => callback?.Invoke();
 
     // Runs each delegate in turn; the list may change while it runs.
@@ -25,45 +22,20 @@ public class EventDelegate
             var d = list[i];
             if (d == null) continue;
             d.Execute();
-            if (i >= list.Count || list[i] != d) continue;
-            if (d.oneShot) { list.RemoveAt(i); i--; }
         }
     }
-
-    public static EventDelegate Add(List<EventDelegate> list, Callback call)
-    {
-        var d = new EventDelegate(call);
-        list.Add(d);
-        return d;
-    }
-
-    public static void Set(List<EventDelegate> list, Callback call)
-    {
-        list.Clear();
-        list.Add(new EventDelegate(call));
-    }
 }
 
-public abstract class UIRect : MonoBehaviour
-{
-    public virtual float alpha { get; set; } = 1f;
-}
-
-public class UIWidget : UIRect
+public class UIWidget : MonoBehaviour
 {
     Color mColor = Color.white;
     public Color color { get => mColor; set => mColor = value; }
-    public override float alpha { get => mColor.a; set => mColor.a = value; }
-    public int width { get; set; } = 100;
-    public int height { get; set; } = 100;
-    public int depth { get; set; }
-    public void SetDimensions(int w, int h) { width = w; height = h; }
+    public void SetDimensions(int w, int h) { }
 }
 
 public class UILabel : UIWidget
 {
     public string text { get; set; } = "";
-    public int fontSize { get; set; } = 16;
 }
 
 public class UIBasicSprite : UIWidget
@@ -77,12 +49,9 @@ public class UISprite : UIBasicSprite
     public string spriteName { get; set; } = "";
 }
 
-public class UITexture : UIBasicSprite
-{
-    public Texture mainTexture { get; set; }
-}
+public class UITexture : UIBasicSprite { }
 
-public class UIPanel : UIRect
+public class UIPanel : MonoBehaviour
 {
     public int depth { get; set; }
 }

@@ -11,12 +11,9 @@ using System.Web;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
-
-        // If set and it returns bytes, they are the response (no network); if it throws, the message is the error.
-        public static Func<string, byte[], Dictionary<string, string>, byte[]> Intercept;
 
         readonly Task task;
         byte[] body;
@@ -24,23 +21,10 @@ namespace UnityEngine
         volatile bool done;
 
         public string url { get; }
-        public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
-        public WWW(string url) : this(url, (byte[])null, null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
-            if (Intercept != null)
-            {
-                try
-                {
-                    var r = Intercept(url, postData, headers);
-                    if (r != null) { body = r; done = true; return; }
-                }
-                catch (Exception e) { err = e.Message; body = Array.Empty<byte>(); done = true; return; }
-            }
             task = Task.Run(() => Fetch(postData, headers));
         }
 
@@ -63,7 +47,6 @@ namespace UnityEngine
                     }
                 using var resp = await client.SendAsync(req).ConfigureAwait(false);
                 body = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                foreach (var h in resp.Headers.Concat(resp.Content.Headers)) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
                 if (!resp.IsSuccessStatusCode) err = (int)resp.StatusCode + " " + resp.ReasonPhrase;
             }
             catch (Exception e)
@@ -80,8 +63,6 @@ namespace UnityEngine
             try { task?.Wait(); } catch { }
         }
 
-        public bool isDone => done;
-        public float progress => done ? 1f : 0f;
         public string error => done ? err : null;
         public byte[] bytes => done ? body ?? Array.Empty<byte>() : Array.Empty<byte>();
         public string text
@@ -90,8 +71,6 @@ namespace UnityEngine
         }
 
         public static string EscapeURL(string s) => HttpUtility.UrlEncode(s ?? "");
-        public static string UnEscapeURL(string s) => HttpUtility.UrlDecode(s ?? "");
-        public void Dispose() { }
     }
 
     public class WWWForm
@@ -100,7 +79,6 @@ namespace UnityEngine
 
         public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
         public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-        public Dictionary<string, string> headers => new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" };
         public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => WWW.EscapeURL(f.Key) + "=" + WWW.EscapeURL(f.Value))));
     }
 
@@ -108,10 +86,7 @@ namespace UnityEngine
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) => default;
-        public void CallStatic(string methodName, params object[] args) { }
         public T CallStatic<T>(string methodName, params object[] args) => default;
-        public T Get<T>(string fieldName) => default;
         public T GetStatic<T>(string fieldName) => default;
         public void Dispose() { }
     }
