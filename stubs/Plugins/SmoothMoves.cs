@@ -3,8 +3,8 @@
 // with RegisterUserTriggerDelegate in time order as the clip's time passes. Bones are the child
 // transforms of the BoneAnimation by name (a bone asked for that is not there is added as a blank
 // child, a placeholder for the missing rig); bone colours, the mesh colour and texture swaps are
-// kept (nothing is drawn, and the bones do not move). A copy made by Instantiate starts with no clip
-// playing, no delegates and no colours set (as Unity copies only serialized fields).
+// ignored (nothing is drawn, and the bones do not move). A copy made by Instantiate starts with no clip
+// playing and no delegates (as Unity copies only serialized fields).
 //
 // Clip data: BoneAnimation.clipFile names a plain text file under src/Resources (a Resources path
 // without extension, e.g. "Animation/CHARA_BRAVER"), read with Resources.Load as a TextAsset on the
@@ -15,9 +15,9 @@
 //     walk 0.8 loop
 // A clip line is: name, length in seconds, loop|once, then its triggers as tag@seconds (spaces split
 // them, so a tag has no spaces; a tag is split from its time at the last @). Triggers with the same
-// time keep their order in the line. Clips can also be given in code: AddClip(new BoneAnimationClip(
-// "slash", 1.2f, false).AddTrigger("damage", 0.4f)) (they are copied with the component). A clip name that
-// is not known plays for 0.5 s, once, with no triggers. Playing a clip replaces the one playing.
+// time keep their order in the line. Clips can also be given in code, in BoneAnimation.clips (they are
+// copied with the component). A clip name that is not known plays for 0.5 s, once, with no triggers.
+// Playing a clip replaces the one playing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -31,18 +31,14 @@ namespace SmoothMoves
     public class UserTriggerEvent
     {
         public string tag;
-        public string animationName;
         /// <summary>Seconds from the clip's start.</summary>
         public float time;
-        /// <summary>time / clip length.</summary>
-        public float normalizedTime;
     }
 
     /// <summary>One bone of the animation's skeleton.</summary>
     public class AnimationBone
     {
         public string boneName;
-        public AnimationBone() { }
         public AnimationBone(string boneName) { this.boneName = boneName; }
     }
 
@@ -63,7 +59,7 @@ namespace SmoothMoves
 
         public BoneAnimationClip AddTrigger(string tag, float time)
         {
-            var e = new UserTriggerEvent { tag = tag, animationName = name, time = time, normalizedTime = length > 0 ? time / length : 0 };
+            var e = new UserTriggerEvent { tag = tag, time = time };
             int i = triggers.Count;
             while (i > 0 && triggers[i - 1].time > time) i--;   // kept in time order
             triggers.Insert(i, e);
@@ -81,7 +77,7 @@ namespace SmoothMoves
         public AnimationBone[] mBoneSource = new AnimationBone[0];
         /// <summary>Set by the game after colour changes; kept only.</summary>
         public bool updateColors;
-        /// <summary>Clips given in code (AddClip); they come before the clip file's clips of the same name.</summary>
+        /// <summary>Clips given in code; they come before the clip file's clips of the same name.</summary>
         public List<BoneAnimationClip> clips = new List<BoneAnimationClip>();
 
         static readonly Dictionary<string, ClipFile> fileCache = new Dictionary<string, ClipFile>();   // by file text
@@ -92,9 +88,6 @@ namespace SmoothMoves
             public BoneAnimation owner;
             public ClipFile file;
             public readonly List<UserTriggerDelegate> triggerDelegates = new List<UserTriggerDelegate>();
-            public readonly Dictionary<string, Color> boneColors = new Dictionary<string, Color>();
-            public readonly Dictionary<string, string[]> textureSwaps = new Dictionary<string, string[]>();
-            public Color meshColor = new Color(1, 1, 1, 1);
             public BoneAnimationClip current;
             public float clipTime;
             public int nextTrigger;
@@ -105,20 +98,7 @@ namespace SmoothMoves
         State state;
         State S { get { if (state == null || state.owner != this) state = new State { owner = this }; return state; } }
 
-        /// <summary>The clip playing or last played (null before the first Play).</summary>
-        public string CurrentClipName { get { return S.current != null ? S.current.name : null; } }
-        public float CurrentClipTime { get { return S.clipTime; } }
-        public bool IsPlaying(string name) { return S.playing && S.current != null && S.current.name == name; }
-        public Color MeshColor { get { return S.meshColor; } }
-
         public void RegisterUserTriggerDelegate(UserTriggerDelegate triggerDelegate) { S.triggerDelegates.Add(triggerDelegate); }
-
-        /// <summary>Adds (or replaces) a clip, beside those of the clip file.</summary>
-        public void AddClip(BoneAnimationClip clip)
-        {
-            clips.RemoveAll(c => c.name == clip.name);
-            clips.Add(clip);
-        }
 
         /// <summary>Plays the named clip from its start, replacing the clip playing.</summary>
         public void Play(string animationName)
@@ -134,8 +114,6 @@ namespace SmoothMoves
             s.playCount++;
         }
 
-        public void Stop() { S.playing = false; }
-
         /// <summary>The transform named boneName anywhere below this one (added blank when missing).</summary>
         public Transform GetBoneTransform(string boneName)
         {
@@ -143,29 +121,11 @@ namespace SmoothMoves
             return FindBelow(transform, boneName) ?? AddBone(boneName);
         }
 
-        public void SetBoneColor(string boneName, Color color, float blendingWeight) { S.boneColors[boneName] = color; }
+        public void SetBoneColor(string boneName, Color color, float blendingWeight) { }
 
-        /// <summary>The colour last set on the bone (white when none was set).</summary>
-        public Color GetBoneColor(string boneName)
-        {
-            Color c;
-            return S.boneColors.TryGetValue(boneName, out c) ? c : new Color(1, 1, 1, 1);
-        }
+        public void SetMeshColor(Color color) { }
 
-        public void SetMeshColor(Color color) { S.meshColor = color; }
-
-        public void SwapBoneTexture(string boneName, string searchAtlasName, string searchTextureName, string replaceAtlasName, string replaceTextureName)
-        {
-            S.textureSwaps[boneName] = new[] { searchAtlasName, searchTextureName, replaceAtlasName, replaceTextureName };
-        }
-
-        /// <summary>The last swap asked for the bone: search atlas, search texture, replace atlas,
-        /// replace texture; null when none.</summary>
-        public string[] GetBoneTextureSwap(string boneName)
-        {
-            string[] s;
-            return S.textureSwaps.TryGetValue(boneName, out s) ? s : null;
-        }
+        public void SwapBoneTexture(string boneName, string searchAtlasName, string searchTextureName, string replaceAtlasName, string replaceTextureName) { }
 
         void Start() { Load(); }
 

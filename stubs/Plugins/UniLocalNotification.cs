@@ -9,21 +9,18 @@ public static class UniLocalNotification
     public class Reminder
     {
         public int delaySeconds;
-        public string message;
-        public string title;
     }
 
     static readonly List<Reminder> scheduled = new List<Reminder>();
 
     /// <summary>The reminders scheduled and not cancelled, in the order they were registered.</summary>
     public static IReadOnlyList<Reminder> Scheduled { get { return scheduled; } }
-    public static bool Initialized { get; private set; }
 
-    public static void Initialize() { Initialized = true; }
+    public static void Initialize() { }
 
     public static void Register(int delayTime, string message, string title)
     {
-        scheduled.Add(new Reminder { delaySeconds = delayTime, message = message, title = title });
+        scheduled.Add(new Reminder { delaySeconds = delayTime });
         Debug.Log("[Notification] in " + delayTime + "s: " + title + ": " + message);
     }
 

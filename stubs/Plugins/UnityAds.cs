@@ -22,18 +22,13 @@ namespace UnityEngine.Advertisements
         public static bool isSupported { get { return true; } }
         public static bool isInitialized { get; private set; }
         public static bool isShowing { get; private set; }
-        public static string gameId { get; private set; }
 
         public static void Initialize(string gameId)
         {
-            Advertisement.gameId = gameId;
             isInitialized = true;
         }
 
         public static bool IsReady() { return isInitialized && !isShowing; }
-        public static bool IsReady(string placementId) { return IsReady(); }
-
-        public static void Show() { Show(null, null); }
 
         public static void Show(string placementId, ShowOptions showOptions)
         {

@@ -9,17 +9,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
+    public enum ProductType { Consumable }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid,
-        UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown,
+        PaymentDeclined
     }
 
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum InitializationFailureReason { NoProductsAvailable }
 
     public interface IPurchasingModule { }
 
@@ -59,13 +58,11 @@ namespace UnityEngine.Purchasing
     {
         public string id { get; private set; }
         public string storeSpecificId { get; private set; }
-        public ProductType type { get; private set; }
 
-        public ProductDefinition(string id, string storeSpecificId, ProductType type)
+        public ProductDefinition(string id, string storeSpecificId)
         {
             this.id = id;
             this.storeSpecificId = storeSpecificId;
-            this.type = type;
         }
     }
 
@@ -80,7 +77,6 @@ namespace UnityEngine.Purchasing
     {
         readonly List<Product> products = new List<Product>();
         public ProductCollection(IEnumerable<Product> products) { this.products.AddRange(products); }
-        public Product[] all { get { return products.ToArray(); } }
         public Product WithID(string id) { return products.Find(p => p.definition.id == id); }
     }
 
@@ -95,7 +91,7 @@ namespace UnityEngine.Purchasing
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
             definitions.RemoveAll(d => d.id == id);
-            definitions.Add(new ProductDefinition(id, id, type));
+            definitions.Add(new ProductDefinition(id, id));
             return this;
         }
     }

@@ -20,7 +20,7 @@ public class iTween : MonoBehaviour
 {
     public enum EaseType
     {
-        linear, easeInQuad, easeOutQuad, easeInOutQuad, easeOutExpo,
+        linear, easeOutExpo,
         easeOutBack, easeInOutBack, easeOutBounce, easeOutElastic,
     }
 
@@ -346,9 +346,6 @@ public class iTween : MonoBehaviour
         const float back = 1.70158f;
         switch (type)
         {
-            case EaseType.easeInQuad: return t * t;
-            case EaseType.easeOutQuad: return t * (2 - t);
-            case EaseType.easeInOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
             case EaseType.easeOutExpo: return 1 - (float)Math.Pow(2, -10 * t);
             case EaseType.easeOutBack: { float u = t - 1; return u * u * ((back + 1) * u + back) + 1; }
             case EaseType.easeInOutBack:

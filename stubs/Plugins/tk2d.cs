@@ -37,7 +37,7 @@ public class tk2dClippedSprite : tk2dBaseSprite
 /// <summary>A named run of sprite frames shown at fps frames per second.</summary>
 public class tk2dSpriteAnimationClip
 {
-    public enum WrapMode { Loop, LoopSection, Once, PingPong, RandomFrame, RandomLoop, Single }
+    public enum WrapMode { Loop, Once }
 
     public string name;
     public float fps = 30;
@@ -60,7 +60,7 @@ public class tk2dSpriteAnimationClip
 
     public bool Loops
     {
-        get { return wrapMode == WrapMode.Loop || wrapMode == WrapMode.LoopSection || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.RandomLoop; }
+        get { return wrapMode == WrapMode.Loop; }
     }
 }
 
@@ -74,8 +74,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
     public List<tk2dSpriteAnimationClip> clips = new List<tk2dSpriteAnimationClip>();
     /// <summary>The clip Play() plays; when empty, the first clip of the list.</summary>
     public string defaultClipName;
-    /// <summary>When set, the default clip starts on Start.</summary>
-    public bool playAutomatically;
 
     /// <summary>Raised when a clip that does not loop has played to its end.</summary>
     public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
@@ -93,12 +91,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
             return s != null ? s : gameObject.AddComponent<tk2dSprite>();
         }
     }
-
-    public tk2dSpriteAnimationClip CurrentClip { get { return current; } }
-    public bool Playing { get { return playing; } }
-    public float ClipTimeSeconds { get { return clipTime; } }
-
-    public bool IsPlaying(string name) { return playing && current != null && current.name == name; }
 
     public tk2dSpriteAnimationClip GetClipByName(string name)
     {
@@ -130,13 +122,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
         ShowFrame();
     }
 
-    public void Stop() { playing = false; }
-
-    void Start()
-    {
-        if (playAutomatically && !playing) Play();
-    }
-
     void Update()
     {
         if (!playing || current == null) return;
@@ -163,13 +148,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
         if (current.frames == null || current.frames.Length == 0 || current.fps <= 0) return;
         int n = current.frames.Length;
         int frame = (int)(clipTime * current.fps);
-        if (current.wrapMode == tk2dSpriteAnimationClip.WrapMode.PingPong && n > 1)
-        {
-            int period = 2 * n - 2;   // there and back, the end frames shown once
-            frame %= period;
-            if (frame >= n) frame = period - frame;
-        }
-        else if (current.Loops) frame %= n;
+        if (current.Loops) frame %= n;
         frame = Math.Min(Math.Max(frame, 0), n - 1);
         Sprite.SetSprite(current.frames[frame]);
     }
