@@ -49,6 +49,7 @@ namespace UnityEngine
             foreach (var o in Engine.FindObjects(type)) return o;
             return null;
         }
+        public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindObjects(typeof(T)).ConvertAll(o => (T)o).ToArray();
     }
 
     public sealed class GameObject : Object
