@@ -22,12 +22,8 @@ namespace UnityEngine
         internal static void Reset() { timeD = unscaledD = 0; frame = 0; scale = 1f; fixedDeltaTime = 0.02f; }
     }
 
-    public enum KeyCode
-    {
-        None, Escape,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
-    }
+    // The one key the game reads: Android's back key arrives as Escape.
+    public enum KeyCode { Escape }
 
     public enum TouchPhase { Began }
 
