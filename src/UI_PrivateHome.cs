@@ -261,6 +261,7 @@ public class UI_PrivateHome : UIBase {
             if (SaveLoad.GetTutorialHelp() == 0)
             {
                 SaveLoad.SetTutorialFirstHelp(1);
+                SaveLoad.SaveAll();
                 UI_HOME.main.HelpCommentManagerBaseHome.UpdateTutorial();
 
                 DialogBase dialog = DialogManager.GetInstance().createDialog(null, "接下来是强化", "那个老头子藏了不少好货嘛!\n[ff0000]约10小时[-]后再去搜索吧！\n接下来使用金钱进行技能强化吧！\n进入[ff0000]「编队/强化」[-]界面吧！", DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.S);

@@ -78,6 +78,8 @@ public class GachaShopTests
 		Relaunch();
 		Assert.Equal(0, SaveLoad.GachaData.GetFreeGachaNum());
 		Assert.Equal(after, Items());
+		// The first search's tutorial step (the camp opens next) is kept too.
+		Assert.Equal(1, SaveLoad.GetTutorialHelp());
 
 		// An hour later one search is back; after a day, ten at most.
 		Timer(SaveLoad.SAVE_LONG_KIND.KIND_LONG_GACHA_TIMER) -= Hour;
