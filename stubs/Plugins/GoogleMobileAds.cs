@@ -1,5 +1,5 @@
-// Stand-in for the Google Mobile Ads plugin (GoogleMobileAds.Api), a banner service with no ads:
-// loading and hiding a BannerView show nothing.
+// Stand-in for the Google Mobile Ads plugin (GoogleMobileAds.Api), a banner service with no ads: a
+// BannerView keeps whether it is shown and prints when that changes.
 namespace GoogleMobileAds.Api
 {
     public enum AdPosition { Bottom }
@@ -19,9 +19,17 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
+        bool shown;
+
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 
-        public void LoadAd(AdRequest request) { }
-        public void Hide() { }
+        public void LoadAd(AdRequest request) { Shown(true); }
+        public void Hide() { Shown(false); }
+
+        void Shown(bool value)
+        {
+            if (shown != value) UnityEngine.Engine.Out.WriteLine(value ? "[Banner] shown" : "[Banner] hidden");
+            shown = value;
+        }
     }
 }
