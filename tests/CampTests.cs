@@ -45,7 +45,7 @@ public class CampTests
 		Camp(() => { });
 		TestGame.Run("tap PartyButton", "wait 1", "tap partySelectButtonsManager/0", "tap partySelectButtonsManager/1", "tap partySelectButtonsManager/2");
 		// A tapped slot sends its hero back; OK shows only with three again.
-		TestGame.Run("tap OriginalPartyIcon(Clone)/0", "wait 1");
+		TestGame.Run("tap Member/0", "wait 1");
 		Assert.DoesNotContain("button okButton", Show());
 		TestGame.Run("tap partySelectButtonsManager/6", "tap okButton", "wait 2");
 
