@@ -2,9 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The gacha and shop screens' own wiring: the run buttons' sprites (greyed when a run is not
-/// possible), the treasure animator with its Treasure1..8 clips, and the shop's four crystal
-/// pack buttons with their first-buy double marks.
+/// The gacha and shop screens' own wiring: the treasure animator with its Treasure1..8 clips, and
+/// the shop's four crystal pack buttons with their first-buy double marks.
 /// </summary>
 public static class GachaScreens
 {
@@ -12,9 +11,6 @@ public static class GachaScreens
 	{
 		foreach (UIEnum.UI_TYPE type in new[] { UIEnum.UI_TYPE.UI_PRIVATE_HOME, UIEnum.UI_TYPE.UI_CASTLE_GACHA }) {
 			UI_PrivateHome gacha = (UI_PrivateHome)uis[(int)type];
-			UIButton run = SceneParts.Add<UIButton>("RunButton", gacha.transform);
-			run.gameObject.AddComponent<UISprite>();
-			SceneParts.Set(gacha, "RunButton", run);
 			tk2dSpriteAnimator treasure = SceneParts.Add<tk2dSpriteAnimator>("originalTreasure", gacha.transform);
 			SceneParts.Set(gacha, "originalTreasure", treasure);
 			BattlePrefabs.AddTreasureClips(treasure);

@@ -3,8 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The ranking, settings and help screens as their prefabs held them: the ranking rows (the player's own
-/// with its name button, the list template without) with three hero icons each, the reward
-/// button's sprite, the settings switches, each with a check mark that `show` prints while on, and
+/// with its name button, the list template without) with three hero icons each, the settings switches, each with a check mark that `show` prints while on, and
 /// the help list's heading and topic templates.
 /// </summary>
 public static class RankSettingScreens
@@ -12,7 +11,6 @@ public static class RankSettingScreens
 	public static void Build(UIBase[] uis)
 	{
 		UI_RANK rank = (UI_RANK)uis[(int)UIEnum.UI_TYPE.UI_RANK];
-		SceneParts.Set(rank, "RankingPresentButton", SceneParts.Add<UISprite>("RankingPresentButton", rank.transform).gameObject.AddComponent<UIButton>());
 		SceneParts.Set(rank, "UIRankMyDataObject", Ranker("UIRankMyDataObject", rank.transform));
 		UIRankMyData ranker = Ranker("Ranker", rank.transform);
 		// The list rows have no name button: the field holds a removed one, which reads as none.

@@ -23,6 +23,14 @@ public static class SceneParts
 		return Obj(name, parent, active).AddComponent<T>();
 	}
 
+	// An NGUI button carries its background sprite.
+	public static UIButton Button(string name, Transform parent)
+	{
+		UIButton button = Add<UIButton>(name, parent);
+		button.gameObject.AddComponent<UISprite>();
+		return button;
+	}
+
 	public static GameObject Prefab(string name)
 	{
 		return Engine.CreatePrefab(name);
@@ -41,9 +49,9 @@ public static class SceneParts
 	{
 		ViewLabels view = Add<ViewLabels>(name, parent);
 		view.labels = Children<UILabel>(view, labels);
-		view.buttons = Children<UIButton>(view, buttons);
-		foreach (UIButton button in view.buttons) {
-			button.gameObject.AddComponent<UISprite>();
+		view.buttons = new UIButton[buttons == null ? 0 : buttons.Length];
+		for (int i = 0; i < view.buttons.Length; i++) {
+			view.buttons[i] = Button(buttons[i], view.transform);
 		}
 		view.sprites = Children<UISprite>(view, sprites);
 		view.Textures = Children<UITexture>(view, textures > 0 ? new string[textures] : null);
@@ -75,11 +83,8 @@ public static class SceneParts
 				if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || !ReferenceEquals(f.GetValue(owner), null)) {
 					continue;
 				}
-				// An NGUI button carries its background sprite.
 				if (f.FieldType == typeof(UIButton)) {
-					UIButton button = Add<UIButton>(f.Name, owner.transform);
-					button.gameObject.AddComponent<UISprite>();
-					f.SetValue(owner, button);
+					f.SetValue(owner, Button(f.Name, owner.transform));
 				}
 				if (!typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) || f.FieldType.Assembly != typeof(SceneParts).Assembly) {
 					continue;

@@ -67,11 +67,11 @@ public static class UIScreens
 		// The list shows one of two button groups: the normal one, or the training one with its shuffle.
 		GameObject normalButtons = SceneParts.Obj("NormalButtons", stageSel.transform);
 		SceneParts.Set(stageSel, "NormalButtons", normalButtons);
-		SceneParts.Set(stageSel, "CloseButton", Button("CloseButton", normalButtons.transform));
+		SceneParts.Set(stageSel, "CloseButton", SceneParts.Button("CloseButton", normalButtons.transform));
 		GameObject randomButtons = SceneParts.Obj("RandomButtons", stageSel.transform);
 		SceneParts.Set(stageSel, "RandomButtons", randomButtons);
-		SceneParts.Set(stageSel, "CloseButton_Random", Button("CloseButton_Random", randomButtons.transform));
-		SceneParts.Set(stageSel, "RandomButton_Random", Button("RandomButton_Random", randomButtons.transform));
+		SceneParts.Set(stageSel, "CloseButton_Random", SceneParts.Button("CloseButton_Random", randomButtons.transform));
+		SceneParts.Set(stageSel, "RandomButton_Random", SceneParts.Button("RandomButton_Random", randomButtons.transform));
 		SceneParts.Set(stageSel, "RandomTimerLabel", SceneParts.Add<UILabel>("RandomTimerLabel", randomButtons.transform));
 		CustomChara chara = (CustomChara)uis[(int)UIEnum.UI_TYPE.UI_CHARA];
 		SceneParts.Set(chara, "skillButtonOriginal", SceneParts.View("skillButtonOriginal", chara.transform, SceneParts.Names("label", 10), new[] { "LevelUpButton", "DetailButton" }, SceneParts.Names("sprite", 3), SceneParts.Names("obj", 1)));
@@ -109,20 +109,13 @@ public static class UIScreens
 		SceneParts.Set(dialogs, "originalNameDigalog", nameDialog);
 	}
 
-	private static UIButton Button(string name, Transform parent)
-	{
-		UIButton button = SceneParts.Add<UIButton>(name, parent);
-		button.gameObject.AddComponent<UISprite>();
-		return button;
-	}
-
 	// A screen's help buttons; the screen names each after its index.
 	private static List<UIButton> HelpButtons(UIBase screen, int count)
 	{
 		List<UIButton> buttons = new List<UIButton>();
 		GameObject help = SceneParts.Obj("Help", screen.transform);
 		for (int i = 0; i < count; i++) {
-			buttons.Add(Button("Help" + i, help.transform));
+			buttons.Add(SceneParts.Button("Help" + i, help.transform));
 		}
 		return buttons;
 	}
