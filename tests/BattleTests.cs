@@ -15,17 +15,7 @@ public class BattleTests
 	// The town with the first party (the brawler, the samurai and the princess) at a tutorial step.
 	private static void Town(int tutorial, Action setup = null)
 	{
-		TestGame.NewSave();
-		SaveLoad.InitializeAuto();
-		SaveLoad.SetStoryProgress(SaveStoryTool.STORY_PROGRESS.SLIME_KING_END_CHECK);
-		for (int i = 0; i < 3; i++) {
-			SaveLoad.set_party_List(i, 3 + i);
-		}
-		SaveLoad.SetTutorialFirstHelp(tutorial);
-		if (setup != null) {
-			setup();
-		}
-		SaveLoad.SaveAll();
+		TestGame.TownSave(tutorial, 3, setup);
 		TestGame.Launch("touch 480 320", "wait 3", "touch 480 320", "wait 3");
 	}
 

@@ -11,15 +11,7 @@ public class CampTests
 	// what the test adds, launched and walked to the camp.
 	private static void Camp(Action save)
 	{
-		TestGame.NewSave();
-		SaveLoad.InitializeAuto();
-		SaveLoad.SetStoryProgress(SaveStoryTool.STORY_PROGRESS.SLIME_KING_END_CHECK);
-		SaveLoad.SetTutorialFirstHelp(1);
-		for (int i = 0; i < 3; i++) {
-			SaveLoad.set_party_List(i, 3 + i);
-		}
-		save();
-		SaveLoad.SaveAll();
+		TestGame.TownSave(1, 3, save);
 		TestGame.Launch(ToTheCamp);
 		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_YADO));
 	}
@@ -154,7 +146,7 @@ public class CampTests
 	public void AfterTheStorysFirstPickAPartyChangeAtTheCampLeavesTheStory()
 	{
 		TestGame.NewSave();
-		TestGame.Launch("touch 480 320", "wait 50", "touch 480 320", "wait 3", "tap SkipButton", "wait 2", "tap 3", "tap 4", "tap 5", "tap okButton", "wait 1", "tap YesButton", "wait 2", "tap SkipButton", "wait 2", "tap OkButton", "wait 2");
+		TestGame.Launch(TestGame.FirstLaunch);
 		Assert.Equal((int)SaveStoryTool.STORY_PROGRESS.SLIME_KING_END_CHECK, SaveLoad.GetStoryProgress());
 
 		// The camp opens at tutorial step 1, after the first search.

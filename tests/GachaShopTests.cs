@@ -9,19 +9,12 @@ public class GachaShopTests
 {
 	private const long Hour = 36000000000L;
 
-	// A first launch through the opening, the story's first page and the first party pick, to the
-	// home screen at tutorial step 0 (only the gacha button enabled).
-	private static readonly string[] FirstLaunch = {
-		"touch 480 320", "wait 50", "touch 480 320", "wait 3", "tap SkipButton", "wait 2", "tap 3", "tap 4", "tap 5",
-		"tap okButton", "wait 1", "tap YesButton", "wait 2", "tap SkipButton", "wait 2", "tap OkButton", "wait 2",
-	};
-
 	// The same save with the tutorial done (every bottom button enabled) and the crystals given,
 	// launched again to the home screen.
 	private static void Home(long crystals)
 	{
 		TestGame.NewSave();
-		TestGame.Launch(FirstLaunch);
+		TestGame.Launch(TestGame.FirstLaunch);
 		SaveLoad.MaterialData.AddCristal(crystals - SaveLoad.MaterialData.GetCristal());
 		SaveLoad.SetTutorialFirstHelp(9);
 		SaveLoad.SaveAll();
@@ -51,7 +44,7 @@ public class GachaShopTests
 	public void HouseSearchSpendsTheFreeSearchesAndGainsOneAnHourUpToTen()
 	{
 		TestGame.NewSave();
-		TestGame.Launch(FirstLaunch);
+		TestGame.Launch(TestGame.FirstLaunch);
 		string before = Items();
 		TestGame.Run("tap 2/UnderButton", "wait 5", "tap PrivateHomeButton", "wait 1");
 		Assert.Equal(10, SaveLoad.GachaData.GetFreeGachaNum());
@@ -166,7 +159,7 @@ public class GachaShopTests
 	public void VideoBubblePaysTenCrystalsOnceAnHour()
 	{
 		TestGame.NewSave();
-		TestGame.Launch(FirstLaunch);
+		TestGame.Launch(TestGame.FirstLaunch);
 		GameObject bubble = Engine.Get<GameObject>(UnityEngine.Object.FindObjectOfType<AdsToGiveItemManager>(), "HukidashiObject");
 		Assert.True(bubble.activeSelf);
 

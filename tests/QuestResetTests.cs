@@ -7,19 +7,13 @@ public class QuestResetTests
 {
 	private static void QuestBoard(long crystals, params int[] stageLevels)
 	{
-		TestGame.NewSave();
-		SaveLoad.InitializeAuto();
-		SaveLoad.SetStoryProgress(SaveStoryTool.STORY_PROGRESS.SLIME_KING_END_CHECK);
-		SaveLoad.SetTutorialFirstHelp(11);
-		for (int i = 0; i < 3; i++) {
-			SaveLoad.set_party_List(i, i);
-		}
-		SaveLoad.MaterialData.AddCristal(crystals);
-		for (int i = 0; i < stageLevels.Length; i++) {
-			SaveLoad.MySystemData.save_stage_level[i + 1] = stageLevels[i];
-			SaveLoad.MySystemData.save_stage_levelMemory[i + 1] = stageLevels[i];
-		}
-		SaveLoad.SaveAll();
+		TestGame.TownSave(11, 0, () => {
+			SaveLoad.MaterialData.AddCristal(crystals);
+			for (int i = 0; i < stageLevels.Length; i++) {
+				SaveLoad.MySystemData.save_stage_level[i + 1] = stageLevels[i];
+				SaveLoad.MySystemData.save_stage_levelMemory[i + 1] = stageLevels[i];
+			}
+		});
 		TestGame.Launch("touch 480 320", "wait 3", "touch 480 320", "wait 3", "tap 0/UnderButton", "wait 6");
 	}
 

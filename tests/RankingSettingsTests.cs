@@ -26,15 +26,7 @@ public class RankingSettingsTests : IDisposable
 	// A player in the town after the first win (the ranking tutorial step) with the party 3, 4, 5.
 	private static string Player(string name, int tutorial = (int)SaveLoad.TUTORIAL_KIND.RANK_PRESENT)
 	{
-		string save = TestGame.NewSave();
-		SaveLoad.InitializeAuto();
-		SaveLoad.SetStoryProgress(SaveStoryTool.STORY_PROGRESS.SLIME_KING_END_CHECK);
-		SaveLoad.SetTutorialFirstHelp(tutorial);
-		SaveLoad.SetUserName(name);
-		for (int i = 0; i < 3; i++) {
-			SaveLoad.set_party_List(i, 3 + i);
-		}
-		SaveLoad.SaveAll();
+		string save = TestGame.TownSave(tutorial, 3, () => SaveLoad.SetUserName(name));
 		Town(save);
 		return save;
 	}

@@ -22,6 +22,31 @@ public static class TestGame
 		return PlayerPrefs.FilePath;
 	}
 
+	// A first launch from a new save: the opening, the story's first page and the first party pick
+	// (heroes 3, 4 and 5), to the home screen at tutorial step 0.
+	public static readonly string[] FirstLaunch = {
+		"touch 480 320", "wait 50", "touch 480 320", "wait 3", "tap SkipButton", "wait 2", "tap 3", "tap 4", "tap 5",
+		"tap okButton", "wait 1", "tap YesButton", "wait 2", "tap SkipButton", "wait 2", "tap OkButton", "wait 2",
+	};
+
+	// A new save past the story's first steps, at a tutorial step, with the three heroes from
+	// firstHero on as the party, and what the test adds.
+	public static string TownSave(int tutorialStep, int firstHero, Action save = null)
+	{
+		string path = NewSave();
+		SaveLoad.InitializeAuto();
+		SaveLoad.SetStoryProgress(SaveStoryTool.STORY_PROGRESS.SLIME_KING_END_CHECK);
+		SaveLoad.SetTutorialFirstHelp(tutorialStep);
+		for (int i = 0; i < 3; i++) {
+			SaveLoad.set_party_List(i, firstHero + i);
+		}
+		if (save != null) {
+			save();
+		}
+		SaveLoad.SaveAll();
+		return path;
+	}
+
 	// The start command: the title scene, then the commands a player would pipe in.
 	public static void Launch(params string[] commands)
 	{

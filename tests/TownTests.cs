@@ -3,23 +3,10 @@ using Xunit;
 
 public class TownTests
 {
-	// A save past the first story steps and the tutorial, with a party of three.
-	private static void PastTutorial(int tutorialStep)
-	{
-		TestGame.NewSave();
-		SaveLoad.InitializeAuto();
-		SaveLoad.SetStoryProgress(SaveStoryTool.STORY_PROGRESS.SLIME_KING_END_CHECK);
-		SaveLoad.SetTutorialFirstHelp(tutorialStep);
-		for (int i = 0; i < 3; i++) {
-			SaveLoad.set_party_List(i, i);
-		}
-		SaveLoad.SaveAll();
-	}
-
 	[Fact]
 	public void ABottomButtonWalksThePartyIntoItsBuilding()
 	{
-		PastTutorial(11);
+		TestGame.TownSave(11, 0);
 		TestGame.Launch("touch 480 320", "wait 3", "touch 480 320", "wait 3", "tap 1/UnderButton", "wait 1");
 		Assert.False(TestGame.IsOpen(UIEnum.UI_TYPE.UI_YADO));
 
@@ -35,7 +22,7 @@ public class TownTests
 	[Fact]
 	public void TheTutorialOpensTheBottomButtonsOneByOne()
 	{
-		PastTutorial(0);
+		TestGame.TownSave(0, 0);
 		TestGame.Launch("touch 480 320", "wait 3", "touch 480 320", "wait 3", "tap 0/UnderButton", "wait 6");
 		Assert.False(TestGame.IsOpen(UIEnum.UI_TYPE.UI_TOP_STAGE_SEL));
 
