@@ -481,7 +481,7 @@ public class CharaBase : MonoBehaviour
 			System.Collections.Generic.List<int> AbleSkillIndexList = new System.Collections.Generic.List<int> ();
 			float totalFixing = 0.0f;
 			// Only indices 0 to 5 are considered; a skill is skipped if it is unlearned (level 0),
-			// has zero weight, targets a boss while the current enemy's condition is NON, or is
+			// has zero weight, targets a boss while the current enemy's condition is NORMAL, or is
 			// refused by SkillUseOk.
 			for (int i = 0; i < 6; i++) {
 				if (getSkillLevel (i) == 0) {

@@ -2,6 +2,6 @@ public class Const
 {
 	public enum GAME_LAYER
 	{
-		UI = 5,
+		UI = GameConst.UI_CHARACTER_LAYER,
 	}
 }

@@ -41,21 +41,15 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void ANormalQuestIsChosenFoughtAndWon()
+	public void ANormalQuestIsWonAndEveryResultScreenLeadsToTheTownAndTheRewardsOutliveARestart()
 	{
 		WinFirstQuest();
-
 		Assert.Equal(GameManager.GAME_SCENE.VICTORY_SCENE, Scene());
 		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_ITEM_RESULT));
 		Assert.Equal(7, SaveLoad.GetTutorialHelp());
 		Assert.True(SaveLoad.MaterialData.getGold() > 0);
 		Assert.Equal(2, GameManager.getInstance().stageDataSaveLoad.GetStageLevel(1));
-	}
 
-	[Fact]
-	public void EveryResultScreenLeadsToTheTownAndTheRewardsOutliveARestart()
-	{
-		WinFirstQuest();
 		TestGame.Run("tap closeButton", "wait 1");
 		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_EXP_RESULT));
 		TestGame.Run("wait 8", "tap closeButton", "wait 1", "tap OkButton", "wait 1", "tap OkButton", "wait 1", "tap OkButton", "wait 3");

@@ -63,21 +63,15 @@ public class UIScrollView : MonoBehaviour
 
 public class UIButton : MonoBehaviour
 {
-    public static UIButton current;
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
-    bool clickable = true;
-    // False blocks taps (NGUI turns the collider off); `enabled` is separate.
-    public bool isEnabled { get => enabled && clickable; set => clickable = value; }
+    public bool isEnabled => enabled;
 
     // What a tap does: run the onClick list.
     public void Click()
     {
         if (!isEnabled) return;
-        var prev = current;
-        current = this;
-        try { EventDelegate.Execute(onClick); }
-        finally { current = prev; }
+        EventDelegate.Execute(onClick);
     }
 }
 
@@ -110,10 +104,7 @@ public class UISlider : UIProgressBar { }
 
 public class UIInput : MonoBehaviour
 {
-    public static UIInput current;
     public UILabel label;
-    public List<EventDelegate> onChange = new List<EventDelegate>();
-    public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
     string mValue = "";
     string mDefault = "";
@@ -128,7 +119,6 @@ public class UIInput : MonoBehaviour
             if (value == mValue) return;
             mValue = value;
             UpdateLabel();
-            Run(onChange);
         }
     }
     public string defaultText { get => mDefault; set { mDefault = value ?? ""; UpdateLabel(); } }
@@ -138,18 +128,6 @@ public class UIInput : MonoBehaviour
         if (label != null) label.text = mValue.Length > 0 ? mValue : mDefault;
     }
 
-    // What the `input` command does: type the text, then submit it.
-    public void Submit(string text)
-    {
-        value = text;
-        Run(onSubmit);
-    }
-
-    void Run(List<EventDelegate> list)
-    {
-        var prev = current;
-        current = this;
-        try { EventDelegate.Execute(list); }
-        finally { current = prev; }
-    }
+    // What the `input` command does: type the text.
+    public void Submit(string text) => value = text;
 }

@@ -15,8 +15,7 @@
 //     walk 0.8 loop
 // A clip line is: name, length in seconds, loop|once, then its triggers as tag@seconds (spaces split
 // them, so a tag has no spaces; a tag is split from its time at the last @). Triggers with the same
-// time keep their order in the line. Clips can also be given in code, in BoneAnimation.clips (they are
-// copied with the component). A clip name that is not known plays for 0.5 s, once, with no triggers.
+// time keep their order in the line. A clip name that is not known plays for 0.5 s, once, with no triggers.
 // Playing a clip replaces the one playing.
 using System;
 using System.Collections.Generic;
@@ -77,8 +76,6 @@ namespace SmoothMoves
         public AnimationBone[] mBoneSource = new AnimationBone[0];
         /// <summary>Set by the game after colour changes; kept only.</summary>
         public bool updateColors;
-        /// <summary>Clips given in code; they come before the clip file's clips of the same name.</summary>
-        public List<BoneAnimationClip> clips = new List<BoneAnimationClip>();
 
         static readonly Dictionary<string, ClipFile> fileCache = new Dictionary<string, ClipFile>();   // by file text
 
@@ -103,8 +100,7 @@ namespace SmoothMoves
         /// <summary>Plays the named clip from its start, replacing the clip playing.</summary>
         public void Play(string animationName)
         {
-            BoneAnimationClip clip = clips.Find(c => c.name == animationName);
-            if (clip == null) Load().clips.TryGetValue(animationName ?? "", out clip);
+            Load().clips.TryGetValue(animationName ?? "", out BoneAnimationClip clip);
             if (clip == null) clip = new BoneAnimationClip(animationName, UnknownClipSeconds, false);
             State s = S;
             s.current = clip;

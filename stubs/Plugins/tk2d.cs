@@ -7,7 +7,7 @@
 //     var anim = go.AddComponent<tk2dSpriteAnimator>();
 //     anim.clips.Add(new tk2dSpriteAnimationClip("Treasure1", 12, tk2dSpriteAnimationClip.WrapMode.Once,
 //                                                "treasure1_0", "treasure1_1", "treasure1_2"));
-//     anim.defaultClipName = "Treasure1";   // what Play() plays (else the first clip of the list)
+// Play() plays the first clip of the list.
 // A clip lasts frames / fps seconds. A clip name that is not in the list plays for 0.5 s, once.
 using System;
 using System.Collections.Generic;
@@ -72,8 +72,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
     /// <summary>The clips this animator knows (tk2d's clip library), filled by the scene code.</summary>
     public List<tk2dSpriteAnimationClip> clips = new List<tk2dSpriteAnimationClip>();
-    /// <summary>The clip Play() plays; when empty, the first clip of the list.</summary>
-    public string defaultClipName;
 
     /// <summary>Raised when a clip that does not loop has played to its end.</summary>
     public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
@@ -99,17 +97,10 @@ public class tk2dSpriteAnimator : MonoBehaviour
         return null;
     }
 
-    public tk2dSpriteAnimationClip DefaultClip
-    {
-        get
-        {
-            if (!string.IsNullOrEmpty(defaultClipName)) return GetClipByName(defaultClipName);
-            return clips != null && clips.Count > 0 ? clips[0] : null;
-        }
-    }
+    public tk2dSpriteAnimationClip DefaultClip => clips != null && clips.Count > 0 ? clips[0] : null;
 
     /// <summary>Plays the default clip from its start.</summary>
-    public void Play() { Play(DefaultClip ?? new tk2dSpriteAnimationClip { name = defaultClipName ?? "" }); }
+    public void Play() { Play(DefaultClip ?? new tk2dSpriteAnimationClip { name = "" }); }
 
     /// <summary>Plays the named clip from its start.</summary>
     public void Play(string name) { Play(GetClipByName(name) ?? new tk2dSpriteAnimationClip { name = name }); }

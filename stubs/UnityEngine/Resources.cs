@@ -15,10 +15,7 @@ namespace UnityEngine
         static readonly List<string> order = new List<string>();
 
         // Folder that holds the files behind TextAssets: <Root>/<path>.<any extension>.
-        public static string Root { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
-
-        // Called when nothing is registered or on disk under a path; the default gives blank sounds and pictures.
-        public static Func<string, Type, Object> Fallback = DefaultFallback;
+        static readonly string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static void RegisterPrefab(string path, GameObject template) => Register(path, template);
         public static void Register(string path, Object asset)
@@ -42,7 +39,7 @@ namespace UnityEngine
                 var t = LoadText(path);
                 if (t != null) return t;
             }
-            return Fallback?.Invoke(path, type);
+            return Fallback(path, type);
         }
 
         public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
@@ -93,7 +90,8 @@ namespace UnityEngine
             return hit == null ? null : new TextAsset(File.ReadAllBytes(hit), file);
         }
 
-        static Object DefaultFallback(string path, Type type)
+        // When nothing is registered or on disk under a path: blank sounds and pictures.
+        static Object Fallback(string path, Type type)
         {
             string name = Path.GetFileName(path);
             string top = path.Split('/')[0].ToLowerInvariant();
