@@ -544,6 +544,12 @@ public class EnemyManager : BattleObj {
 
             _enemys = null;
         }
+        if (leaderObj != null)
+        {
+            leaderObj.ShadowDestroy();
+            Destroy(leaderObj.gameObject);
+            leaderObj = null;
+        }
 
         GetEnemeyWeaponManager.ClearEnemyWeaponList();
 

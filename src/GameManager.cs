@@ -279,6 +279,7 @@ public class GameManager : MonoBehaviour {
 		UI_Battle.main.setBattleManager (battleManager);
 		this.StartCoroutine (stageStartMove ());
 
+		PlayerManager.GetInstance().attackTargetInit();
 		PlayerManager.GetInstance().BattleStart();
 		HitManager.GetInstance().HitFirstSetting();
 

@@ -172,6 +172,7 @@ public class PlayerManagerMap : MonoBehaviour
         // Old paths are cleared before every character gets the new shared waypoint list.
         StopMapMove();
         SetWayTargets(RouteManager.GetInstance().SetUpWayAndReturn(targetWayObj, getStartWayPoint()));
+        PlayerManager.GetInstance().DisplayCharacter(true);
     }
 
     /// <summary>

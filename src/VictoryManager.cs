@@ -123,7 +123,7 @@ public class VictoryManager
         _addStageList = new List<StageDataBase>();
         if (lv >= _stageDataSaveLoad.GetStageLevelMemory(nowSelStage.stageId))
         {
-            _addStageList = stageDataBaseManager.CalculationStageLevelToOpenStage(nowSelStage.stageId, _stageDataSaveLoad.GetNowStageLevel(), lv);
+            _addStageList = stageDataBaseManager.CalculationStageLevelToOpenStage(nowSelStage.stageId, Mathf.Max(_stageDataSaveLoad.GetNowStageLevel(), _stageDataSaveLoad.GetStageLevelMemory(nowSelStage.stageId)), lv);
         }
 
         // Only the part of the gain that sets a new record is granted as crystals, so replaying

@@ -106,6 +106,30 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ALeftBattleLeavesNoLeaderAndTheNextBattleStartsWithNoTarget()
+	{
+		Town(10);
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3", "touch 700 320");
+		Assert.NotNull(PlayerManager.GetInstance().getEnemyTarget());
+		TestGame.Run("pause", "resume", "tap YesButton", "wait 3");
+		Assert.Null(Engine.Get<EnemyMove>(EnemyManager.getInstance(), "leaderObj"));
+
+		TestGame.Run(FirstQuest);
+		Assert.Null(PlayerManager.GetInstance().getEnemyTarget());
+	}
+
+	[Fact]
+	public void AWinAfterALevelResetAnnouncesNoQuestThatIsAlreadyOpen()
+	{
+		Town(10, () => Level(1, 2));
+		TestGame.Run("tap 0/UnderButton", "wait 8", "tap NormalButton", "wait 1", "tap 0/ResetButton", "wait 1", "tap YesButton", "wait 1", "tap OkButton",
+			"wait 1", "tap 0", "wait 1", "tap YesButton", "wait 6", "touch 700 320", "wait 40");
+		Assert.Equal(GameManager.GAME_SCENE.VICTORY_SCENE, Scene());
+		Assert.Empty(Engine.Get<System.Collections.Generic.List<StageDataBase>>(GameManager.getInstance().VictoryManagerBase, "_addStageList"));
+	}
+
+	[Fact]
 	public void LockedStagesHaveNoButtonUntilTheirConditionIsMet()
 	{
 		Town(10);

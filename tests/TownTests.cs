@@ -17,6 +17,18 @@ public class TownTests
 		TestGame.Run("tap CloseButton", "wait 1");
 		Assert.False(UIManager.getInstance().is_UI_OpenToOutside(UIEnum.UI_TYPE.UI_HOME));
 		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_HOME));
+
+		// Walking out to the next building, the party is shown again.
+		TestGame.Run("tap 0/UnderButton", "wait 1");
+		Assert.All(PlayerManager.GetInstance().getPlayers(), hero => Assert.True(hero.GetDisplay()));
+	}
+
+	[Fact]
+	public void TheTownShowsOnlyItsOwnHelper()
+	{
+		TestGame.TownSave(11, 0);
+		TestGame.Launch("touch 480 320", "wait 3", "touch 480 320", "wait 3", "tap SettingButton", "tap TutorialSlimeButton", "tap TutorialSlimeButton");
+		Assert.Single(Object.FindObjectsOfType<HelpCommentarMove>());
 	}
 
 	[Fact]

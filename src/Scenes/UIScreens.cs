@@ -47,7 +47,8 @@ public static class UIScreens
 		}
 
 		UI_HOME home = (UI_HOME)uis[(int)UIEnum.UI_TYPE.UI_HOME];
-		HelpCommentManager battleHelp = SceneParts.Add<HelpCommentManager>("HelpCommentBattle", home.transform);
+		// The battle's helper shows only with the battle screen.
+		HelpCommentManager battleHelp = SceneParts.Add<HelpCommentManager>("HelpCommentBattle", uis[(int)UIEnum.UI_TYPE.UI_BATTLE].transform);
 		SceneParts.Wire(battleHelp);
 		SceneParts.Set(home, "HelpCommentManagerObjectBattle", battleHelp);
 		UI_HOME_UnderUI under = SceneParts.Add<UI_HOME_UnderUI>("underUI", home.transform);
