@@ -1241,9 +1241,7 @@ public static class SaveLoad
 			
 			for(int S = 0 ; S < 6 ; S++ ){
 				
-				// All six passes read the level of slot 0, but each pass reads its own awakening
-				// slot S.
-				int   level		= MySystemData.skill_Levels[charaId,0];
+				int   level		= MySystemData.skill_Levels[charaId,S];
 				
 				float temp = 0;
 				

@@ -58,9 +58,12 @@ public class CampTests
 	public void ASkillBookTeachesASkillThenRaisesItsAwakeningAndNoBookChangesNothing()
 	{
 		Camp(() => SaveLoad.MaterialData.AddSkillBock(1, 2));
+		long power = SaveLoad.CalculationBattlePoint();
 		// Book 1 teaches skill 2; hero 3 is the martial artist.
 		TestGame.Run("tap SkillGetButton", "wait 1", "tap 1", "tap 3", "wait 1");
 		Assert.Equal(1, SaveLoad.get_skill_Level(3, 2));
+		// The skill's own level counts in the battle power.
+		Assert.True(SaveLoad.CalculationBattlePoint() > power);
 		Assert.Contains("label LevelLabel: 觉醒Lv0 0%", Show());
 
 		TestGame.Run("tap 3", "wait 1");

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -45,5 +46,25 @@ public class DataTests
 		foreach (int step in new[] { 1, 3, 4, 5, 6, 7, 8, 9 }) {
 			Assert.False(string.IsNullOrEmpty(story.GetStoryMsgList(step)[0]));
 		}
+	}
+
+	[Fact]
+	public void TheCastleChestsGiveEachStarAtTheOddsItsDialogShows()
+	{
+		TestGame.NewSave();
+		SpecialItemDataBase items = new SpecialItemDataBase();
+		HomeDropMaster home = new HomeDropMaster();
+		home.Loadig();
+		// UI_CASTLE_GACHA.RandomTreasureKind draws TREASURE5 to TREASURE8 at these percentages.
+		float[] kinds = { 50, 25, 22, 3 };
+		float[] stars = new float[7];
+		for (int i = 0; i < kinds.Length; i++) {
+			List<TreasureBoxDataBase.TreasureData> drops = home.GetPrivateHomeDrop()[(int)PrivateHomeDropEffect.TREASURE_TYPE.TREASURE5 + i].TreasureDataList;
+			float total = drops.Sum(d => d.itemPar);
+			foreach (TreasureBoxDataBase.TreasureData d in drops) {
+				stars[items.GetItemData(d.itemId).Rank + 1] += kinds[i] * d.itemPar / total;
+			}
+		}
+		Assert.Equal(new float[] { 0, 0, 50, 25, 15, 7, 3 }, stars.Select(p => (float)System.Math.Round(p, 3)));
 	}
 }
