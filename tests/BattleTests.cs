@@ -254,6 +254,23 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void EachBossWithRevengeLinesHasARevengeQuestThatItsStageOpens()
+	{
+		Town(11, () => Level(202, 2));
+		StageDataBase revenge = Assert.Single(StageDataBaseManager.getInstance().GetPlayOkStage(StageDataBase.STAGE_RANK.RAID));
+		Assert.Equal(BossManager.BOSS_TYPE.BossKuzira, revenge.bossType);
+
+		Town(11, () => {
+			for (int i = 200; i <= 205; i++) {
+				Level(i, 2);
+			}
+		});
+		BossManager.BOSS_TYPE[] withLines = { BossManager.BOSS_TYPE.KingSlime, BossManager.BOSS_TYPE.BossGolem, BossManager.BOSS_TYPE.BossKuzira,
+			BossManager.BOSS_TYPE.BossMukuro, BossManager.BOSS_TYPE.BossDragon };
+		Assert.Equal(withLines, StageDataBaseManager.getInstance().GetPlayOkStage(StageDataBase.STAGE_RANK.RAID).ConvertAll(stage => stage.bossType));
+	}
+
+	[Fact]
 	public void ARevengeBossIsListedStandsInTheTownAndGoesWhenBeaten()
 	{
 		Town(11, () => {

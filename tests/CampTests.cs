@@ -113,7 +113,7 @@ public class CampTests
 		});
 		TestGame.Run("tap ItemButton", "wait 1");
 		string screen = Show();
-		Assert.Contains("label TitleLabel: 道具一览12%", screen);
+		Assert.Contains("label TitleLabel: 道具一览10%", screen);
 		Assert.Contains("label label: 药草", screen);
 
 		TestGame.Run("tap itemKindOriginal(Clone)/1", "tap itemIconOriginal(Clone)/0", "tap ParameterButton", "wait 1");

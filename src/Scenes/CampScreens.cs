@@ -20,6 +20,11 @@ public static class CampScreens
 		SceneParts.Set(party, "partyMemberListManager", members);
 
 		UI_SkillLearning learning = (UI_SkillLearning)uis[(int)UIEnum.UI_TYPE.UI_SKILL_LEARNING];
+		// The hero picker's result label and back button show only with the picker.
+		GameObject picker = SceneParts.Obj("skillLearningObject", learning.transform);
+		SceneParts.Set(learning, "skillLearningObject", picker);
+		SceneParts.Set(learning, "turnButton", SceneParts.Button("turnButton", picker.transform));
+		SceneParts.Set(learning, "learningLabel", SceneParts.Add<UILabel>("learningLabel", picker.transform));
 		// The picker finds its icon template by this path; each icon: name, index, level and
 		// result labels, its button, the button, hero and selection sprites, the NEW mark.
 		GameObject charaWindow = SceneParts.Prefab("charaWindowOriginal");
