@@ -6,11 +6,8 @@ public class DebugMenuTests
 	[Fact]
 	public void TheDebugMenuDrawsOnlyWhenDebugIsOnAndItsButtonsWork()
 	{
-		TestGame.NewSave();
-		SaveLoad.InitializeAuto();
-		SaveLoad.SetStoryProgress(SaveStoryTool.STORY_PROGRESS.SLIME_KING_END_CHECK);
-		SaveLoad.SaveAll();
-		TestGame.Launch("touch 480 320", "wait 3");
+		TestGame.TownSave(11, 0);
+		TestGame.Launch("touch 480 320", "wait 3", "touch 480 320", "wait 3");
 		Assert.DoesNotContain("gui ", Engine.Show());
 
 		Library.DEBUG = true;
@@ -19,6 +16,12 @@ public class DebugMenuTests
 			TestGame.Run("wait 1", "tap 廃課金", "wait 1");
 			Assert.Contains("gui デバックオフ", Engine.Show());
 			Assert.Equal(crystals + 2000, SaveLoad.MaterialData.GetCristal());
+
+			// The store's messages go to the message line, until it is cleared.
+			TestGame.Run("tap 3/UnderButton", "wait 5", "tap 0", "wait 1");
+			Assert.Contains("gui label: Debug: / ", Engine.Show());
+			TestGame.Run("tap デバックメッセージクリア", "wait 1");
+			Assert.Contains("gui label: Debug:\n", Engine.Show());
 
 			TestGame.Run("tap デバックオフ", "wait 1");
 			Assert.DoesNotContain("gui ", Engine.Show());

@@ -175,7 +175,7 @@ namespace UnityEngine
         static string OneLine(string s) => s.Replace("\r", "").Replace("\n", " / ");
 
         // What the screen holds: hook lines, then labels, buttons, sliders, inputs and texts in hierarchy order,
-        // then the buttons of the last OnGUI pass.
+        // then the buttons and labels of the last OnGUI pass.
         public static string Show()
         {
             var sb = new StringBuilder();
@@ -209,6 +209,7 @@ namespace UnityEngine
                     }
                 }
             foreach (var t in GUI.lastButtons) sb.Append("gui ").Append(t).Append('\n');
+            foreach (var t in GUI.lastLabels) sb.Append("gui label: ").Append(OneLine(t)).Append('\n');
             return sb.ToString();
         }
     }

@@ -120,6 +120,8 @@ namespace UnityEngine
     {
         internal static List<string> drawn = new List<string>();
         internal static List<string> lastButtons = new List<string>();
+        internal static List<string> drawnLabels = new List<string>();
+        internal static List<string> lastLabels = new List<string>();
         internal static string pendingTap;
 
         // True once, in the OnGUI pass after a `tap TEXT` command named this button.
@@ -129,9 +131,9 @@ namespace UnityEngine
             if (pendingTap != null && pendingTap == text) { pendingTap = null; return true; }
             return false;
         }
-        public static void Label(Rect position, string text, GUIStyle style) { }
+        public static void Label(Rect position, string text, GUIStyle style) { drawnLabels.Add(text); }
 
-        internal static void Reset() { drawn.Clear(); lastButtons.Clear(); pendingTap = null; }
+        internal static void Reset() { drawn.Clear(); lastButtons.Clear(); drawnLabels.Clear(); lastLabels.Clear(); pendingTap = null; }
     }
 
     // ---------- attributes ----------
