@@ -1,7 +1,8 @@
 // Stand-in for the game's ranking server (the Yudora_*.php calls of WebApi): keeps the players in
 // memory and answers in the formats WebApi reads: form fields in; idCreate gives a plain id,
 // postRanking "rank/max" (rank -1 for an unknown id), getRanking the top 30 and getRankingMy the 30
-// around the player as JSON arrays of objects whose values are strings. Ranked by score, then id.
+// around the player as JSON arrays of objects whose values are strings; TestRanking adds three dummy
+// players, named and scored from their number. Ranked by score, then id.
 // Listens on 127.0.0.1 only:  dotnet run --project stubs/RankingServer -- --port 8080
 using System;
 using System.Collections.Generic;
@@ -74,6 +75,16 @@ public class RankingServer : IDisposable
 			players.Add(me);
 			Keep(me, form, players.Count.ToString());
 			return me["Id"];
+		}
+		if (call == "Yudora_TestRanking.php") {
+			for (int i = 0; i < 3; i++) {
+				int n = players.Count + 1;
+				players.Add(new Dictionary<string, string> {
+					{ "Id", n.ToString() }, { "Name", "Dummy" + n }, { "Party", (n % 7) + "" + ((n + 1) % 7) + ((n + 2) % 7) },
+					{ "Score", (n * 100).ToString() }, { "BattlePower", (n * 10).ToString() },
+				});
+			}
+			return "OK";
 		}
 		if (call == "Yudora_postRanking.php" && me != null) {
 			Keep(me, form, me["Id"]);
