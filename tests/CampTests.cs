@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -16,16 +15,6 @@ public class CampTests
 		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_YADO));
 	}
 
-	// What `show` prints.
-	private static string Show()
-	{
-		StringWriter output = new StringWriter();
-		Engine.Out = output;
-		TestGame.Run("show");
-		Engine.Out = TextWriter.Null;
-		return output.ToString();
-	}
-
 	private static int[] TownParty()
 	{
 		return Array.ConvertAll(PlayerManager.GetInstance().Players, p => (int)p.charakind);
@@ -38,7 +27,7 @@ public class CampTests
 		TestGame.Run("tap PartyButton", "wait 1", "tap partySelectButtonsManager/0", "tap partySelectButtonsManager/1", "tap partySelectButtonsManager/2");
 		// A tapped slot sends its hero back; OK shows only with three again.
 		TestGame.Run("tap Member/0", "wait 1");
-		Assert.DoesNotContain("button okButton", Show());
+		Assert.DoesNotContain("button okButton", Engine.Command("show"));
 		TestGame.Run("tap partySelectButtonsManager/6", "tap okButton", "wait 2");
 
 		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_YADO));
@@ -64,7 +53,7 @@ public class CampTests
 		Assert.Equal(1, SaveLoad.get_skill_Level(3, 2));
 		// The skill's own level counts in the battle power.
 		Assert.True(SaveLoad.CalculationBattlePoint() > power);
-		Assert.Contains("label LevelLabel: 觉醒Lv0 0%", Show());
+		Assert.Contains("label LevelLabel: 觉醒Lv0 0%", Engine.Command("show"));
 
 		TestGame.Run("tap 3", "wait 1");
 		int awakening = SaveLoad.GetSkillAwakeningPar(3, 2);
@@ -112,12 +101,12 @@ public class CampTests
 			SaveLoad.MySystemData.AddSpecialItem(11, 200);
 		});
 		TestGame.Run("tap ItemButton", "wait 1");
-		string screen = Show();
+		string screen = Engine.Command("show");
 		Assert.Contains("label TitleLabel: 道具一览10%", screen);
 		Assert.Contains("label label: 药草", screen);
 
 		TestGame.Run("tap itemKindOriginal(Clone)/1", "tap itemIconOriginal(Clone)/0", "tap ParameterButton", "wait 1");
-		screen = Show();
+		screen = Engine.Command("show");
 		Assert.Contains("label label: 勇者之剑+1", screen);
 		Assert.Contains("label detailLabel: 勇者的攻击力+36%。", screen);
 		Assert.Contains("label msgLabel: [000000]勇者的攻击力提升 36.00% / 全员HP提升 1.00", screen);

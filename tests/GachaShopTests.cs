@@ -64,10 +64,7 @@ public class GachaShopTests
 
 		// The reminder of a full house counts ten hours from this search.
 		SaveLoad.MySystemData.SetNotificationGacha(1);
-		var log = new System.IO.StringWriter();
-		Engine.Out = log;
-		TestGame.Run("pause");
-		var reminder = System.Text.RegularExpressions.Regex.Match(log.ToString(), @"\[Notification\] in (\d+)s");
+		var reminder = System.Text.RegularExpressions.Regex.Match(Engine.Command("pause"), @"\[Notification\] in (\d+)s");
 		Assert.InRange(int.Parse(reminder.Groups[1].Value), 35900, 36000);
 
 		TestGame.Restart();

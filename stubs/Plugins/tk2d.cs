@@ -2,11 +2,7 @@
 // rectangle (nothing is drawn); the sprite animator plays clips over time, changes its sprite's name
 // frame by frame and raises AnimationCompleted when a clip that does not loop has run its length.
 //
-// Where clips come from: tk2dSpriteAnimator.clips (the plugin's "Library"), filled by the game's
-// scene code, e.g.
-//     var anim = go.AddComponent<tk2dSpriteAnimator>();
-//     anim.clips.Add(new tk2dSpriteAnimationClip("Treasure1", 12, tk2dSpriteAnimationClip.WrapMode.Once,
-//                                                "treasure1_0", "treasure1_1", "treasure1_2"));
+// Clips come from tk2dSpriteAnimator.clips (the plugin's "Library"), filled by the game's scene code;
 // Play() plays the first clip of the list.
 // A clip lasts frames / fps seconds. A clip name that is not in the list plays for 0.5 s, once.
 using System;

@@ -80,7 +80,7 @@ public class RankingServer : IDisposable
 			for (int i = 0; i < 3; i++) {
 				int n = players.Count + 1;
 				players.Add(new Dictionary<string, string> {
-					{ "Id", n.ToString() }, { "Name", "Dummy" + n }, { "Party", (n % 7) + "" + ((n + 1) % 7) + ((n + 2) % 7) },
+					{ "Id", n.ToString() }, { "Name", "Dummy" + n }, { "Party", "012" },
 					{ "Score", (n * 100).ToString() }, { "BattlePower", (n * 10).ToString() },
 				});
 			}
