@@ -69,8 +69,7 @@ public class CharaStatusSaveData {
         if (level >= 50) par = GameConst.LEVEL_50_EXP;//30000
         if (level >= 100) par = GameConst.LEVEL_100_EXP;//50000
         if (level >= 150) par = GameConst.LEVEL_150_EXP;//100000
-        // Levels 200 and up use the level-150 multiplier rather than LEVEL_200_EXP.
-        if (level >= 200) par = GameConst.LEVEL_150_EXP;//100000
+        if (level >= 200) par = GameConst.LEVEL_200_EXP;//200000
         if (level >= 300) par = GameConst.LEVEL_300_EXP;//500000
         if (level >= 500) par = GameConst.LEVEL_500_EXP;//1500000
 

@@ -326,6 +326,11 @@ public struct SaveSystemData {
 	public void AddSpecialItem(int id,int val)
 	{
 		
+		if(specialItemLevelList == null)
+		{
+			InitSpecialItemList();
+		}
+
 		// A new id gets level 0 and progress 0 before any points are applied.
 		if(!specialItemIdList.Exists(x => x == id))
 		{
@@ -338,11 +343,6 @@ public struct SaveSystemData {
 		int index = -1;
 		
 		index = specialItemIdList.FindIndex(x => x == id);
-
-		if(specialItemLevelList == null)
-		{
-			InitSpecialItemList();
-		}
 
 		// Overflow is applied in full. For example, progress 90 plus 230 makes 320, which becomes
 		// level +3 with 20 left over.
@@ -360,9 +360,9 @@ public struct SaveSystemData {
 	
 	public Save_SpecialItemStatus GetSpecialItemToId(int id)
 	{
-		if(!specialItemIdList.Exists(x => x == id))
+		if(specialItemIdList == null || !specialItemIdList.Exists(x => x == id))
 		{
-			// Returns null for an unknown id, so callers must check.
+			// Returns null for an unknown id (or a save without the lists), so callers must check.
 			return null;
 		}
 		

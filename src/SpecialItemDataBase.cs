@@ -31,7 +31,7 @@ public class SpecialItemDataBase {
 			itemDatas.Add(new SpecialItemBase (
 				int.Parse (strarray [0]),
 				strarray [1],
-				float.Parse (strarray [2]),
+				float.Parse (strarray [2], System.Globalization.CultureInfo.InvariantCulture),
 				strarray [3],
                 (SpecialItemBase.SPECIAL_ITEM_TYPE)System.Enum.Parse(typeof(SpecialItemBase.SPECIAL_ITEM_TYPE), strarray[4], true),
                 (SkillStatusFixingManager.CHARA_KIND)System.Enum.Parse(typeof(SkillStatusFixingManager.CHARA_KIND), strarray[5], true),

@@ -117,8 +117,8 @@ public class StageDataSaveLoad
 	{
 		if (_saveSystemData.saveStageTimer == null)
 		{
-			// Creates the timer array lazily for saves that lack it; ids must stay below 300.
-			_saveSystemData.saveStageTimer = new long[300];
+			// Creates the timer array lazily for saves that lack it, in the save too; ids must stay below 300.
+			_saveSystemData.saveStageTimer = SaveLoad.MySystemData.saveStageTimer = new long[300];
 		}
 		return _saveSystemData.saveStageTimer[id];
 	}
@@ -161,7 +161,7 @@ public class StageDataSaveLoad
 			{
 				// A zero timer means the stage has not been played since its last reset, so there
 				// is nothing to expire.
-				if (_saveSystemData.saveStageTimer[stageId] == 0)
+				if (GetStagePlayTime(stageId) == 0)
 				{
 					continue;
 				}

@@ -300,6 +300,7 @@ public class WebApi
 					Library.LogNumber("RankingGetterService err " + e.Message , 20);
 					Debug.LogError(e.Message);
 				}
+				yield break;
 			}
 
 		}
@@ -382,7 +383,12 @@ public class WebApi
 	Dictionary<string, string> getPassHeader()
 	{
 		Dictionary<string, string> param = new Dictionary<string,string>();
-		param["Authorization"] = "Basic " + System.Convert.ToBase64String( System.Text.Encoding.ASCII.GetBytes( "RANKING_USER:RANKING_PASSWORD" ) );
+		// The server's account comes from the settings RANKING_USER and RANKING_PASSWORD; none is built in.
+		string user = Environment.GetEnvironmentVariable("RANKING_USER");
+		if (user != null)
+		{
+			param["Authorization"] = "Basic " + System.Convert.ToBase64String( System.Text.Encoding.ASCII.GetBytes( user + ":" + Environment.GetEnvironmentVariable("RANKING_PASSWORD") ) );
+		}
 		return param;
 	}
 }

@@ -86,6 +86,22 @@ public class GachaShopTests
 	}
 
 	[Fact]
+	public void ASaveFromBeforeTheItemListsRecordsTheSearchedItems()
+	{
+		TestGame.TownSave(11, 3, () => {
+			object save = SaveLoad.MySystemData;
+			foreach (string list in new[] { "specialItemIdList", "specialItemLevelList", "specialItemParList" }) {
+				typeof(SaveSystemData).GetField(list, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(save, null);
+			}
+			SaveLoad.MySystemData = (SaveSystemData)save;
+		});
+		Relaunch();
+		TestGame.Run("tap 2/UnderButton", "wait 5", "tap PrivateHomeButton", "wait 1", "tap RunButton", "wait 5");
+		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_ITEM_RESULT_GACHA));
+		Assert.True(SaveLoad.MySystemData.GetSpecialItemDataMax() > 0);
+	}
+
+	[Fact]
 	public void CastleChestsCostThirtyCrystalsEachAndAreRefusedWhenShort()
 	{
 		Home(330);

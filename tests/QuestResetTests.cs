@@ -62,4 +62,13 @@ public class QuestResetTests
 		TestGame.Run("wait 1", "tap RandomButton_Random", "wait 1");
 		Assert.NotEqual(second, SaveLoad.MySystemData.save_RandomStage);
 	}
+
+	[Fact]
+	public void ASaveFromBeforeTheStageTimersOpensTheTrainingListAndKeepsItsTimers()
+	{
+		TestGame.TownSave(11, 0, () => SaveLoad.MySystemData.saveStageTimer = null);
+		TestGame.Launch("touch 480 320", "wait 3", "touch 480 320", "wait 3", "tap 0/UnderButton", "wait 6", "tap SpecialButton", "wait 1");
+		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_STAGE_SEL));
+		Assert.NotNull(SaveLoad.MySystemData.saveStageTimer);
+	}
 }
