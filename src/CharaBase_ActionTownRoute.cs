@@ -61,7 +61,9 @@ public class CharaBase_ActionTownRoute {
 		SetTownRouteStatus( TOWN_ROUTE_STATUS.ROUTE_MOVE );
 
 		// The walk is restarted from waypoint 0 each time a new route is given.
-		charaBaseObj.GetComponent<MonoBehaviour>().StopCoroutine( wayMove() );
+		if( walkCoroutine != null ) {
+			charaBaseObj.GetComponent<MonoBehaviour>().StopCoroutine( walkCoroutine );
+		}
 		walkCoroutine = charaBaseObj.GetComponent<MonoBehaviour>().StartCoroutine( wayMove() );
 	}
 
