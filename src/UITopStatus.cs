@@ -57,8 +57,8 @@ public class UITopStatus : MonoBehaviour
 		MoneyLabel.text = SaveLoad.MaterialData.GetShowGold();
         CristalLabel.text = SaveLoad.MaterialData.GetShowCristal();
 
-		// A change from zero is treated as the first reading, so no count-up is played and the
-		// gain label stays hidden.
+		// A change from zero is treated as the first reading, and a drop is shown at once: no
+		// count-up is played and the gain label stays hidden.
 		var beforeBattlePoint = affterBattlePower;
 		affterBattlePower = SaveLoad.CalculationBattlePoint();
 
@@ -69,7 +69,7 @@ public class UITopStatus : MonoBehaviour
 
 		if(beforeBattlePoint != affterBattlePower)
 		{
-            if (beforeBattlePoint != 0)
+            if (beforeBattlePoint != 0 && beforeBattlePoint < affterBattlePower)
             {
                 // A new coroutine starts on every change, so rapid changes can run several
                 // count-ups at once on the same fields.
@@ -77,6 +77,7 @@ public class UITopStatus : MonoBehaviour
             }
             else
             {
+                SettingLabelTrueBattlePower();
                 AddBattlePowerLabel.gameObject.SetActive(false);
             }
 		}
@@ -123,8 +124,8 @@ public class UITopStatus : MonoBehaviour
 			}
 			UpdateLabelAddBattlePower();
 
-			// Once equal the label is reset from a fresh calculation and the loop ends; if the
-			// target drops below the shown value no branch moves it and the loop keeps running.
+			// Once equal the label is reset from a fresh calculation and the loop ends; a drop of the
+			// target resets the shown value to it, so the two meet.
 			if(nowBattlePower == affterBattlePower)
 			{
 				SettingLabelTrueBattlePower();

@@ -24,6 +24,18 @@ public class TownTests
 	}
 
 	[Fact]
+	public void ABattlePowerThatDropsShowsItsNewValueAndNoGain()
+	{
+		TestGame.TownSave(11, 0, () => SaveLoad.set_skill_Levels(0, 0, 10));
+		TestGame.Launch("touch 480 320", "wait 3", "touch 480 320", "wait 3");
+		SaveLoad.set_skill_Levels(0, 0, 1);
+		TestGame.Run("wait 10");
+		string screen = Engine.Command("show");
+		Assert.Contains("label BattlePowerLabel: [000000]" + SaveLoad.CalculationBattlePoint() + "\n", screen);
+		Assert.DoesNotContain("AddBattlePowerLabel", screen);
+	}
+
+	[Fact]
 	public void TheTownShowsOnlyItsOwnHelper()
 	{
 		TestGame.TownSave(11, 0);
