@@ -80,12 +80,12 @@ public class UI_Battle : UIBase {
     }
 
     public void EscapeOpen() {
+        // Any escape dialog already open is closed first so that only one exists, for example when
+        // the app resumes more than once; its close brings the speed back, so the freeze follows it.
+        CloseBattleDialog();
         // Time is frozen while the escape dialog is open; closing the dialog brings the speed back
         // through UpdateBattleTimeSpeed instead of a fixed scale of 1.
         Library.timeScaleChange(0);
-        // Any escape dialog already open is closed first so that only one exists, for example when
-        // the app resumes more than once.
-        CloseBattleDialog();
         _escapeDialog = DialogManager.GetInstance().createDialog(gameObject, "逃跑", "要放弃这个任务吗？\n逃跑并不可耻\n下次赢了就行了！", DialogBase.DIALOG_TYPE.YES_NO, DialogBase.SCREEN_SIZE.S);
         _escapeDialog.SetScreenSize(DialogBase.SCREEN_SIZE.S);
         _escapeDialog.OnYes = () => {

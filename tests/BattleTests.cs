@@ -152,6 +152,9 @@ public class BattleTests
 
 		TestGame.Run("pause", "resume");
 		Assert.Equal(0f, Time.timeScale);
+		// A second resume replaces the dialog and keeps the battle frozen.
+		TestGame.Run("pause", "resume");
+		Assert.Equal(0f, Time.timeScale);
 		TestGame.Run("tap YesButton", "wait 3");
 		Assert.Equal(GameManager.GAME_SCENE.STAGE_SELECT, Scene());
 		Assert.True(TestGame.IsOpen(UIEnum.UI_TYPE.UI_HOME));
