@@ -265,9 +265,9 @@ public class UI_STAGESEL : UIBase
 		//０なら出しとくぜ
 		if (_stageViewList.Count == 0) {
 
-			// The rows are a fixed pool built only while the list is empty. They sit 160 units
-			// apart, so row 3 is at y = -480.
-			int obj = 10;
+			// The rows are a pool built only while the list is empty, one per stage of the master,
+			// so any list of stages fits. They sit 160 units apart, so row 3 is at y = -480.
+			int obj = StageDataBaseManager.getInstance().GetStageList().Count;
 
 			for (int i = 0; i <obj; i++) 
 			{
@@ -397,8 +397,8 @@ public class UI_STAGESEL : UIBase
 		//表示するところを設定
 		for (int l = 0; l < stageIdList.Count; l++)
 		{
-			// Only ten row objects are ever created, so a list longer than ten throws here. The
-			// same limit applies to UpdateStageTimer and UnderItemCompletePar.
+			// There is a row object for every stage of the master, so every entry has one here and
+			// in UpdateStageTimer and UnderItemCompletePar.
 			ViewLabels temp = _stageViewList[l];
 			
 			//有効化
@@ -753,9 +753,8 @@ public class UI_STAGESEL : UIBase
 
 				}
 
-				// If a stage drops no special items, Kind is 0 and the float division gives NaN.
-				// Casting that to int gives an undefined percentage.
-				int par = (int)((CompleteNum * 100f / Kind));
+				// If a stage drops no special items, Kind is 0 and the percentage is 0.
+				int par = Kind == 0 ? 0 : (int)((CompleteNum * 100f / Kind));
 
 				string cd= string.Empty;
 
