@@ -147,8 +147,8 @@ public class CommentaryWindow : MonoBehaviour
             if (_commentObject == null)
             {
                 Library.LogError("commentCharaError " + commentChara);
+                return;
             }
-            // When creation returns null, the error is logged and then this line throws.
             _commentObject.transform.parent = this.transform;
             _commentObject.transform.localScale = new Vector3(1f, 1f, 1f);
             _commentObject.transform.localPosition = new Vector3(325, 310, 0);

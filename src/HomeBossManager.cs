@@ -35,11 +35,11 @@ public class HomeBossManager : HomeObj {
                 string name = raidData.bossType.ToString();
                 if (bossobj.name == name)
                 {
-                    // An existing boss of the same type is kept as is; a different type is
-                    // destroyed before the new one is made.
+                    // An existing boss of the same type (its copy's name carries the clone suffix)
+                    // is kept as is; a different type is destroyed before the new one is made.
                     if (craftedBoss != null) 
                     {
-                        if (craftedBoss.name != name)
+                        if (craftedBoss.name != name + "(Clone)")
                         {
                             deleteBoss();
                         }

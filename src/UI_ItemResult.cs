@@ -120,7 +120,7 @@ public class UI_ItemResult : UIBase
                         if(data.isNewDrop == true)
                         {
                             textInc.labels[1].gameObject.SetActive(true);
-                            if (itemBase.Rank >= 4)
+                            if (rank >= 4)
                             {
                                 Handheld.Vibrate();
                             }

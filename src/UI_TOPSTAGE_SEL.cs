@@ -298,7 +298,7 @@ public class UI_TOPSTAGE_SEL : UIBase {
         if (SaveLoad.IsOK_ResetSpecialShuffle())
         {
 
-            ActionMarks[2].gameObject.SetActive(false);
+            ActionMarks[2].gameObject.SetActive(true);
         }
         else
         {
