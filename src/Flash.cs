@@ -119,7 +119,8 @@ public class Flash : EffectMain
 					break;
 				case FLASH_TYPE.FadeIn:
 					alphe -= timer * 1;
-					if (alphe >= 0)
+					ColorSetting();
+					if (alphe <= 0)
 					{
 						InitEffect();
 					}
