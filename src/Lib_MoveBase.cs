@@ -15,11 +15,11 @@ public class Lib_MoveBase : MonoBehaviour //移動
     //------回転----------
     public static Transform setAngleZ(Transform transform, float z)
     {
-        return setAngleZ(transform, z, false);
+        return setAngleZ(transform, z, true);
     }
     /// <summary>
     /// The rotation is applied only when xRock is true; otherwise the transform is returned
-    /// unchanged. The one-argument overload passes false, so it never rotates.
+    /// unchanged. The two-argument overload passes true, so it always rotates.
     /// </summary>
     public static Transform setAngleZ(Transform transform, float z, bool xRock)
     {
