@@ -265,7 +265,7 @@ public class animeBase : MonoBehaviour
 		y = charaAnimation.transform.localScale.y;
 		
 		float xx = x;
-		if(xx <= -1.0f){ xx = xx * -1; }
+		if(xx < 0.0f){ xx = xx * -1; }
 		//2013/11/11追記確認
 		if(turn){ 
 			x = -xx; 
