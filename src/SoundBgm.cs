@@ -131,12 +131,13 @@ public class SoundBgm : MonoBehaviour {
     }
     // Also reached when no clip name matches the enum name.
     Library.LogError("2PlayBGMERR" + sound.ToString());
+    stop();
     
   }
 
 	void playOn()
   {
-		play = true;
+		play = _nowBgm != GameEnum.SOUND_TYPE_BGM.none;
 	}
   /// <summary>
   /// BGMをフェードアウトで消す

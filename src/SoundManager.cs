@@ -109,8 +109,8 @@ public class SoundManager : MonoBehaviour {
     try{
       for (int i = 0; i < audioClips.Length; i++)
       {
-        // Clips that failed to load are null, which throws here and stops the search.
-        if (audioClips[i].name == sound.ToString())
+        // Clips that failed to load are null and are skipped.
+        if (audioClips[i] != null && audioClips[i].name == sound.ToString())
         {
           if (special)
           {
