@@ -174,6 +174,7 @@ public class HitMain : MonoBehaviour {
             hitNum--;
 
             bool isDefDown = false;
+            int hitAttack = Attack;
         
             float damageMagnification = 1f;
             Color damageColor = new Color(1f, 1f, 1f);
@@ -194,9 +195,9 @@ public class HitMain : MonoBehaviour {
                     switch (AwakeningHitDataBase.awakeningKind)
                     {
                         case SkillFixingBase.AWAKENING_SKILL_KIND.CRITICAL:
-                            // Attack itself is changed, so later enemies hit by the same box get
-                            // the scaled value again: val 150 gives ×1.5 per proc.
-                            Attack = (int)(Attack * (AwakeningHitDataBase.val / 100f));
+                            // Only this enemy's hit is scaled, from the box's own attack: val 150
+                            // gives ×1.5 on each proc.
+                            hitAttack = (int)(Attack * (AwakeningHitDataBase.val / 100f));
                             damageMagnification++;
                             damageColor = new Color(1f,0f,0f,1f);
                             break;
@@ -252,7 +253,7 @@ public class HitMain : MonoBehaviour {
             int agdam = 0;      //結果を受け取るためのint
 
             // Returns true only if this hit killed the enemy; a kill gives the character 1 SP.
-            bool deadFlag2 = enemy.EnemyDamageManager.DamageExecution(out agdam , Attack, charaData.charaIndex , DeadFlag, DeadType);
+            bool deadFlag2 = enemy.EnemyDamageManager.DamageExecution(out agdam , hitAttack, charaData.charaIndex , DeadFlag, DeadType);
 
             if (deadFlag2== true) {
 
@@ -267,6 +268,7 @@ public class HitMain : MonoBehaviour {
                 // damage.
                 damageColor = GameConst.EARTH_DAMAGE_COLOR;
                 damageMagnification+=0.5f;
+                isDefDown = true;
             }
             //エネミー自身がウィークポイントだったら
             if (enemy.targetWeak) {
@@ -277,11 +279,6 @@ public class HitMain : MonoBehaviour {
 			effectMain.transform.position = enemy.transform.position;
 
 		HitEnemyList.Add (check_id);
-
-            //ヒット回数が0以下になっていたら、速攻消す？
-            if (hitNum <= 0) {
-                hitErase();
-            }
         }// if ( 回避じゃない)
 
         //押さえ込みベクターがなかったら起動しない
@@ -292,6 +289,11 @@ public class HitMain : MonoBehaviour {
         //吹っ飛びベクターがなかったら起動しない
         if (blowVec != Vector3.zero) {
             enemy.Blow(blowVec,blowVecRand);
+        }
+
+        //ヒット回数が0以下になっていたら、速攻消す？
+        if (hitNum <= 0) {
+            hitErase();
         }
     }
 

@@ -230,6 +230,46 @@ public class BattleTests
 		Assert.True(steps < 10);
 	}
 
+	// A hit box of the first hero's, placed while the fight waits for its first touch.
+	private static HitMain Hit(Vector3 point, int attack, float size, int hits)
+	{
+		return HitManager.GetInstance().hitAdd(PlayerManager.GetInstance().GetPlayer(0), point, attack, new Vector2(size, size), false, EnemyStatus.DEAD_TYPE.NONE,
+			Vector3.zero, Vector3.zero, hits, 0.5f);
+	}
+
+	[Fact]
+	public void AHitBoxsLastHitStillKnocksItsEnemyBack()
+	{
+		Town(10);
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3");
+		EnemyMove enemy = Array.Find(UnityEngine.Object.FindObjectsOfType<EnemyMove>(), e => e.gameObject.activeInHierarchy);
+		float x = enemy.transform.localPosition.x;
+		Hit(enemy.transform.position, 1, 10f, 1).SetBlow(new Vector3(100f, 0f, 0f));
+		Engine.Frame();
+		Assert.InRange(enemy.transform.localPosition.x - x, 90f, 110f);
+	}
+
+	[Fact]
+	public void ACriticalAwakeningScalesEachEnemysHitOnce()
+	{
+		Town(10);
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3");
+		EnemyMove[] enemies = Array.FindAll(UnityEngine.Object.FindObjectsOfType<EnemyMove>(), e => e.gameObject.activeInHierarchy);
+		foreach (EnemyMove enemy in enemies) {
+			enemy.Status.hp = 100000;
+		}
+		AddHitDataBase critical = new AddHitDataBase();
+		critical.SetAwakeningData(SkillFixingBase.AWAKENING_SKILL_KIND.CRITICAL, 200, 100);
+		Hit(Vector3.zero, 100, 5000f, 3).AwakeningHitDataBase = critical;
+		Engine.Frame();
+		Assert.Equal(3, Array.FindAll(enemies, e => e.Status.hp < 100000).Length);
+		foreach (EnemyMove enemy in enemies) {
+			Assert.InRange(100000 - enemy.Status.hp, 0, 250);
+		}
+	}
+
 	// The King Slime: the weak point is the bottom, then the left eye, the right eye, the crown.
 	private static readonly string[] SlimeWeakPoints = { "touch 610 280", "wait 7", "touch 560 380", "wait 7", "touch 660 380", "wait 7", "touch 610 470", "wait 7" };
 
