@@ -20,7 +20,7 @@ public class TreasureBoxManager : TreasureBoxDataBase {
 	//==================================================
 	public void createTreasure(bool bonus){
 		if(nowTreasure != null){
-			Destroy(nowTreasure);
+			Destroy(nowTreasure.gameObject);
 			nowTreasure = null;
 		}
 		nowTreasure = Instantiate(originalTreasureObj) as EffectTreasure;
@@ -146,8 +146,8 @@ public class TreasureBoxManager : TreasureBoxDataBase {
 				title = cristalVal.ToString() + "こ";
 				msg = "贵重的资源。\n可用于转城堡扭蛋或重置任务Lv等！\n";
 
-				now_val = (int)SaveLoad.MaterialData.GetCristal();
-				last_val = (int)(SaveLoad.MaterialData.GetCristal() + cristalVal);
+				now_val = (int)(SaveLoad.MaterialData.GetCristal() - cristalVal);
+				last_val = (int)SaveLoad.MaterialData.GetCristal();
 
                 ItemManager.getInstance().createItem(Vector3.zero, cristalVal, ItemMove.ITEM_TYPE.CRISTAL, false);
 				

@@ -199,6 +199,26 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ARetriedWinLeavesOneChestInTheField()
+	{
+		Town(10, () => {
+			for (int i = 0; i < 7; i++) {
+				SaveLoad.set_skill_Levels(i, 0, 60);
+			}
+		});
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3", "touch 700 320", "wait 25", "tap closeButton", "wait 1", "tap closeButton", "wait 1", "tap OkButton", "wait 1", "tap OkButton", "wait 1",
+			"tap YesButton", "wait 6", "touch 700 320", "wait 25");
+		Assert.Equal(GameManager.GAME_SCENE.VICTORY_SCENE, Scene());
+		Transform chests = TreasureBoxManager.GetInstance().transform;
+		int count = 0;
+		for (int i = 0; i < chests.childCount; i++) {
+			count += chests.GetChild(i).name == "Treasure(Clone)" ? 1 : 0;
+		}
+		Assert.Equal(1, count);
+	}
+
+	[Fact]
 	public void TheMageCastsAgainAfterHerFirstSpell()
 	{
 		Town(10, () => SaveLoad.set_party_List(2, (int)SkillStatusFixingManager.CHARA_KIND.CHARA_MAHOU));
