@@ -24,7 +24,8 @@ public class StoryManager
 
 	public void StoryBattleSetting()
 	{
-		// Adds a handler each battle, so repeated battles stack more subscriptions.
+		// Remove then add keeps one handler however many battles are set up.
+		BossManager.getInstance ().OnBossStart -= OnBossStart;
 		BossManager.getInstance ().OnBossStart += OnBossStart;
 	}
 

@@ -291,6 +291,7 @@ public class VictoryManager
                 if (victory_timer >= 1.2f)
                 {
                     ChangeScene(VictoryScene.TREASURE);
+                    victory_timer = 0;
                     PlayerManager.GetInstance().setPlayerAnimes(animeBase.AnimeType.victory_loop);
                 }
                 break;
