@@ -202,6 +202,26 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ARetriedWinLeavesOneChestInTheField()
+	{
+		Town(10, () => {
+			for (int i = 0; i < 7; i++) {
+				SaveLoad.set_skill_Levels(i, 0, 60);
+			}
+		});
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3", "touch 700 320", "wait 25", "tap closeButton", "wait 1", "tap closeButton", "wait 1", "tap OkButton", "wait 1", "tap OkButton", "wait 1",
+			"tap YesButton", "wait 6", "touch 700 320", "wait 25");
+		Assert.Equal(GameManager.GAME_SCENE.VICTORY_SCENE, Scene());
+		Transform chests = TreasureBoxManager.GetInstance().transform;
+		int count = 0;
+		for (int i = 0; i < chests.childCount; i++) {
+			count += chests.GetChild(i).name == "Treasure(Clone)" ? 1 : 0;
+		}
+		Assert.Equal(1, count);
+	}
+
+	[Fact]
 	public void TheMageCastsAgainAfterHerFirstSpell()
 	{
 		Town(10, () => SaveLoad.set_party_List(2, (int)SkillStatusFixingManager.CHARA_KIND.CHARA_MAHOU));
@@ -231,6 +251,46 @@ public class BattleTests
 			steps++;
 		}
 		Assert.True(steps < 10);
+	}
+
+	// A hit box of the first hero's, placed while the fight waits for its first touch.
+	private static HitMain Hit(Vector3 point, int attack, float size, int hits)
+	{
+		return HitManager.GetInstance().hitAdd(PlayerManager.GetInstance().GetPlayer(0), point, attack, new Vector2(size, size), false, EnemyStatus.DEAD_TYPE.NONE,
+			Vector3.zero, Vector3.zero, hits, 0.5f);
+	}
+
+	[Fact]
+	public void AHitBoxsLastHitStillKnocksItsEnemyBack()
+	{
+		Town(10);
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3");
+		EnemyMove enemy = Array.Find(UnityEngine.Object.FindObjectsOfType<EnemyMove>(), e => e.gameObject.activeInHierarchy);
+		float x = enemy.transform.localPosition.x;
+		Hit(enemy.transform.position, 1, 10f, 1).SetBlow(new Vector3(100f, 0f, 0f));
+		Engine.Frame();
+		Assert.InRange(enemy.transform.localPosition.x - x, 90f, 110f);
+	}
+
+	[Fact]
+	public void ACriticalAwakeningScalesEachEnemysHitOnce()
+	{
+		Town(10);
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3");
+		EnemyMove[] enemies = Array.FindAll(UnityEngine.Object.FindObjectsOfType<EnemyMove>(), e => e.gameObject.activeInHierarchy);
+		foreach (EnemyMove enemy in enemies) {
+			enemy.Status.hp = 100000;
+		}
+		AddHitDataBase critical = new AddHitDataBase();
+		critical.SetAwakeningData(SkillFixingBase.AWAKENING_SKILL_KIND.CRITICAL, 200, 100);
+		Hit(Vector3.zero, 100, 5000f, 3).AwakeningHitDataBase = critical;
+		Engine.Frame();
+		Assert.Equal(3, Array.FindAll(enemies, e => e.Status.hp < 100000).Length);
+		foreach (EnemyMove enemy in enemies) {
+			Assert.InRange(100000 - enemy.Status.hp, 0, 250);
+		}
 	}
 
 	// The King Slime: the weak point is the bottom, then the left eye, the right eye, the crown.
