@@ -295,9 +295,8 @@ public class EnemyManager : BattleObj {
             }
 
             int cou = 0;
-            int buiwaid = EnemyNum;
-            // Counts living enemies among the active slots; _enemys[i] must exist for every i
-            // below EnemyNum.
+            int buiwaid = EnemyNum < _enemys.Count ? EnemyNum : _enemys.Count;
+            // Counts living enemies among the active slots, at most the whole pool.
             for (int i = 0; i < buiwaid; i++)
             {
                 if (_enemys[i].getDead()) { continue; }
@@ -438,7 +437,7 @@ public class EnemyManager : BattleObj {
         List<EnemyMove> targets = new List<EnemyMove>();
 
         List<EnemyMove> enemys = getEnemys();
-        float bestDistance = distance;
+        float bestDistance = float.MaxValue;
 
         NearBestEnemyData = null;
 

@@ -16,6 +16,8 @@ public class EnemyMove_Damage  {
     private EnemyAnimeBase _animeBase;
 
     private float damageTimer = 0f;
+    // Where the enemy stood when the knockback began; the move back returns there after any push.
+    private float damageBaseX = 0f;
 
     /// <summary>
     /// 初期化
@@ -194,6 +196,9 @@ public class EnemyMove_Damage  {
             return;
         }
 
+        if (_enemyStatus.nowStatus != EnemyStatus.NOW_STATUS.DAMAGE) {
+            damageBaseX = _enemyMove.transform.position.x;
+        }
         damageScene = 0;
         _damage_HitPluse++;
         damageTimer = 0f;
@@ -248,7 +253,7 @@ public class EnemyMove_Damage  {
                 break;
             case 2:
                 if (damageTimer <= 0f) {
-                    iTween.MoveAdd(_enemyMove.gameObject, iTween.Hash("x", -25, "time", 0.1f,"easeType" , iTween.EaseType.linear));
+                    iTween.MoveTo(_enemyMove.gameObject, iTween.Hash("x", damageBaseX, "time", 0.1f,"easeType" , iTween.EaseType.linear));
                     iTween.RotateTo(_animeBase.GetAnimeObject(), iTween.Hash("z", 0, "time", 0.1f,"easeType", iTween.EaseType.linear));
                     damageTimer = 0.3f;
                     damageScene++;

@@ -38,7 +38,7 @@ public class EnemyWeapon : MonoBehaviour {
                 if (_weaponStatus.Power >= 10) {
                     speed /= 1 + _weaponStatus.Power / 10;
                 }
-                transform.localPosition = Lib_MoveBase.MoveAngle(transform.localPosition, _moveAngle , 15);
+                transform.localPosition = Lib_MoveBase.MoveAngle(transform.localPosition, _moveAngle , speed);
                 
                 //敵ダメージ判定
                 if (Vector2.Distance( transform.localPosition , _targetPoint ) <= _weaponStatus.Width/2) {

@@ -230,6 +230,71 @@ public class BattleTests
 		Assert.True(steps < 10);
 	}
 
+	// The first quest's field before the first touch: the enemies stand still and nobody fights.
+	private static void FieldBeforeTouch()
+	{
+		Town(10);
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3");
+	}
+
+	private static EnemyMove AnEnemy()
+	{
+		return Array.Find(UnityEngine.Object.FindObjectsOfType<EnemyMove>(), e => e.gameObject.activeInHierarchy);
+	}
+
+	[Fact]
+	public void AStageOfOneHundredAndFiftyEnemiesStillSpawnsThem()
+	{
+		Town(10);
+		Engine.Set(StageDataBaseManager.getInstance().GetStage(1), "<enemyNum>k__BackingField", 150);
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3");
+		Assert.NotNull(AnEnemy());
+	}
+
+	[Fact]
+	public void ASecondHitDuringTheKnockbackLeavesTheEnemyWhereItStood()
+	{
+		FieldBeforeTouch();
+		EnemyMove enemy = AnEnemy();
+		float x = enemy.transform.position.x;
+		enemy.EnemyDamageManager.DamageHitCountSetting();
+		TestGame.Run("wait 0.3");
+		enemy.EnemyDamageManager.DamageHitCountSetting();
+		for (int i = 0; i < 60 && enemy.Status.nowStatus == EnemyStatus.NOW_STATUS.DAMAGE; i++) {
+			Engine.Frame();
+		}
+		Assert.Equal(x, enemy.transform.position.x, 1);
+	}
+
+	[Fact]
+	public void AnEnemyWeaponOfPower20FliesAtAThirdOfTheLightSpeed()
+	{
+		FieldBeforeTouch();
+		EnemyWeapon weapon = EnemyManager.getInstance().GetEnemeyWeaponManager.CreateEnemyWeapon(new EnemyWeapon.EnemyWeaponStatus(20f, 0));
+		weapon.transform.localPosition = new Vector3(400f, 0f, 0f);
+		Engine.Frame();
+		Engine.Frame();
+		Vector3 from = weapon.transform.localPosition;
+		Engine.Frame();
+		// Power 20 weighs three times as much as none: a speed of 13 / 3 instead of 13.
+		Assert.Equal(13f / 3f * 50f * Time.deltaTime, Vector2.Distance(from, weapon.transform.localPosition), 2);
+	}
+
+	[Fact]
+	public void ABigEnemyWithinItsReachIsTheNearestTarget()
+	{
+		FieldBeforeTouch();
+		EnemyMove enemy = AnEnemy();
+		enemy.CreateData(EnemyStatus.ENEMY_TYPE.Slime1, 1f, 2f);
+		TestGame.Run("wait 2");
+		// Far from the rest; at size 2 a reach of 50 becomes 100.
+		enemy.transform.position = new Vector3(-200f, 250f, 0f);
+		Assert.NotNull(EnemyManager.getInstance().AttackTargetEnemys(new Vector3(-200f, 170f, 0f), -1));
+		Assert.Same(enemy, EnemyManager.getInstance().getEnemyNear());
+	}
+
 	// The King Slime: the weak point is the bottom, then the left eye, the right eye, the crown.
 	private static readonly string[] SlimeWeakPoints = { "touch 610 280", "wait 7", "touch 560 380", "wait 7", "touch 660 380", "wait 7", "touch 610 470", "wait 7" };
 
