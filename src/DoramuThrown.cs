@@ -42,7 +42,7 @@ public class DoramuThrown : EffectMain
 					// 399 and y is -200 to 199, both whole numbers.
 					float length = Random.Range(225, 400);
 					float y = Random.Range(-200, 200);
-					float y2 = transform.localPosition.y + 100;
+					float y2 = 100;
 					if (y >= 1)
 					{
 						y2 += y;

@@ -11,6 +11,7 @@ public class ShotManager : BattleObj
 	[SerializeField]
 	ShotMain ShotOriginal;
 	List<ShotMain> ShotObjs;
+	const int MAX_SHOT = 10;
 	
 	static private ShotManager main;
 	
@@ -22,7 +23,7 @@ public class ShotManager : BattleObj
 		if(ShotObjs == null)
 		{
 			ShotObjs = new List<ShotMain>();
-			for(int i = 0 ; i < ShotObjs.Count ; i++)
+			for(int i = 0 ; i < MAX_SHOT ; i++)
 			{
 				ShotMain skill = Instantiate(ShotOriginal);			
 				skill.gameObject.SetActive(false);

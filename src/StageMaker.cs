@@ -191,7 +191,7 @@ public class StageMaker : BattleObj {
 	{
 		while (true)
 		{
-			for (int i = 0; i < 3; ++i)
+			for (int i = 0; i < 3 && !stop; ++i)
 			{
 				float speed = 0.0f;
 				float endPoint = 0.0f;
@@ -297,8 +297,8 @@ public class StageMaker : BattleObj {
 				}
 			}
 
-			// Runs once per frame and scales with deltaTime, so stop is never read and StopMove
-			// has no effect here.
+			// Runs once per frame and scales with deltaTime; while StopMove has set stop, no layer
+			// moves.
 			yield return null;
 		}
 	}

@@ -283,6 +283,53 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void OnlyHeroesWithinReachOfEachOtherOverlap()
+	{
+		FieldBeforeTouch();
+		PlayerManager players = PlayerManager.GetInstance();
+		Assert.False(players.isCharacterOverLap(1));
+		players.GetPlayer(2).transform.localPosition = players.GetPlayer(1).transform.localPosition;
+		Assert.True(players.isCharacterOverLap(1));
+	}
+
+	[Fact]
+	public void TheShotPoolHandsOutAShot()
+	{
+		FieldBeforeTouch();
+		Assert.NotNull(ShotManager.GetInstance().createShotMain());
+	}
+
+	[Fact]
+	public void AStoppedStageStopsScrollingAndGoesOnWhenAskedAgain()
+	{
+		FieldBeforeTouch();
+		StageMaker stage = UnityEngine.Object.FindObjectOfType<StageMaker>();
+		Transform ground = Engine.Get<tk2dTiledSprite[]>(stage, "sprites")[0].transform;
+		stage.StopMove(true);
+		float x = ground.localPosition.x;
+		TestGame.Run("wait 1");
+		Assert.Equal(x, ground.localPosition.x);
+		stage.StopMove(false);
+		TestGame.Run("wait 1");
+		Assert.NotEqual(x, ground.localPosition.x);
+	}
+
+	[Fact]
+	public void ADrumThrownFromHighUpRisesNoHigherThanFromTheGround()
+	{
+		FieldBeforeTouch();
+		EffectMain drum = EffectManager.main.EffectCreate(EffectConst.EFFECT_TYPE.DoramuThrown);
+		drum.transform.localPosition = new Vector3(-200f, 400f, 0f);
+		float top = 0f;
+		for (int i = 0; i < 28; i++) {
+			Engine.Frame();
+			top = Mathf.Max(top, drum.transform.localPosition.y);
+		}
+		// The arc's middle is 100 above the start, and up to 199 more when it is thrown upward.
+		Assert.True(top - 400f < 350f, "top " + top);
+	}
+
+	[Fact]
 	public void ABigEnemyWithinItsReachIsTheNearestTarget()
 	{
 		FieldBeforeTouch();
