@@ -30,10 +30,10 @@ public class DisplayEnemyAttackGage : MonoBehaviour {
         else
         {
 
-            // Alpha goes from 0.2 up to 0.8 and is held at 0.8 from 80% progress onward.
+            // Alpha goes from 0.2 up to 0.8 and is held at 0.8 from 60% progress onward.
             float coloAlhpa = 0.2f +progress;
 
-            if (progress >= 0.8f)
+            if (coloAlhpa >= 0.8f)
             {
                 coloAlhpa = 0.8f;
             }

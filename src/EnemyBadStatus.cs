@@ -58,8 +58,8 @@ public class EnemyBadStatus{
 
         List<BadStatus> status=BadStatusList;
 
-        // Removing during the loop skips the entry after the removed one for this frame; that
-        // entry is ticked on the next frame.
+        // After a removal the index steps back, so the entry that moves into its place is still
+        // ticked this frame.
         for (int i = 0; i < status.Count; i++)
         {
             BadStatus badstatus = status[i];
@@ -67,6 +67,7 @@ public class EnemyBadStatus{
             if (badstatus.Timer <= 0)
             {
               BadStatusList.Remove(badstatus);
+              i--;
               UpdateBadStatus();
             }
 

@@ -958,9 +958,8 @@ public class EnemyMove : MonoBehaviour
         EffectMain ef = EffectManager.main.EffectCreate(EffectConst.EFFECT_TYPE.FireDead);
         ef.transform.localPosition = this.transform.localPosition;
 
-        // This replaces the gray set above in the same frame, so the blue is what shows during the
-        // 0.5 s wait.
-        _animeBase.setColor(new Color(0f, 0f, 1.0f, 1f));
+        // The gray burn tint is what shows during the 0.5 s wait.
+        _animeBase.setColor(new Color(0.3f, 0.3f, 0.3f, 1f));
         yield return new WaitForSeconds(0.5f);
 
         for (int i = 0; i < 5; i++)
