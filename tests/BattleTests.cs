@@ -253,6 +253,19 @@ public class BattleTests
 		Assert.True(steps < 10);
 	}
 
+	// The first quest's field before the first touch: the enemies stand still and nobody fights.
+	private static void FieldBeforeTouch()
+	{
+		Town(10);
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3");
+	}
+
+	private static EnemyMove AnEnemy()
+	{
+		return Array.Find(UnityEngine.Object.FindObjectsOfType<EnemyMove>(), e => e.gameObject.activeInHierarchy);
+	}
+
 	// A hit box of the first hero's, placed while the fight waits for its first touch.
 	private static HitMain Hit(Vector3 point, int attack, float size, int hits)
 	{
@@ -263,10 +276,8 @@ public class BattleTests
 	[Fact]
 	public void AHitBoxsLastHitStillKnocksItsEnemyBack()
 	{
-		Town(10);
-		TestGame.Run(FirstQuest);
-		TestGame.Run("wait 3");
-		EnemyMove enemy = Array.Find(UnityEngine.Object.FindObjectsOfType<EnemyMove>(), e => e.gameObject.activeInHierarchy);
+		FieldBeforeTouch();
+		EnemyMove enemy = AnEnemy();
 		float x = enemy.transform.localPosition.x;
 		Hit(enemy.transform.position, 1, 10f, 1).SetBlow(new Vector3(100f, 0f, 0f));
 		Engine.Frame();
@@ -276,9 +287,7 @@ public class BattleTests
 	[Fact]
 	public void ACriticalAwakeningScalesEachEnemysHitOnce()
 	{
-		Town(10);
-		TestGame.Run(FirstQuest);
-		TestGame.Run("wait 3");
+		FieldBeforeTouch();
 		EnemyMove[] enemies = Array.FindAll(UnityEngine.Object.FindObjectsOfType<EnemyMove>(), e => e.gameObject.activeInHierarchy);
 		foreach (EnemyMove enemy in enemies) {
 			enemy.Status.hp = 100000;
@@ -291,6 +300,105 @@ public class BattleTests
 		foreach (EnemyMove enemy in enemies) {
 			Assert.InRange(100000 - enemy.Status.hp, 0, 250);
 		}
+	}
+
+	[Fact]
+	public void AStageOfOneHundredAndFiftyEnemiesStillSpawnsThem()
+	{
+		Town(10);
+		Engine.Set(StageDataBaseManager.getInstance().GetStage(1), "<enemyNum>k__BackingField", 150);
+		TestGame.Run(FirstQuest);
+		TestGame.Run("wait 3");
+		Assert.NotNull(AnEnemy());
+	}
+
+	[Fact]
+	public void ASecondHitDuringTheKnockbackLeavesTheEnemyWhereItStood()
+	{
+		FieldBeforeTouch();
+		EnemyMove enemy = AnEnemy();
+		float x = enemy.transform.position.x;
+		enemy.EnemyDamageManager.DamageHitCountSetting();
+		TestGame.Run("wait 0.3");
+		enemy.EnemyDamageManager.DamageHitCountSetting();
+		for (int i = 0; i < 60 && enemy.Status.nowStatus == EnemyStatus.NOW_STATUS.DAMAGE; i++) {
+			Engine.Frame();
+		}
+		Assert.Equal(x, enemy.transform.position.x, 1);
+	}
+
+	[Fact]
+	public void AnEnemyWeaponOfPower20FliesAtAThirdOfTheLightSpeed()
+	{
+		FieldBeforeTouch();
+		EnemyWeapon weapon = EnemyManager.getInstance().GetEnemeyWeaponManager.CreateEnemyWeapon(new EnemyWeapon.EnemyWeaponStatus(20f, 0));
+		weapon.transform.localPosition = new Vector3(400f, 0f, 0f);
+		Engine.Frame();
+		Engine.Frame();
+		Vector3 from = weapon.transform.localPosition;
+		Engine.Frame();
+		// Power 20 weighs three times as much as none: a speed of 13 / 3 instead of 13.
+		Assert.Equal(13f / 3f * 50f * Time.deltaTime, Vector2.Distance(from, weapon.transform.localPosition), 2);
+	}
+
+	[Fact]
+	public void OnlyHeroesWithinReachOfEachOtherOverlap()
+	{
+		FieldBeforeTouch();
+		PlayerManager players = PlayerManager.GetInstance();
+		Assert.False(players.isCharacterOverLap(1));
+		players.GetPlayer(2).transform.localPosition = players.GetPlayer(1).transform.localPosition;
+		Assert.True(players.isCharacterOverLap(1));
+	}
+
+	[Fact]
+	public void TheShotPoolHandsOutAShot()
+	{
+		FieldBeforeTouch();
+		Assert.NotNull(ShotManager.GetInstance().createShotMain());
+	}
+
+	[Fact]
+	public void AStoppedStageStopsScrollingAndGoesOnWhenAskedAgain()
+	{
+		FieldBeforeTouch();
+		StageMaker stage = UnityEngine.Object.FindObjectOfType<StageMaker>();
+		Transform ground = Engine.Get<tk2dTiledSprite[]>(stage, "sprites")[0].transform;
+		stage.StopMove(true);
+		float x = ground.localPosition.x;
+		TestGame.Run("wait 1");
+		Assert.Equal(x, ground.localPosition.x);
+		stage.StopMove(false);
+		TestGame.Run("wait 1");
+		Assert.NotEqual(x, ground.localPosition.x);
+	}
+
+	[Fact]
+	public void ADrumThrownFromHighUpRisesNoHigherThanFromTheGround()
+	{
+		FieldBeforeTouch();
+		EffectMain drum = EffectManager.main.EffectCreate(EffectConst.EFFECT_TYPE.DoramuThrown);
+		drum.transform.localPosition = new Vector3(-200f, 400f, 0f);
+		float top = 0f;
+		for (int i = 0; i < 28; i++) {
+			Engine.Frame();
+			top = Mathf.Max(top, drum.transform.localPosition.y);
+		}
+		// The arc's middle is 100 above the start, and up to 199 more when it is thrown upward.
+		Assert.True(top - 400f < 350f, "top " + top);
+	}
+
+	[Fact]
+	public void ABigEnemyWithinItsReachIsTheNearestTarget()
+	{
+		FieldBeforeTouch();
+		EnemyMove enemy = AnEnemy();
+		enemy.CreateData(EnemyStatus.ENEMY_TYPE.Slime1, 1f, 2f);
+		TestGame.Run("wait 2");
+		// Far from the rest; at size 2 a reach of 50 becomes 100.
+		enemy.transform.position = new Vector3(-200f, 250f, 0f);
+		Assert.NotNull(EnemyManager.getInstance().AttackTargetEnemys(new Vector3(-200f, 170f, 0f), -1));
+		Assert.Same(enemy, EnemyManager.getInstance().getEnemyNear());
 	}
 
 	// The King Slime: the weak point is the bottom, then the left eye, the right eye, the crown.
