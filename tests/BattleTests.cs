@@ -184,8 +184,8 @@ public class BattleTests
 		Assert.True(GameManager.getInstance().GetBattleManager().GetBattleTimer().IsStartTimer());
 	}
 
-	[Fact]
-	public void AFastClearSavesTheExpTheResultShows()
+	// The first quest won fast by a party whose first skills are at level 60.
+	private static void WinFast()
 	{
 		Town(10, () => {
 			for (int i = 0; i < 7; i++) {
@@ -194,6 +194,12 @@ public class BattleTests
 		});
 		TestGame.Run(FirstQuest);
 		TestGame.Run("wait 3", "touch 700 320", "wait 25");
+	}
+
+	[Fact]
+	public void AFastClearSavesTheExpTheResultShows()
+	{
+		WinFast();
 		VictoryManager victory = GameManager.getInstance().VictoryManagerBase;
 		Assert.True(Engine.Get<bool>(victory, "_fastClearBonus"));
 		ExpResultData result = Engine.Get<ExpResultData>(victory, "expResultData");
@@ -204,13 +210,8 @@ public class BattleTests
 	[Fact]
 	public void ARetriedWinLeavesOneChestInTheField()
 	{
-		Town(10, () => {
-			for (int i = 0; i < 7; i++) {
-				SaveLoad.set_skill_Levels(i, 0, 60);
-			}
-		});
-		TestGame.Run(FirstQuest);
-		TestGame.Run("wait 3", "touch 700 320", "wait 25", "tap closeButton", "wait 1", "tap closeButton", "wait 1", "tap OkButton", "wait 1", "tap OkButton", "wait 1",
+		WinFast();
+		TestGame.Run("tap closeButton", "wait 1", "tap closeButton", "wait 1", "tap OkButton", "wait 1", "tap OkButton", "wait 1",
 			"tap YesButton", "wait 6", "touch 700 320", "wait 25");
 		Assert.Equal(GameManager.GAME_SCENE.VICTORY_SCENE, Scene());
 		Transform chests = TreasureBoxManager.GetInstance().transform;
