@@ -90,7 +90,7 @@ public static class SceneParts
 					continue;
 				}
 				Component part = f.FieldType == typeof(ViewLabels)
-					? (Component)View(f.Name, owner.transform, Names("label", 10), Names(f.Name + "Button", 1), Names("sprite", 6), Names("obj", 3), 1)
+					? View(f.Name, owner.transform, Names("label", 10), Names(f.Name + "Button", 1), Names("sprite", 6), Names("obj", 3), 1)
 					: Add(f.Name, f.FieldType, owner.transform);
 				f.SetValue(owner, part);
 				if (depth < 3) {
