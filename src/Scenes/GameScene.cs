@@ -70,7 +70,7 @@ public static class GameScene
 
 		PlayerManager player = SceneParts.Add<PlayerManager>("PlayerManager");
 		SceneParts.Set(player, "charaCamera", mainCamera);
-		GameObject[] playerPoints = new GameObject[3];
+		GameObject[] playerPoints = new GameObject[GameConst.PARTY_PLAYER_MAX];
 		for (int i = 0; i < playerPoints.Length; i++) {
 			playerPoints[i] = SceneParts.Obj("PlayerPoint" + i, player.transform);
 			playerPoints[i].transform.localPosition = new Vector3(-250 - 60 * i, -50 - 80 * i, 0);

@@ -45,7 +45,7 @@ public static class RankSettingScreens
 	{
 		UIRankMyData row = SceneParts.Add<UIRankMyData>(name, parent);
 		List<UISprite> icons = new List<UISprite>();
-		for (int i = 0; i < 3; i++) {
+		for (int i = 0; i < GameConst.PARTY_PLAYER_MAX; i++) {
 			icons.Add(SceneParts.Add<UISprite>("CharaIcon" + i, row.transform));
 		}
 		SceneParts.Set(row, "CharaIconSpriteList", icons);
