@@ -118,7 +118,7 @@ namespace UnityEngine
 
     public static class GUI
     {
-        internal static List<string> drawn = new List<string>();
+        internal static List<string> drawnButtons = new List<string>();
         internal static List<string> lastButtons = new List<string>();
         internal static List<string> drawnLabels = new List<string>();
         internal static List<string> lastLabels = new List<string>();
@@ -127,13 +127,13 @@ namespace UnityEngine
         // True once, in the OnGUI pass after a `tap TEXT` command named this button.
         public static bool Button(Rect position, string text)
         {
-            drawn.Add(text);
+            drawnButtons.Add(text);
             if (pendingTap != null && pendingTap == text) { pendingTap = null; return true; }
             return false;
         }
         public static void Label(Rect position, string text, GUIStyle style) { drawnLabels.Add(text); }
 
-        internal static void Reset() { drawn.Clear(); lastButtons.Clear(); drawnLabels.Clear(); lastLabels.Clear(); pendingTap = null; }
+        internal static void Reset() { drawnButtons.Clear(); lastButtons.Clear(); drawnLabels.Clear(); lastLabels.Clear(); pendingTap = null; }
     }
 
     // ---------- attributes ----------
