@@ -58,7 +58,7 @@ public class Effect_Lightning : EffectMain
 
 					timer = 2.5f;
 					Flash flash = EffectManager.main.EffectCreate(EffectConst.EFFECT_TYPE.Flash) as Flash;
-					flash.SetEffectPattern(3);
+					flash.SetEffectPattern(Flash.Color_Yellow);
 					hitCreate
 						(new Vector3(400.0f , 400.0f , 50.0f) , new Vector3(0.0f , 0.0f , 0.0f) , new Vector3(0.0f , 0.0f , 0.0f) , 0.2f , true , EnemyStatus.DEAD_TYPE.HOT , 5 , 1.0f);
 					scene++;
