@@ -24,10 +24,10 @@ public class SoundBgm : MonoBehaviour {
 	/// Tables are indexed by the BGM enum value, so they need one entry for each value, in the same
 	/// order.
 	/// </summary>
-	float[] loopStartTimer = new float[9]{ 0f, 14.6f, 3.294f, 3.959f, 0.366f, 0.025f, 5.843f, 0f , 8.025f };
-	float[] loopEndTimer = new float[9]{ 0f, 66.511f, 52.525f, 66.910f, 54.911f, 40.006f, 40.754f, 80.000f,64.025f };
+	float[] loopStartTimer = new float[(int)GameEnum.SOUND_TYPE_BGM.Max]{ 0f, 14.6f, 3.294f, 3.959f, 0.366f, 0.025f, 5.843f, 0f , 8.025f };
+	float[] loopEndTimer = new float[(int)GameEnum.SOUND_TYPE_BGM.Max]{ 0f, 66.511f, 52.525f, 66.910f, 54.911f, 40.006f, 40.754f, 80.000f,64.025f };
 
-	float[] AudioVal = new float[9]{ 0.0f, 0.7f, 0.8f, 0.4f, 0.7f, 0.7f, 0.7f , 0.6f , 0.8f};
+	float[] AudioVal = new float[(int)GameEnum.SOUND_TYPE_BGM.Max]{ 0.0f, 0.7f, 0.8f, 0.4f, 0.7f, 0.7f, 0.7f , 0.6f , 0.8f};
 	bool play;
 	bool end;
 	// Update is called once per frame
