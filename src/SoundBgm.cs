@@ -144,7 +144,7 @@ public class SoundBgm : MonoBehaviour {
   /// </summary>
   public void FeadOutBGM()
   {
-		feadval = AudioVal [(int)_nowBgm] * ((float)SaveLoad.MySystemData.getbgm () / 100f);
+		feadval = AudioVal [(int)_nowBgm] * (SaveLoad.MySystemData.getbgm () / 100f);
 		end = true;
 	}
   /// <summary>
@@ -171,8 +171,8 @@ public class SoundBgm : MonoBehaviour {
   
   public void UpdateVoluem()
   {
-		audios [0].volume = AudioVal [(int)_nowBgm] * ((float)SaveLoad.MySystemData.getbgm () / 100f);
-		audios [1].volume = AudioVal [(int)_nowBgm] * ((float)SaveLoad.MySystemData.getbgm () / 100f);
+		audios [0].volume = AudioVal [(int)_nowBgm] * (SaveLoad.MySystemData.getbgm () / 100f);
+		audios [1].volume = AudioVal [(int)_nowBgm] * (SaveLoad.MySystemData.getbgm () / 100f);
   }
 
 }

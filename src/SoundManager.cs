@@ -105,7 +105,7 @@ public class SoundManager : MonoBehaviour {
   {
     bool playOn = false;
     // Scales by the saved SE setting as a percentage, e.g. 0.8 at 50 gives 0.4.
-    volume = volume * ((float)SaveLoad.MySystemData.getse() / 100f);
+    volume = volume * (SaveLoad.MySystemData.getse() / 100f);
     try{
       for (int i = 0; i < audioClips.Length; i++)
       {
