@@ -19,7 +19,7 @@ public class AxShot : EffectMain
 	private const int LAST_AX = 2;
 	private const int EX_AX = 3;
 
-	private const float RETURN_AX_SPEED = 0.6f;
+	private const float RETURN_AX_TIME = 0.6f;
 
 	public AxShot()
 	{
@@ -220,7 +220,7 @@ public class AxShot : EffectMain
 	private void LastAxReturn()
 	{
 		//0.6秒で戻ってこれるスピードを計算してぶつける
-		float moveTimer = RETURN_AX_SPEED - _animeTimer;
+		float moveTimer = RETURN_AX_TIME - _animeTimer;
 		_lifeTimer = moveTimer;
 	}
 }
