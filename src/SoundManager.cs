@@ -79,13 +79,13 @@ public class SoundManager : MonoBehaviour {
   {
     yield return new WaitForSeconds(0.1f);
     audioClips = new AudioClip[(int)SOUND_TYPE.Num];
-    for (int timer = 0; timer < (int)SOUND_TYPE.Num; timer++)
+    for (int i = 0; i < (int)SOUND_TYPE.Num; i++)
     {
       // Parsing the index text gives the enum value of the same number, so clip i matches enum
       // value i.
-      SOUND_TYPE enumSound = ((SOUND_TYPE)System.Enum.Parse(typeof(SOUND_TYPE), timer.ToString()));
+      SOUND_TYPE enumSound = ((SOUND_TYPE)System.Enum.Parse(typeof(SOUND_TYPE), i.ToString()));
       string soundNameProject = "Sound/" + enumSound.ToString();
-      audioClips[timer] = (AudioClip)Resources.Load(soundNameProject);
+      audioClips[i] = (AudioClip)Resources.Load(soundNameProject);
     }
     yield return new WaitForSeconds(0.01f);
   }
