@@ -78,9 +78,9 @@ public class Lib_MoveBase : MonoBehaviour //移動
     {
         //ラジアン値に変換
         float setX = Mathf.Cos(angle * Mathf.PI / 180f) * timerMove(speed);
-        float setZ = Mathf.Sin(angle * Mathf.PI / 180f) * timerMove(speed);
+        float setY = Mathf.Sin(angle * Mathf.PI / 180f) * timerMove(speed);
 
-        Vector3 data = new Vector3(my.x + setX, my.y + setZ, my.z);
+        Vector3 data = new Vector3(my.x + setX, my.y + setY, my.z);
 
         return data;
     }
