@@ -158,11 +158,9 @@ public class SoundBgm : MonoBehaviour {
   void stop()
   {
     end = false;
-    float t = 0;
-    t = audios[_nowSoundIndex].time;
 
     // Saves the position so playBgm can resume this BGM later.
-    oldTimer[(int)_nowBgm] = t;
+    oldTimer[(int)_nowBgm] = audios[_nowSoundIndex].time;
     _nowBgm = GameEnum.SOUND_TYPE_BGM.none;
     audios[0].Stop();
     audios[1].Stop();
