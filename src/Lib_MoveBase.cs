@@ -51,9 +51,7 @@ public class Lib_MoveBase : MonoBehaviour //移動
     /// </summary>
     public static float getDestans(Vector3 my2d, Vector2 target2d)
     {
-        Vector2 target = new Vector2(target2d.x, target2d.y);
-
-        float destans = Vector2.Distance(my2d, target);
+        float destans = Vector2.Distance(my2d, target2d);
         return destans;
     }
 
