@@ -51,9 +51,7 @@ public class Lib_MoveBase : MonoBehaviour //移動
     /// </summary>
     public static float getDestans(Vector3 my2d, Vector2 target2d)
     {
-        Vector2 target = new Vector2(target2d.x, target2d.y);
-
-        float destans = Vector2.Distance(my2d, target);
+        float destans = Vector2.Distance(my2d, target2d);
         return destans;
     }
 
@@ -78,9 +76,9 @@ public class Lib_MoveBase : MonoBehaviour //移動
     {
         //ラジアン値に変換
         float setX = Mathf.Cos(angle * Mathf.PI / 180f) * timerMove(speed);
-        float setZ = Mathf.Sin(angle * Mathf.PI / 180f) * timerMove(speed);
+        float setY = Mathf.Sin(angle * Mathf.PI / 180f) * timerMove(speed);
 
-        Vector3 data = new Vector3(my.x + setX, my.y + setZ, my.z);
+        Vector3 data = new Vector3(my.x + setX, my.y + setY, my.z);
 
         return data;
     }
