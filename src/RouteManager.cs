@@ -101,13 +101,13 @@ public class RouteManager : MonoBehaviour {
                 }
             }
 
-            float get = Vector2.Distance( rr.transform.localPosition , point );
+            float dis = Vector2.Distance( rr.transform.localPosition , point );
 
-            if (get <= 250f )
+            if (dis <= 250f )
             {
-                if (get < minDis)
+                if (dis < minDis)
                 {
-                    minDis = get;
+                    minDis = dis;
 
                     t = rr;
                 }
@@ -142,7 +142,7 @@ public class RouteManager : MonoBehaviour {
     {
         List<GameObject> new_WayOKPoint = new List<GameObject>();
 
-        RouteObj fuckObj = targetPoint;
+        RouteObj currentObj = targetPoint;
 
         new_WayOKPoint.Add( targetPoint.gameObject );
 
@@ -153,19 +153,19 @@ public class RouteManager : MonoBehaviour {
             float min = 222220;
             GameObject minObj = null;
 			
-            for (int i = 0; i < fuckObj.WayOKPoint.Count; i++)
+            for (int i = 0; i < currentObj.WayOKPoint.Count; i++)
             {
                 bool flg_post = false;
                 foreach (GameObject obj in new_WayOKPoint)
                 {
-                    if (obj.name == fuckObj.WayOKPoint[i].name)
+                    if (obj.name == currentObj.WayOKPoint[i].name)
                     {
                         flg_post = true;
                     }
                 }
 
-                if (fuckObj.WayOKPoint[i].GetComponent<RouteObj>().displayType != UI_HOME.ACTION_KIND_MAPROUTE.NONE
-                    && startPoint.name != fuckObj.WayOKPoint[i].name)
+                if (currentObj.WayOKPoint[i].GetComponent<RouteObj>().displayType != UI_HOME.ACTION_KIND_MAPROUTE.NONE
+                    && startPoint.name != currentObj.WayOKPoint[i].name)
                 {
                     flg_post = true;
                 }
@@ -175,12 +175,12 @@ public class RouteManager : MonoBehaviour {
                     continue;
                 }
 
-                float sDis = Vector2.Distance(startPoint.transform.localPosition, fuckObj.WayOKPoint[i].transform.localPosition);
+                float sDis = Vector2.Distance(startPoint.transform.localPosition, currentObj.WayOKPoint[i].transform.localPosition);
 				
                 if (min > sDis)
                 {
                     min = sDis;
-                    minObj = fuckObj.WayOKPoint[i];
+                    minObj = currentObj.WayOKPoint[i];
                 }
             }
 
@@ -196,7 +196,7 @@ public class RouteManager : MonoBehaviour {
                 break;
             }
 
-            fuckObj = minObj.GetComponent<RouteObj>();
+            currentObj = minObj.GetComponent<RouteObj>();
 
             loopCount++;
 
