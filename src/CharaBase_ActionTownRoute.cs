@@ -54,7 +54,7 @@ public class CharaBase_ActionTownRoute {
 		IsEventStop = false;
 	}
 
-	public void SetMoveWayTarge( List<GameObject> Points ) {
+	public void SetMoveWayTarget( List<GameObject> Points ) {
 		nowWayPoint = 0;
 		wayPoints = Points;
 
@@ -145,7 +145,6 @@ public class CharaBase_ActionTownRoute {
 				}
 			}
 			
-			Vector2 targetWayPoint = wayPoints[ nowWayPoint ].transform.localPosition;
 			//対象の座標へ移動
 			bool IsMove = MoveTargetRoute( wayPoints[ nowWayPoint ].transform );
 

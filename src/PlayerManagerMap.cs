@@ -200,7 +200,7 @@ public class PlayerManagerMap : MonoBehaviour
             {
                 continue;
             }
-            auditor.getMapMove().SetMoveWayTarge(wayPoints);
+            auditor.getMapMove().SetMoveWayTarget(wayPoints);
         }
     }
 
