@@ -47,14 +47,14 @@ public class CommentaryWindow : MonoBehaviour
     }
 
     private float timer;
-    private bool isToak;
+    private bool isTalking;
 
     void Update()
     {
         // OnMove runs every frame, even when no text is being typed.
         OnMove();
 
-        if (!isToak) return;
+        if (!isTalking) return;
 
         timer += Time.deltaTime;
 
@@ -69,7 +69,7 @@ public class CommentaryWindow : MonoBehaviour
                 // When typing ends naturally the next-comment timer starts; a tap skip does not
                 // start it.
                 commentaryText.text = stackText;
-                isToak = false;
+                isTalking = false;
 
                 //ここで、次のコメントを開始させる
                 //コメント前に処理
@@ -132,7 +132,7 @@ public class CommentaryWindow : MonoBehaviour
         {
             titleText.text = title;
         }
-        isToak = true;
+        isTalking = true;
 
         //コメントを初めて設定したのでnextを解除する
         stopNextCommentary();
@@ -163,10 +163,10 @@ public class CommentaryWindow : MonoBehaviour
     //会話窓ボタンを押したときの挙動
     public void TouchWindow_SkipMsg()
     {
-        if (isToak)
+        if (isTalking)
         {
             //テキスト再生中なら一気に再生する
-            isToak = false;
+            isTalking = false;
             // Skipping does not start the ten-second timer, so after a skip only a tap brings the
             // next text.
             commentaryText.text = stackText;
@@ -195,12 +195,12 @@ public class CommentaryWindow : MonoBehaviour
     private void startNextCommentary()
     {
         stopNextCommentary();
-        coroutineNextCommentary = CoroutineNextCommntary();
+        coroutineNextCommentary = CoroutineNextCommentary();
         StartCoroutine(coroutineNextCommentary);
     }
 
     //２ページ目を再生する
-    private IEnumerator CoroutineNextCommntary()
+    private IEnumerator CoroutineNextCommentary()
     {
         // OnTimeEvent fires once per finished text; a new SettingCommentary during the wait stops
         // it.
@@ -212,7 +212,7 @@ public class CommentaryWindow : MonoBehaviour
     }
 
     //tolkボタンを消したいときの用
-    public void EraseTolkButton()
+    public void EraseTalkButton()
     {
         TalkButton.gameObject.SetActive(false);
     }

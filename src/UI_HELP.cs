@@ -55,7 +55,7 @@ public class UI_HELP : UIBase {
 		
 		commentaryWindow.SettingCharaAnime( "Home_Help" );
 		
-		commentaryWindow.EraseTolkButton();
+		commentaryWindow.EraseTalkButton();
 		
 		// Entry order is display order: each entry's list index sets its row position and is the
 		// key its button uses to look its message up again.

@@ -64,7 +64,7 @@ public class UI_PARTY_SELECT : UIBase
 
         commentaryWindow.SettingCharaAnime("Home_Azito");
 
-        commentaryWindow.EraseTolkButton();
+        commentaryWindow.EraseTalkButton();
 
         //キャラが選ばれたとき
         partySelectButtonsManager.OnCharaSelect += index =>
