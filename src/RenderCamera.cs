@@ -7,13 +7,13 @@ public class RenderCamera : MonoBehaviour {
 	public Texture2D cameraTexture_;
 	private Camera camera;
 	private CharaBase charabase;
-	private RenderTexture rederTex;
+	private RenderTexture renderTex;
 
 	void  Start (){
 
 		camera = GetComponent<Camera>();
 		cameraTexture_ = new Texture2D(camera.targetTexture.width,camera.targetTexture.height, TextureFormat.ARGB32, false);
-		rederTex = camera.targetTexture;
+		renderTex = camera.targetTexture;
 
 	}
 
@@ -46,7 +46,7 @@ public class RenderCamera : MonoBehaviour {
 		gameObject.SetActive(false);
 	}
 
-	public void Releace()
+	public void Release()
 	{
 		camera.targetTexture.Release();
 	}

@@ -33,8 +33,8 @@ public class RenderCameraManager : BattleObj {
 	{
 		return renderCamera[(int)chara.charakind].GetRenderTexture();
 	}
-	public void Releace(CharaBase chara)
+	public void Release(CharaBase chara)
 	{
-		renderCamera[(int)chara.charakind].Releace();
+		renderCamera[(int)chara.charakind].Release();
 	}
 }
