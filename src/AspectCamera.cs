@@ -45,7 +45,7 @@ public class AspectCamera : MonoBehaviour {
 	}
 	
 	//=================================================
-	private bool IsChangeAspect()
+	private bool IsSameAspect()
 	{
 		_camera = GetComponent<Camera>();
 		
@@ -55,7 +55,7 @@ public class AspectCamera : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		if(IsChangeAspect()) return;
+		if(IsSameAspect()) return;
 		
 		UpdateScreenRate();
 		
