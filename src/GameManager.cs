@@ -262,7 +262,7 @@ public class GameManager : MonoBehaviour {
 		PlayerManager.GetInstance ().DisplayCharacter (true);
 
 		UIManager.getInstance ().UI_Open (UIEnum.UI_TYPE.UI_HOME);
-		UI_HOME.main.ChangeBatteMode (true);
+		UI_HOME.main.ChangeBattleMode (true);
 
 		UIManager.getInstance ().UI_Open (UIEnum.UI_TYPE.UI_BATTLE);
 		homeManager.gameObject.SetActive (false);

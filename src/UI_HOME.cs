@@ -120,7 +120,7 @@ public class UI_HOME : UIBase
         GameManager.getInstance().UpdateRankingData();
 
         // アクティブにするUIを切り替えます
-        UI_HOME.main.ChangeBatteMode(false);
+        UI_HOME.main.ChangeBattleMode(false);
         base.OpenMove();
     }
     
@@ -170,7 +170,7 @@ public class UI_HOME : UIBase
     /// <summary>
     /// アクティブにするUIを切り替えます
     /// </summary>
-    public void ChangeBatteMode( bool battleMode )
+    public void ChangeBattleMode( bool battleMode )
     {
         //現在のモードが戦闘モードならば、フラグを真にしてTOP左下の説明ラベルは非表示にする
         if(battleMode)

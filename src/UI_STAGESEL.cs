@@ -825,7 +825,7 @@ public class UI_STAGESEL : UIBase
 		// Switches the home screen into battle mode as the battle begins.
 		UIManager.getInstance ().UI_Clear (UIEnum.UI_TYPE.UI_HOME);
 		
-		UI_HOME.main.ChangeBatteMode (true);
+		UI_HOME.main.ChangeBattleMode (true);
 
 		FadeMove.main.setReturnMsgObj (GameManager.getInstance ().gameObject, "GoToStageSetting");
 	}
