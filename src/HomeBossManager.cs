@@ -28,8 +28,6 @@ public class HomeBossManager : HomeObj {
             int raidStageId = raidList[0];
             StageDataBase raidData=StageDataBaseManager.getInstance().GetStage(raidStageId);
 
-            BossManager.BOSS_TYPE bossType = raidData.bossType;
-            string bossTypeName=bossType.ToString();
             foreach (BossObj bossobj in bossOriginal)
             {
                 string name = raidData.bossType.ToString();

@@ -19,7 +19,7 @@ public class TouchEffectController : MonoBehaviour {
 		// A fixed pool of five effects is reused round-robin, so a sixth touch restarts the oldest
 		// effect.
 		for(int count = 0; count < MAX_EFFECT; count++) {
-			ParticleSystem obj = (ParticleSystem)GameObject.Instantiate(TouchEffectObjectOriginal);
+			ParticleSystem obj = GameObject.Instantiate(TouchEffectObjectOriginal);
 			obj.transform.parent = this.transform;
 			// Only the depth of the original is kept; x and y are set on each touch.
 			obj.transform.localPosition = new Vector3(0, 0.0f, TouchEffectObjectOriginal.transform.localPosition.z);

@@ -21,7 +21,6 @@ public class UI_HOME_UnderUI : MonoBehaviour
 
     void Start()
     {
-        string objectName = this.gameObject.name;
         // Buttons are cloned from a template and spaced 150 apart, from -300 to 300; the template
         // is hidden afterwards.
         _underButtons = new ViewLabels[MAX_BUTTON];
@@ -148,11 +147,11 @@ public class UI_HOME_UnderUI : MonoBehaviour
 					if( help >= (int)TutorialDesprition.TutorialComment.END_HELP ){
 						if(GameManager.getInstance().GetRankingSuccess() == true)
 						{
-							ActiveSwitchButton( _underButtons[ ( int )_kind ].buttons[0] ,true );
+							ActiveSwitchButton( _underButtons[ _kind ].buttons[0] ,true );
 						}
 						else
 						{
-							ActiveSwitchButton( _underButtons[ ( int )_kind ].buttons[0] ,false );
+							ActiveSwitchButton( _underButtons[ _kind ].buttons[0] ,false );
 						}
 					}
 
