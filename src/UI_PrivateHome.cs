@@ -248,7 +248,7 @@ public class UI_PrivateHome : UIBase {
         // even if the OnClose handler runs more than once.
         isResultClose = false;
             
-        base_ui.OnClose = (System.Action)System.Delegate.Combine(base_ui.OnClose, new System.Action(delegate()
+        base_ui.OnClose += delegate()
         {
             commentaryWindow.OnOffCommentObject(true);                        
 
@@ -270,13 +270,13 @@ public class UI_PrivateHome : UIBase {
                 // Game time is stopped while the tutorial dialog is open and set back to 1 when
                 // the dialog closes.
                 Library.timeScaleChange(0f);
-                dialog.OnClose = (System.Action)System.Delegate.Combine(dialog.OnClose, new System.Action(delegate
+                dialog.OnClose += delegate
                 {
                     Library.timeScaleChange(1f);
-                }));
+                };
             }
 
-        }));
+        };
     }
 
     protected virtual void ResultCloseAction()
