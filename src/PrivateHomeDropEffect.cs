@@ -32,7 +32,7 @@ public class PrivateHomeDropEffect
         dropObjList = new List<tk2dSpriteAnimator>();
 
         // The pool is fixed at 10, so treasureList must hold no more than 10 entries.
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < UI_PrivateHome.MAX_DROP; i++)
         {
             var dropObj = Object.Instantiate(sprite);
 
@@ -102,11 +102,11 @@ public class PrivateHomeDropEffect
             yield return wait;
 
             //サウンド
-            if (treasureList[i] == 3)
+            if (treasureList[i] == (int)TREASURE_TYPE.CHANCE)
             {
                 SoundManager.main.Play(SoundManager.SOUND_TYPE.congratulations, false, 1f, 0.8f);
             }
-            else if (treasureList[i] >= 7)
+            else if (treasureList[i] >= (int)TREASURE_TYPE.TREASURE8)
             {
                 SoundManager.main.Play(SoundManager.SOUND_TYPE.victory, false, 1f, 0.8f);
             }

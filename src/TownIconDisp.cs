@@ -124,14 +124,14 @@ public class TownIconDisp
 		//スキルツリーが開放されているかの確認
 		//開放されている場合はスキルを強化するに十分か確認
 		
-		for(int i = 0; i < 3; i++)
+		for(int i = 0; i < GameConst.PARTY_PLAYER_MAX; i++)
 		{
 			//キャラが設定されているか確認
 			int char_id = SaveLoad.Get_Party_List(i);
 			// Party slots holding 100 are empty and skipped.
 			if(char_id == 100)continue;//なしの場合スルー
 
-			for(int j = 0; j < 6; j++)
+			for(int j = 0; j < GameConst.MAX_SKILLNUM; j++)
 			{
 				//振られているか確認
 				int lv = SaveLoad.MySystemData.skill_Levels[char_id,j];

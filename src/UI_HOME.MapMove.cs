@@ -36,7 +36,7 @@ public class UI_HOME_MapMove
         {
             RouteObj targetObj = RouteManager.GetInstance().GetRouteObj( RouteManager.TownRouteNames.WayDungeonExit.ToString() );
             PlayerManagerMap.GetInstance().MoveTargetTownRoute( targetObj ,false );
-            CameraManager.getInstance().moveCamera( new Vector3( 765f ,0f ,0f ) );
+            CameraManager.getInstance().moveCamera( new Vector3( GameConst.HOME_MAP_DUNGEON_CENTER ,0f ,0f ) );
         }
 
         PlayerManager.GetInstance().DisplayCharacter( true );

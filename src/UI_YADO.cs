@@ -228,7 +228,7 @@ public class UI_YADO : UIBase
 
         // Assumes a party of exactly three; each party entry is used as an index into
         // CharaAnimeList, so an id outside that list throws.
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < GameConst.PARTY_PLAYER_MAX; i++)
         {
             GameObject charaTran = _uiCharacterAnimationMaker.CharaAnimeList[SaveLoad.Get_Party_List(i)].gameObject;
 
