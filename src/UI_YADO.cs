@@ -230,21 +230,21 @@ public class UI_YADO : UIBase
         // CharaAnimeList, so an id outside that list throws.
         for (int i = 0; i < GameConst.PARTY_PLAYER_MAX; i++)
         {
-            GameObject charaTran = _uiCharacterAnimationMaker.CharaAnimeList[SaveLoad.Get_Party_List(i)].gameObject;
+            GameObject charaObj = _uiCharacterAnimationMaker.CharaAnimeList[SaveLoad.Get_Party_List(i)].gameObject;
 
-            charaTran.SetActive(true);
+            charaObj.SetActive(true);
 
             //順番に並べる　位置もランダム
-            charaTran.transform.localPosition = new Vector3(-800 + i * 800 + Random.Range(-30, 30), 300 + Random.Range(-30, 30), 0f);
+            charaObj.transform.localPosition = new Vector3(-800 + i * 800 + Random.Range(-30, 30), 300 + Random.Range(-30, 30), 0f);
 
             //左右方向もランダム
             if (Random.Range(0, 2) == 0)
             {
-                charaTran.transform.localScale = new Vector3(1f, 1f, 1f);
+                charaObj.transform.localScale = new Vector3(1f, 1f, 1f);
             }
             else
             {
-                charaTran.transform.localScale = new Vector3(-1f, 1f, 1f);
+                charaObj.transform.localScale = new Vector3(-1f, 1f, 1f);
             }
         }
 
