@@ -13,7 +13,7 @@ public class UI_HOME_UnderUI : MonoBehaviour
     /// </summary>
     readonly private int MAX_BUTTON = 5;
     readonly private int BATTLE = 0;
-    readonly private int CANP   = 1;
+    readonly private int CAMP   = 1;
     readonly private int GACHA  = 2;
     readonly private int SHOP   = 3;
     readonly private int RANK   = 4;
