@@ -117,7 +117,7 @@ public class CommentaryWindow : MonoBehaviour
     //OnMove
     protected virtual void OnMove() { }
 
-    //FirstSettin
+    //FirstSetting
     protected virtual void FirstSetting() { }
 
     public virtual void SettingCommentary(string title, string text)

@@ -17,8 +17,8 @@ public class TownIconDisp
 
 	public TownIconDisp( GameObject townObj, GameObject Stage )
 	{
-		// Only the first ViewLabels per name is kept only in the sense that a later duplicate name
-		// overwrites an earlier one; a name not found leaves its field null.
+		// A later ViewLabels of the same name overwrites an earlier one; a name not found leaves its
+		// field null.
 		ViewLabels[] childObjs = townObj.transform.GetComponentsInChildren<ViewLabels>();
 
 		foreach( ViewLabels obj in childObjs )
