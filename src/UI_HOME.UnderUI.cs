@@ -13,7 +13,7 @@ public class UI_HOME_UnderUI : MonoBehaviour
     /// </summary>
     readonly private int MAX_BUTTON = 5;
     readonly private int BATTLE = 0;
-    readonly private int CANP   = 1;
+    readonly private int CAMP   = 1;
     readonly private int GACHA  = 2;
     readonly private int SHOP   = 3;
     readonly private int RANK   = 4;
@@ -21,7 +21,6 @@ public class UI_HOME_UnderUI : MonoBehaviour
 
     void Start()
     {
-        string objectName = this.gameObject.name;
         // Buttons are cloned from a template and spaced 150 apart, from -300 to 300; the template
         // is hidden afterwards.
         _underButtons = new ViewLabels[MAX_BUTTON];
@@ -148,11 +147,11 @@ public class UI_HOME_UnderUI : MonoBehaviour
 					if( help >= (int)TutorialDesprition.TutorialComment.END_HELP ){
 						if(GameManager.getInstance().GetRankingSuccess() == true)
 						{
-							ActiveSwitchButton( _underButtons[ ( int )_kind ].buttons[0] ,true );
+							ActiveSwitchButton( _underButtons[ _kind ].buttons[0] ,true );
 						}
 						else
 						{
-							ActiveSwitchButton( _underButtons[ ( int )_kind ].buttons[0] ,false );
+							ActiveSwitchButton( _underButtons[ _kind ].buttons[0] ,false );
 						}
 					}
 
