@@ -33,7 +33,7 @@ public class BossObj : MonoBehaviour
 
         // Each boss owns one arrow instance, parented to itself so it moves and is destroyed with
         // the boss.
-        targetObj = UnityEngine.Object.Instantiate(targetOriginal) as GameObject;
+        targetObj = UnityEngine.Object.Instantiate(targetOriginal);
 
         targetObj.transform.parent = transform;
 

@@ -131,11 +131,11 @@ public class EnemyManager : BattleObj {
             EnemyMove ene;
             if (leader)
             {
-                ene = Instantiate(enemyLeaderOriginal) as EnemyLeader;
+                ene = Instantiate(enemyLeaderOriginal);
             }
             else
             {
-                ene = Instantiate(enemyOriginal) as EnemyMove;
+                ene = Instantiate(enemyOriginal);
             }
 
             ene.transform.parent = transform;

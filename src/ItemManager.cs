@@ -23,7 +23,7 @@ public class ItemManager : MonoBehaviour {
 		main = this;
 
 		for(int i=0;i < MAX_ITEM; i++){
-			ItemMove item = Instantiate(itemOriginal) as ItemMove;
+			ItemMove item = Instantiate(itemOriginal);
 			item.setErase();
 			item.transform.parent = this.transform;
 			items.Add(item);

@@ -23,7 +23,7 @@ public class TreasureBoxManager : TreasureBoxDataBase {
 			Destroy(nowTreasure.gameObject);
 			nowTreasure = null;
 		}
-		nowTreasure = Instantiate(originalTreasureObj) as EffectTreasure;
+		nowTreasure = Instantiate(originalTreasureObj);
 		nowTreasure.transform.parent = transform;
 
 		if(bonus){
