@@ -169,7 +169,7 @@ public class EnemyMove : MonoBehaviour
             case EnemyStatus.ENEMY_TYPE.Slime2:
                 // The float round-trip truncates. A base of 1000 gives 800, and a base of 999
                 // gives 799.
-                setHp = (int)((float)setHp * 0.8f);
+                setHp = (int)(setHp * 0.8f);
                 Status.damgeAddPar = 0.4f;
                 if (Random.Range(0, 8) == 0)
                 {
@@ -191,7 +191,7 @@ public class EnemyMove : MonoBehaviour
             case EnemyStatus.ENEMY_TYPE.GoldSlime:
                 // Here Status.damgeAddPar is negative, and the reward is always 100–499 gold with
                 // no chance roll. Unity's int Random.Range excludes the upper bound.
-                setHp = (int)((float)setHp * 0.1f);
+                setHp = (int)(setHp * 0.1f);
                 Status.damgeAddPar = -0.5f;
                 gold = Random.Range(100, 500);
                 kirakira.SetActive(true);
@@ -200,7 +200,7 @@ public class EnemyMove : MonoBehaviour
                 break;
             //ここからゴースト
             case EnemyStatus.ENEMY_TYPE.Ghost1:
-                setHp = (int)((float)setHp * 2f);
+                setHp = (int)(setHp * 2f);
                 Status.damgeAddPar = 1.5f;
                 if (Random.Range(0, 8) == 0)
                 {
@@ -210,7 +210,7 @@ public class EnemyMove : MonoBehaviour
                 weaponStatus = new EnemyWeaponStatus(1.6f, 5);
                 break;
             case EnemyStatus.ENEMY_TYPE.Ghost2:
-                setHp = (int)((float)setHp * 2.5f);
+                setHp = (int)(setHp * 2.5f);
                 Status.damgeAddPar = 1.7f;
                 if (Random.Range(0, 8) == 0)
                 {
@@ -230,7 +230,7 @@ public class EnemyMove : MonoBehaviour
                 weaponStatus = new EnemyWeaponStatus(2f, 3);
                 break;
             case EnemyStatus.ENEMY_TYPE.Skal:
-                setHp = (int)((float)setHp * 4f);
+                setHp = (int)(setHp * 4f);
                 Status.damgeAddPar = 2.5f;
                 if (Random.Range(0, 8) == 0)
                 {
@@ -282,13 +282,13 @@ public class EnemyMove : MonoBehaviour
             //ここから湿地の私と芋虫
 
             case EnemyStatus.ENEMY_TYPE.Snake:
-                setHp = (int)((float)setHp * 3f);
+                setHp = (int)(setHp * 3f);
                 Status.damgeAddPar = 2f;
                 gold = Random.Range(40, 60);
                 weaponStatus = new EnemyWeaponStatus(4f, 3);
                 break;
             case EnemyStatus.ENEMY_TYPE.PoisonMushroom:
-                setHp = (int)((float)setHp * 3.3f);
+                setHp = (int)(setHp * 3.3f);
                 Status.damgeAddPar = 2.1f;
                 gold = Random.Range(50, 70);
                 weaponStatus = new EnemyWeaponStatus(4.5f, 3);
@@ -296,14 +296,14 @@ public class EnemyMove : MonoBehaviour
 
             //ここから荒野
             case EnemyStatus.ENEMY_TYPE.Moai:
-                setHp = (int)((float)setHp * 3.6f);
+                setHp = (int)(setHp * 3.6f);
                 Status.damgeAddPar = 2.2f;
                 gold = Random.Range(50, 80);
                 weaponStatus = new EnemyWeaponStatus(5f, 3);
                 break;
 
             case EnemyStatus.ENEMY_TYPE.Golem:
-                setHp = (int)((float)setHp * 3.9f);
+                setHp = (int)(setHp * 3.9f);
                 Status.damgeAddPar = 2.3f;
                 gold = Random.Range(50, 100);
                 weaponStatus = new EnemyWeaponStatus(5.5f, 3);
@@ -311,21 +311,21 @@ public class EnemyMove : MonoBehaviour
 
             //ここから海
             case EnemyStatus.ENEMY_TYPE.Squid:
-                setHp = (int)((float)setHp * 4.2f);
+                setHp = (int)(setHp * 4.2f);
                 Status.damgeAddPar = 2.4f;
                 gold = Random.Range(55, 110);
                 weaponStatus = new EnemyWeaponStatus(6f, 3);
                 break;
 
             case EnemyStatus.ENEMY_TYPE.Shark:
-                setHp = (int)((float)setHp * 4.5f);
+                setHp = (int)(setHp * 4.5f);
                 Status.damgeAddPar = 2.5f;
                 gold = Random.Range(60, 130);
                 weaponStatus = new EnemyWeaponStatus(6.5f, 3);
                 break;
 
             case EnemyStatus.ENEMY_TYPE.Mandragora:
-                setHp = (int)((float)setHp * 4.8f);
+                setHp = (int)(setHp * 4.8f);
                 Status.damgeAddPar = 2.6f;
                 gold = Random.Range(65, 150);
                 weaponStatus = new EnemyWeaponStatus(7f, 2);
@@ -333,27 +333,27 @@ public class EnemyMove : MonoBehaviour
 
             //ここから森
             case EnemyStatus.ENEMY_TYPE.DeadTree:
-                setHp = (int)((float)setHp * 5.1f);
+                setHp = (int)(setHp * 5.1f);
                 Status.damgeAddPar = 2.7f;
                 gold = Random.Range(75, 200);
                 weaponStatus = new EnemyWeaponStatus(7.5f, 2);
                 break;
 
             case EnemyStatus.ENEMY_TYPE.Gargoyle:
-                setHp = (int)((float)setHp * 5.4f);
+                setHp = (int)(setHp * 5.4f);
                 Status.damgeAddPar = 2.8f;
                 gold = Random.Range(100,230);
                 weaponStatus = new EnemyWeaponStatus(8f, 2);
                 break;
 
             case EnemyStatus.ENEMY_TYPE.Chimera:
-                setHp = (int)((float)setHp * 5.7f);
+                setHp = (int)(setHp * 5.7f);
                 Status.damgeAddPar = 2.9f;
                 gold = Random.Range(300, 500);
                 weaponStatus = new EnemyWeaponStatus(9f, 1);
                 break;
             case EnemyStatus.ENEMY_TYPE.Lich:
-                setHp = (int)((float)setHp * 6f);
+                setHp = (int)(setHp * 6f);
                 Status.damgeAddPar = 3f;
                 gold = Random.Range(500, 1000);
                 weaponStatus = new EnemyWeaponStatus(10.5f, 1);
@@ -368,9 +368,9 @@ public class EnemyMove : MonoBehaviour
 
         // strong scales HP and gold together. With strong 1.5, 200 HP becomes 300 and 40 gold
         // becomes 60.
-        setHp = (int)((float)setHp * strong);
+        setHp = (int)(setHp * strong);
 
-        gold = (int)((float)gold*strong);
+        gold = (int)(gold*strong);
 
 
         if (level >= 1)
@@ -941,7 +941,7 @@ public class EnemyMove : MonoBehaviour
         for (int i = 0; i < 5; i++)
         {
             // Alpha steps 1.0, 0.8 … 0.2 over 0.5 s after a 0.5 s hold.
-            _animeBase.setColor(new Color(0.0f, 0.0f, 1.0f, 1.0f - ((float)i * 0.2f)));
+            _animeBase.setColor(new Color(0.0f, 0.0f, 1.0f, 1.0f - (i * 0.2f)));
             yield return new WaitForSeconds(0.1f);
         }
         setErase();
@@ -964,7 +964,7 @@ public class EnemyMove : MonoBehaviour
 
         for (int i = 0; i < 5; i++)
         {
-            _animeBase.setColor(new Color(0.3f, 0.3f, 0.3f, 1f - ((float)i * 0.2f)));
+            _animeBase.setColor(new Color(0.3f, 0.3f, 0.3f, 1f - (i * 0.2f)));
             yield return new WaitForSeconds(0.1f);
         }
         setErase();
