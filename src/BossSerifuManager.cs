@@ -49,7 +49,7 @@ public class BossSerifuManager
                 int length = serifu.SerifuList[serifuIndex].Length;
                 // Example: a 20-character line stays for 20*0.1 + 3 + 1 = 6 seconds before the
                 // next line.
-                serifuTimer = length * 0.1f + 3f + 1f;
+                serifuTimer = length * BossSerihu.SERIFU_TIMER + BossSerihu.SERIFU_DELETE_TIMER + 1f;
 
                 serifuIndex++;
                 // After the last line is shown the loop ends without waiting out its timer.

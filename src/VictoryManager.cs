@@ -74,9 +74,7 @@ public class VictoryManager
 
     public void StartVictory()
     {
-        // -2 is Unity's SleepTimeout.SystemSetting, so the device's own sleep rule applies again
-        // after battle.
-        Screen.sleepTimeout = -2;
+        Screen.sleepTimeout = SleepTimeout.SystemSetting;
         MakeSpecialItemParameterWindow.MemoryBeforeItemData();
 
         isRetry = false;
