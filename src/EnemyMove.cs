@@ -672,8 +672,8 @@ public class EnemyMove : MonoBehaviour
 
         EnemyManager.getInstance().DelCrateTimer();
 
-        float tox = 0f;
-        float toy = 0f;
+        float targetY = 0f;
+        float targetX = 0f;
 
         EnemyStatus.DEAD_TYPE deadType = getDeadType();
 
@@ -690,35 +690,34 @@ public class EnemyMove : MonoBehaviour
             case EnemyStatus.DEAD_TYPE.RANDOM:
                 if (deadType == EnemyStatus.DEAD_TYPE.UPPER)
                 {
-                    // tox holds the target Y and toy holds the target X (see the MoveTo hash).
                     // Each range sends the body along its own direction off the field.
-                    tox = Random.Range(1315f, 2715f);
+                    targetY = Random.Range(1315f, 2715f);
                     // The offset is based on the current x position, and it is used as the x
                     // target.
-                    toy = gameObject.transform.localPosition.x + Random.Range(600, 1300);
+                    targetX = gameObject.transform.localPosition.x + Random.Range(600, 1300);
                     Status.deadScaleVal = Random.Range(0.5f, 1.5f);
                 }
                 else if (deadType == EnemyStatus.DEAD_TYPE.UNDER)
                 {
-                    tox = Random.Range(-385f, -2735f);
-                    toy = gameObject.transform.localPosition.x + Random.Range(-200, 300);
+                    targetY = Random.Range(-385f, -2735f);
+                    targetX = gameObject.transform.localPosition.x + Random.Range(-200, 300);
                 }
                 else if (deadType == EnemyStatus.DEAD_TYPE.STRAIGHT)
                 {
-                    tox = Random.Range(465f, 565f);
-                    toy = gameObject.transform.localPosition.x + Random.Range(1500, 2800);
+                    targetY = Random.Range(465f, 565f);
+                    targetX = gameObject.transform.localPosition.x + Random.Range(1500, 2800);
                     Status.deadScaleVal = Random.Range(0.5f, 1.5f);
                 }
                 else if (deadType == EnemyStatus.DEAD_TYPE.STRAIGHT_L)
                 {
-                    tox = Random.Range(465f, 565f);
-                    toy = gameObject.transform.localPosition.x - Random.Range(1500, 2800);
+                    targetY = Random.Range(465f, 565f);
+                    targetX = gameObject.transform.localPosition.x - Random.Range(1500, 2800);
                     Status.deadScaleVal = Random.Range(0.5f, 1.5f);
                 }
                 else if(deadType == EnemyStatus.DEAD_TYPE.RANDOM)
                 {
-                    tox = Random.Range(-1985f, 3015f);
-                    toy = gameObject.transform.localPosition.x + Random.Range(-2500, 2500);
+                    targetY = Random.Range(-1985f, 3015f);
+                    targetX = gameObject.transform.localPosition.x + Random.Range(-2500, 2500);
 
                     // Half the time the body shrinks (0.2–1) and half the time it grows (1–2).
                     if(Random.Range(0,2) == 0)
@@ -732,7 +731,7 @@ public class EnemyMove : MonoBehaviour
                 }
 
                 iTween.Stop(gameObject);
-                iTween.MoveTo(this.gameObject, iTween.Hash("x", toy, "y", tox, "time", 2.5f, "easetype", iTween.EaseType.linear, "islocal", true));
+                iTween.MoveTo(this.gameObject, iTween.Hash("x", targetX, "y", targetY, "time", 2.5f, "easetype", iTween.EaseType.linear, "islocal", true));
                 // Four full turns over 2.2 s. Erasing starts after 1–2 s, so the spin and the
                 // flight are cut short by EraseMove's iTween.Stop.
                 iTween.RotateTo(this.gameObject, iTween.Hash("z", 1440, "time", 2.2f, "easetype", iTween.EaseType.linear));
