@@ -139,7 +139,7 @@ public class EnemyMove : MonoBehaviour
         int gold = 0;
 
         int cristal = 0;
-        int doGold = 0;
+        int attackPar = 0;
         // Seconds used by StartEnemyAttack. A NORMAL_BOSS condition replaces the 8–12 s range with
         // 4–6 s. The local name hides UnityEngine.Time within this method.
         float Time = Random.Range(8f,12f);
@@ -163,7 +163,7 @@ public class EnemyMove : MonoBehaviour
                     gold = Random.Range(5, 20);
                 }
 
-                doGold = 5;
+                attackPar = 5;
                 weaponStatus = new EnemyWeaponStatus(1f, 10);
                 break;
             case EnemyStatus.ENEMY_TYPE.Slime2:
@@ -175,7 +175,7 @@ public class EnemyMove : MonoBehaviour
                 {
                     gold = Random.Range(15, 35);
                 }
-                doGold = 10;
+                attackPar = 10;
                 weaponStatus = new EnemyWeaponStatus(1.5f, 8);
                 break;
             case EnemyStatus.ENEMY_TYPE.Slime3:
@@ -185,7 +185,7 @@ public class EnemyMove : MonoBehaviour
                 {
                     gold = Random.Range(15, 35);
                 }
-                doGold = 10;
+                attackPar = 10;
                 weaponStatus = new EnemyWeaponStatus(1.5f, 8);
                 break;
             case EnemyStatus.ENEMY_TYPE.GoldSlime:
@@ -195,7 +195,7 @@ public class EnemyMove : MonoBehaviour
                 Status.damgeAddPar = -0.5f;
                 gold = Random.Range(100, 500);
                 kirakira.SetActive(true);
-                doGold = 10;
+                attackPar = 10;
                 weaponStatus = new EnemyWeaponStatus(1.5f, 8);
                 break;
             //ここからゴースト
@@ -206,7 +206,7 @@ public class EnemyMove : MonoBehaviour
                 {
                     gold = Random.Range(25, 45);
                 }
-                doGold = 15;
+                attackPar = 15;
                 weaponStatus = new EnemyWeaponStatus(1.6f, 5);
                 break;
             case EnemyStatus.ENEMY_TYPE.Ghost2:
@@ -216,7 +216,7 @@ public class EnemyMove : MonoBehaviour
                 {
                     gold = Random.Range(25, 55);
                 }
-                doGold = 15;
+                attackPar = 15;
                 weaponStatus = new EnemyWeaponStatus(1.8f, 4);
                 break;
             case EnemyStatus.ENEMY_TYPE.Ghost3:
@@ -226,7 +226,7 @@ public class EnemyMove : MonoBehaviour
                 {
                     gold = Random.Range(35, 55);
                 }
-                doGold = 15;
+                attackPar = 15;
                 weaponStatus = new EnemyWeaponStatus(2f, 3);
                 break;
             case EnemyStatus.ENEMY_TYPE.Skal:
@@ -236,7 +236,7 @@ public class EnemyMove : MonoBehaviour
                 {
                     gold = Random.Range(35, 66);
                 }
-                doGold = 15;
+                attackPar = 15;
                 weaponStatus = new EnemyWeaponStatus(2.4f, 3);
                 break;
             case EnemyStatus.ENEMY_TYPE.BattleTreasure1:
@@ -244,7 +244,7 @@ public class EnemyMove : MonoBehaviour
                 // Their size is doubled, and their HP computed here is overwritten by the fixed
                 // values after the stage adjustment.
                 gold = Random.Range(150, 280);
-                doGold = 0;
+                attackPar = 0;
                 Status.damgeAddPar = -1f;
                 weaponStatus = new EnemyWeaponStatus(0, 0);
                 size = 2f;
@@ -255,7 +255,7 @@ public class EnemyMove : MonoBehaviour
                 break;
             case EnemyStatus.ENEMY_TYPE.BattleTreasure2:
                 gold = Random.Range(300, 550);
-                doGold = 0;
+                attackPar = 0;
                 weaponStatus = new EnemyWeaponStatus(0, 0);
                 Status.damgeAddPar = -1f;
                 size = 2f;
@@ -269,7 +269,7 @@ public class EnemyMove : MonoBehaviour
                 // Gives 1 or 2 crystals, because the int upper bound is exclusive. This is the
                 // only type that sets a crystal reward.
                 cristal = Random.Range(1, 3);
-                doGold = 0;
+                attackPar = 0;
                 weaponStatus = new EnemyWeaponStatus(0, 0);
                 Status.damgeAddPar = -1f;
                 size = 2f;
@@ -423,7 +423,7 @@ public class EnemyMove : MonoBehaviour
             attackFlag = true;
             Time = Random.Range(4f, 6f);
         }
-        else if (Random.Range(0, 100) <= doGold) attackFlag = true;
+        else if (Random.Range(0, 100) <= attackPar) attackFlag = true;
         if (flag)attackFlag = false;
 
         EnemyAttack.StartEnemyAttack(attackFlag, Time, weaponStatus);
