@@ -108,7 +108,7 @@ public class EnemyMove : MonoBehaviour
     {
         FirstCrateData();
 
-        bool flag = false;
+        bool isTreasure = false;
 
         // Both the base HP and the later gold bonus depend on this stage level.
         int level = GameManager.getInstance().stageDataSaveLoad.GetNowStageLevelToStageTypeVal();
@@ -141,8 +141,8 @@ public class EnemyMove : MonoBehaviour
         int cristal = 0;
         int attackPar = 0;
         // Seconds used by StartEnemyAttack. A NORMAL_BOSS condition replaces the 8–12 s range with
-        // 4–6 s. The local name hides UnityEngine.Time within this method.
-        float Time = Random.Range(8f,12f);
+        // 4–6 s.
+        float attackTime = Random.Range(8f,12f);
 
 
 
@@ -240,7 +240,7 @@ public class EnemyMove : MonoBehaviour
                 weaponStatus = new EnemyWeaponStatus(2.4f, 3);
                 break;
             case EnemyStatus.ENEMY_TYPE.BattleTreasure1:
-                // Treasure enemies never attack: flag forces attackFlag to false further down.
+                // Treasure enemies never attack: isTreasure forces attackFlag to false further down.
                 // Their size is doubled, and their HP computed here is overwritten by the fixed
                 // values after the stage adjustment.
                 gold = Random.Range(150, 280);
@@ -251,7 +251,7 @@ public class EnemyMove : MonoBehaviour
                 _animeBase.GetAnimeObject().transform.localPosition =
                     new Vector3(
                         0, -8, 0);
-                flag = true;
+                isTreasure = true;
                 break;
             case EnemyStatus.ENEMY_TYPE.BattleTreasure2:
                 gold = Random.Range(300, 550);
@@ -262,7 +262,7 @@ public class EnemyMove : MonoBehaviour
                 _animeBase.GetAnimeObject().transform.localPosition =
                     new Vector3(
                         0, -8, 0);
-                flag = true;
+                isTreasure = true;
                 break;
             case EnemyStatus.ENEMY_TYPE.BattleTreasure3:
                 gold = Random.Range(600, 1000);
@@ -276,7 +276,7 @@ public class EnemyMove : MonoBehaviour
                 _animeBase.GetAnimeObject().transform.localPosition =
                     new Vector3(
                         0, -8, 0);
-                flag = true;
+                isTreasure = true;
                 break;
 
             //ここから湿地の私と芋虫
@@ -421,12 +421,12 @@ public class EnemyMove : MonoBehaviour
         if (condition == EnemyStatus.ENEMY_CONDITION.NORMAL_BOSS)
         {
             attackFlag = true;
-            Time = Random.Range(4f, 6f);
+            attackTime = Random.Range(4f, 6f);
         }
         else if (Random.Range(0, 100) <= attackPar) attackFlag = true;
-        if (flag)attackFlag = false;
+        if (isTreasure)attackFlag = false;
 
-        EnemyAttack.StartEnemyAttack(attackFlag, Time, weaponStatus);
+        EnemyAttack.StartEnemyAttack(attackFlag, attackTime, weaponStatus);
 
         // Level scaling is applied after the weapon status is handed over in StartEnemyAttack.
         EnemyAttack.PowerAddToLevel(level);
