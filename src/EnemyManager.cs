@@ -295,9 +295,9 @@ public class EnemyManager : BattleObj {
             }
 
             int cou = 0;
-            int buiwaid = EnemyNum < _enemys.Count ? EnemyNum : _enemys.Count;
+            int activeSlots = EnemyNum < _enemys.Count ? EnemyNum : _enemys.Count;
             // Counts living enemies among the active slots, at most the whole pool.
-            for (int i = 0; i < buiwaid; i++)
+            for (int i = 0; i < activeSlots; i++)
             {
                 if (_enemys[i].getDead()) { continue; }
                 cou++;
@@ -359,7 +359,7 @@ public class EnemyManager : BattleObj {
 
                 // Weighted pick: with weights 1, 3 and a roll of 2.5, the running totals are 1 and
                 // 4, so index 1 is chosen.
-                float Random = Library.getRandomFloat(0, totalPars);
+                float roll = Library.getRandomFloat(0, totalPars);
                 
                 float counter = 0;
 
@@ -369,7 +369,7 @@ public class EnemyManager : BattleObj {
                     
                     counter = counter + enenmypars[j];
                     // If the weights are empty the index stays -1, and the indexing below throws.
-                    if (Random <= counter) { enemyIndex = j; break; }
+                    if (roll <= counter) { enemyIndex = j; break; }
 
                 }
                 
