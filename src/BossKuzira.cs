@@ -76,8 +76,8 @@ public class BossKuzira : BossObj
         {
             // Assumes every attack point is a BossAnimationObj; any other type gives null here and
             // the next line throws.
-            BossAnimationObj bow = em as BossAnimationObj;
-            bow.SetAnimation(animeObj);
+            BossAnimationObj animePart = em as BossAnimationObj;
+            animePart.SetAnimation(animeObj);
         }
 
         // Must run last: the base registers the death animation and scales attack power by the

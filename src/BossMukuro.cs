@@ -120,8 +120,8 @@ public class BossMukuro : BossObj
         animeObj.Play("first");
         foreach (EnemyMove em in AttackPoints)
         {
-            BossAnimationObj bow = em as BossAnimationObj;
-            bow.SetAnimation(animeObj);
+            BossAnimationObj animePart = em as BossAnimationObj;
+            animePart.SetAnimation(animeObj);
         }
 
         base.firstMove();

@@ -65,16 +65,16 @@ public class BossObj : MonoBehaviour
     {
         for (int i = 0; i < targetOrderList.Count; i++)
         {
-            EnemyMove aea = AttackPoints[targetOrderList[i]];
-            if (aea.getStatus().hp > 0)
+            EnemyMove part = AttackPoints[targetOrderList[i]];
+            if (part.getStatus().hp > 0)
             {
-                Vector3 s = aea.transform.localPosition;
+                Vector3 s = part.transform.localPosition;
                 // Pulls the arrow 24 units toward the camera so it draws in front of the part.
                 s.z -= 24f;
                 targetObj.transform.localPosition = s;
 
                 targetObj.gameObject.SetActive(true);
-                aea.setTargetWeak(true);
+                part.setTargetWeak(true);
                 return;
             }
         }
