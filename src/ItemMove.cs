@@ -52,17 +52,17 @@ public class ItemMove : MonoBehaviour {
 
 			//自由落下の力を決定
 			{
-				float py= 0;
 				float px= 0;
+				float py= 0;
 				
 				float plus_y = 40;
 				
-				py = Random.Range(0.20f,1.250f);
 				px = Random.Range(0.20f,1.250f);
+				py = Random.Range(0.20f,1.250f);
 				
 				plus_y = Random.Range(-100,100);
 				
-				FlyPower = new Vector3(py,px,-10.0f);
+				FlyPower = new Vector3(px,py,-10.0f);
 				firstY = this.transform.localPosition.y + plus_y;
 			}
 			
