@@ -56,13 +56,11 @@ public class EnemyBadStatus{
     public void UpdateStatus()
     {
 
-        List<BadStatus> status=BadStatusList;
-
         // After a removal the index steps back, so the entry that moves into its place is still
         // ticked this frame.
-        for (int i = 0; i < status.Count; i++)
+        for (int i = 0; i < BadStatusList.Count; i++)
         {
-            BadStatus badstatus = status[i];
+            BadStatus badstatus = BadStatusList[i];
             badstatus.Timer -= Time.deltaTime;
             if (badstatus.Timer <= 0)
             {

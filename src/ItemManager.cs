@@ -129,8 +129,7 @@ public class ItemManager : MonoBehaviour {
 	//===========================================================================
 	public Vector3 GetCristalMovePoint()
 	{
-		Vector3 point = ItemMovePoint.transform.localPosition;
-		return point;
+		return ItemMovePoint.transform.localPosition;
 	}
 
 	//===========================================================================
@@ -138,8 +137,6 @@ public class ItemManager : MonoBehaviour {
 	{
 		for(int i = 0;i < items.Count;i++){
 			if(items[i].gameObject.activeSelf){
-				ItemMove.ITEM_TYPE type =  items[i].getType();
-
 				return false;
 			}
 		}

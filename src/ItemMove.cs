@@ -242,8 +242,7 @@ public class ItemMove : MonoBehaviour {
             }
 		}
 		
-		Vector3 temp = new Vector3(scale,scale,scale);
-		this.transform.localScale = temp;
+		this.transform.localScale = new Vector3(scale,scale,scale);
 	}
 	
 	//=====================================

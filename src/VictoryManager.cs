@@ -693,7 +693,7 @@ public class VictoryManager
     {
         SoundManager.main.Play(SoundManager.SOUND_TYPE.ori_gameover, false, 1f, 0.8f);
         DialogClose();
-        UIBase _uiObj = UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_GAMEOVER);
+        UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_GAMEOVER);
     }
 
     private void GotoRaid()
