@@ -253,7 +253,7 @@ public class BossManager : BattleObj
 
         // The tutorial dialog shows only at tutorial step 9; time stops until the dialog is
         // closed.
-        if (SaveLoad.GetTutorialHelp() == 9)
+        if (SaveLoad.GetTutorialHelp() == (int)SaveLoad.TUTORIAL_KIND.STEP_BOSS_INIT)
         {
             DialogBase dialog = DialogManager.GetInstance()
                 .createDialog(null, "BOSS攻略！", "终于到BOSS战了！\n将其各部位的HP全部降为0之后才能击败它!\n[ff0000]攻击弱点部位可造成5倍伤害[-]哦!\n点击弱点集中攻击吧！", DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.S);

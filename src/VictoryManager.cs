@@ -205,7 +205,7 @@ public class VictoryManager
         }
         // The score collected during battle is converted at 1500 points per unit, integer division
         // dropping the remainder, e.g. 4499 gives 2; it is then reset for the next battle.
-        SaveLoad.MaterialData.AddScore(_scoreVal / 1500);
+        SaveLoad.MaterialData.AddScore(_scoreVal / GameConst.ENEMY_KILL_SCORE_PAR);
         _scoreVal = 0;
 
         if (nowSelStage.rank == StageDataBase.STAGE_RANK.BOSS)
@@ -232,7 +232,7 @@ public class VictoryManager
             SaveLoad.SetTutorialFirstHelp(7);
             isTutorialBattleEnd = true;
         }
-        else if (SaveLoad.GetTutorialHelp() == 9)
+        else if (SaveLoad.GetTutorialHelp() == (int)SaveLoad.TUTORIAL_KIND.STEP_BOSS_INIT)
         {
             if (nowSelStage.rank == StageDataBase.STAGE_RANK.BOSS)
             {
@@ -677,7 +677,7 @@ public class VictoryManager
 
         if (SaveLoad.GetTutorialHelp() == 7)
         {
-            SaveLoad.SetTutorialFirstHelp(8);
+            SaveLoad.SetTutorialFirstHelp((int)SaveLoad.TUTORIAL_KIND.RANK_PRESENT);
             DialogManager.GetInstance().createDialog(null, "排行榜奖励", "排行榜奖励[ff0000]每天都可获得1次[-]哦！\n不过一定要联着网才行(国内有时可以)！\n快去赶超其他的勇者\n获得更多的宝珠吧！", DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.S);
             SaveLoad.SaveAll();
         }
