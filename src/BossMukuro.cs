@@ -81,26 +81,26 @@ public class BossMukuro : BossObj
         float av2 = 12f;
 
         float apow = 8f;
-        int atype = 4;
+        int missPar = 4;
         am[Weapon1].setName("名刀骸");
         am[Weapon1].setId(53);
-        am[Weapon1].EnemyAttack.StartEnemyAttack(true, Random.Range(av, av2), new EnemyWeapon.EnemyWeaponStatus(apow, atype));
+        am[Weapon1].EnemyAttack.StartEnemyAttack(true, Random.Range(av, av2), new EnemyWeapon.EnemyWeaponStatus(apow, missPar));
         am[Weapon2].setName("名刀骨");
         // All six weapons share id 53.
         am[Weapon2].setId(53);
-        am[Weapon2].EnemyAttack.StartEnemyAttack(true, Random.Range(av, av2), new EnemyWeapon.EnemyWeaponStatus(apow, atype));
+        am[Weapon2].EnemyAttack.StartEnemyAttack(true, Random.Range(av, av2), new EnemyWeapon.EnemyWeaponStatus(apow, missPar));
         am[Weapon3].setName("名刀骷髅");
         am[Weapon3].setId(53);
-        am[Weapon3].EnemyAttack.StartEnemyAttack(true, Random.Range(av, av2), new EnemyWeapon.EnemyWeaponStatus(apow, atype));
+        am[Weapon3].EnemyAttack.StartEnemyAttack(true, Random.Range(av, av2), new EnemyWeapon.EnemyWeaponStatus(apow, missPar));
         am[Weapon4].setName("名刀BONE");
         am[Weapon4].setId(53);
-        am[Weapon4].EnemyAttack.StartEnemyAttack(true, Random.Range(av, av2), new EnemyWeapon.EnemyWeaponStatus(apow, atype));
+        am[Weapon4].EnemyAttack.StartEnemyAttack(true, Random.Range(av, av2), new EnemyWeapon.EnemyWeaponStatus(apow, missPar));
         am[Weapon5].setName("名刀冥域");
         am[Weapon5].setId(53);
-        am[Weapon5].EnemyAttack.StartEnemyAttack(true, Random.Range(av, av2), new EnemyWeapon.EnemyWeaponStatus(apow, atype));
+        am[Weapon5].EnemyAttack.StartEnemyAttack(true, Random.Range(av, av2), new EnemyWeapon.EnemyWeaponStatus(apow, missPar));
         am[Weapon6].setName("名刀黄泉");
         am[Weapon6].setId(53);
-        am[Weapon6].EnemyAttack.StartEnemyAttack(true, Random.Range(av, av2), new EnemyWeapon.EnemyWeaponStatus(apow, atype));
+        am[Weapon6].EnemyAttack.StartEnemyAttack(true, Random.Range(av, av2), new EnemyWeapon.EnemyWeaponStatus(apow, missPar));
         targetOrderList = new List<int>();
         // Weapons 1-3, then the body, then weapons 4-6, then the head.
         targetOrderList.Add(Weapon1);
