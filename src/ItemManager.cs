@@ -69,8 +69,7 @@ public class ItemManager : MonoBehaviour {
 
                         if (val >= 10)
                         {
-                            int dev = val / 2 + Library.getRandomInt(-val / 3, val / 3);
-                            item_val = dev;
+                            item_val = val / 2 + Library.getRandomInt(-val / 3, val / 3);
                         }
                         break;
                     case ItemMove.ITEM_TYPE.CRISTAL:
