@@ -23,9 +23,9 @@ public class EnemyManager_Count {
         main = this;
     }
 
-    public void StartEnemyCount(int id)
+    public void StartEnemyCount(int count)
     {
-        enemyCounter = id;
+        enemyCounter = count;
     }
 
  

@@ -114,9 +114,9 @@ public class ItemManager : MonoBehaviour {
 	}
 	
 	//===========================================================================
-	public void CristalDel(int money)
+	public void CristalDel(int cristal)
 	{
-		AllCristal -= money;
+		AllCristal -= cristal;
 	}
 
 	//===========================================================================
