@@ -108,7 +108,7 @@ public class EnemyMove : MonoBehaviour
     {
         FirstCrateData();
 
-        bool flag = false;
+        bool isTreasure = false;
 
         // Both the base HP and the later gold bonus depend on this stage level.
         int level = GameManager.getInstance().stageDataSaveLoad.GetNowStageLevelToStageTypeVal();
@@ -139,10 +139,10 @@ public class EnemyMove : MonoBehaviour
         int gold = 0;
 
         int cristal = 0;
-        int doGold = 0;
+        int attackPar = 0;
         // Seconds used by StartEnemyAttack. A NORMAL_BOSS condition replaces the 8–12 s range with
-        // 4–6 s. The local name hides UnityEngine.Time within this method.
-        float Time = Random.Range(8f,12f);
+        // 4–6 s.
+        float attackTime = Random.Range(8f,12f);
 
 
 
@@ -163,19 +163,19 @@ public class EnemyMove : MonoBehaviour
                     gold = Random.Range(5, 20);
                 }
 
-                doGold = 5;
+                attackPar = 5;
                 weaponStatus = new EnemyWeaponStatus(1f, 10);
                 break;
             case EnemyStatus.ENEMY_TYPE.Slime2:
                 // The float round-trip truncates. A base of 1000 gives 800, and a base of 999
                 // gives 799.
-                setHp = (int)((float)setHp * 0.8f);
+                setHp = (int)(setHp * 0.8f);
                 Status.damgeAddPar = 0.4f;
                 if (Random.Range(0, 8) == 0)
                 {
                     gold = Random.Range(15, 35);
                 }
-                doGold = 10;
+                attackPar = 10;
                 weaponStatus = new EnemyWeaponStatus(1.5f, 8);
                 break;
             case EnemyStatus.ENEMY_TYPE.Slime3:
@@ -185,38 +185,38 @@ public class EnemyMove : MonoBehaviour
                 {
                     gold = Random.Range(15, 35);
                 }
-                doGold = 10;
+                attackPar = 10;
                 weaponStatus = new EnemyWeaponStatus(1.5f, 8);
                 break;
             case EnemyStatus.ENEMY_TYPE.GoldSlime:
                 // Here Status.damgeAddPar is negative, and the reward is always 100–499 gold with
                 // no chance roll. Unity's int Random.Range excludes the upper bound.
-                setHp = (int)((float)setHp * 0.1f);
+                setHp = (int)(setHp * 0.1f);
                 Status.damgeAddPar = -0.5f;
                 gold = Random.Range(100, 500);
                 kirakira.SetActive(true);
-                doGold = 10;
+                attackPar = 10;
                 weaponStatus = new EnemyWeaponStatus(1.5f, 8);
                 break;
             //ここからゴースト
             case EnemyStatus.ENEMY_TYPE.Ghost1:
-                setHp = (int)((float)setHp * 2f);
+                setHp = (int)(setHp * 2f);
                 Status.damgeAddPar = 1.5f;
                 if (Random.Range(0, 8) == 0)
                 {
                     gold = Random.Range(25, 45);
                 }
-                doGold = 15;
+                attackPar = 15;
                 weaponStatus = new EnemyWeaponStatus(1.6f, 5);
                 break;
             case EnemyStatus.ENEMY_TYPE.Ghost2:
-                setHp = (int)((float)setHp * 2.5f);
+                setHp = (int)(setHp * 2.5f);
                 Status.damgeAddPar = 1.7f;
                 if (Random.Range(0, 8) == 0)
                 {
                     gold = Random.Range(25, 55);
                 }
-                doGold = 15;
+                attackPar = 15;
                 weaponStatus = new EnemyWeaponStatus(1.8f, 4);
                 break;
             case EnemyStatus.ENEMY_TYPE.Ghost3:
@@ -226,69 +226,69 @@ public class EnemyMove : MonoBehaviour
                 {
                     gold = Random.Range(35, 55);
                 }
-                doGold = 15;
+                attackPar = 15;
                 weaponStatus = new EnemyWeaponStatus(2f, 3);
                 break;
             case EnemyStatus.ENEMY_TYPE.Skal:
-                setHp = (int)((float)setHp * 4f);
+                setHp = (int)(setHp * 4f);
                 Status.damgeAddPar = 2.5f;
                 if (Random.Range(0, 8) == 0)
                 {
                     gold = Random.Range(35, 66);
                 }
-                doGold = 15;
+                attackPar = 15;
                 weaponStatus = new EnemyWeaponStatus(2.4f, 3);
                 break;
             case EnemyStatus.ENEMY_TYPE.BattleTreasure1:
-                // Treasure enemies never attack: flag forces attackFlag to false further down.
+                // Treasure enemies never attack: isTreasure forces attackFlag to false further down.
                 // Their size is doubled, and their HP computed here is overwritten by the fixed
                 // values after the stage adjustment.
                 gold = Random.Range(150, 280);
-                doGold = 0;
+                attackPar = 0;
                 Status.damgeAddPar = -1f;
                 weaponStatus = new EnemyWeaponStatus(0, 0);
                 size = 2f;
                 _animeBase.GetAnimeObject().transform.localPosition =
                     new Vector3(
                         0, -8, 0);
-                flag = true;
+                isTreasure = true;
                 break;
             case EnemyStatus.ENEMY_TYPE.BattleTreasure2:
                 gold = Random.Range(300, 550);
-                doGold = 0;
+                attackPar = 0;
                 weaponStatus = new EnemyWeaponStatus(0, 0);
                 Status.damgeAddPar = -1f;
                 size = 2f;
                 _animeBase.GetAnimeObject().transform.localPosition =
                     new Vector3(
                         0, -8, 0);
-                flag = true;
+                isTreasure = true;
                 break;
             case EnemyStatus.ENEMY_TYPE.BattleTreasure3:
                 gold = Random.Range(600, 1000);
                 // Gives 1 or 2 crystals, because the int upper bound is exclusive. This is the
                 // only type that sets a crystal reward.
                 cristal = Random.Range(1, 3);
-                doGold = 0;
+                attackPar = 0;
                 weaponStatus = new EnemyWeaponStatus(0, 0);
                 Status.damgeAddPar = -1f;
                 size = 2f;
                 _animeBase.GetAnimeObject().transform.localPosition =
                     new Vector3(
                         0, -8, 0);
-                flag = true;
+                isTreasure = true;
                 break;
 
             //ここから湿地の私と芋虫
 
             case EnemyStatus.ENEMY_TYPE.Snake:
-                setHp = (int)((float)setHp * 3f);
+                setHp = (int)(setHp * 3f);
                 Status.damgeAddPar = 2f;
                 gold = Random.Range(40, 60);
                 weaponStatus = new EnemyWeaponStatus(4f, 3);
                 break;
             case EnemyStatus.ENEMY_TYPE.PoisonMushroom:
-                setHp = (int)((float)setHp * 3.3f);
+                setHp = (int)(setHp * 3.3f);
                 Status.damgeAddPar = 2.1f;
                 gold = Random.Range(50, 70);
                 weaponStatus = new EnemyWeaponStatus(4.5f, 3);
@@ -296,14 +296,14 @@ public class EnemyMove : MonoBehaviour
 
             //ここから荒野
             case EnemyStatus.ENEMY_TYPE.Moai:
-                setHp = (int)((float)setHp * 3.6f);
+                setHp = (int)(setHp * 3.6f);
                 Status.damgeAddPar = 2.2f;
                 gold = Random.Range(50, 80);
                 weaponStatus = new EnemyWeaponStatus(5f, 3);
                 break;
 
             case EnemyStatus.ENEMY_TYPE.Golem:
-                setHp = (int)((float)setHp * 3.9f);
+                setHp = (int)(setHp * 3.9f);
                 Status.damgeAddPar = 2.3f;
                 gold = Random.Range(50, 100);
                 weaponStatus = new EnemyWeaponStatus(5.5f, 3);
@@ -311,21 +311,21 @@ public class EnemyMove : MonoBehaviour
 
             //ここから海
             case EnemyStatus.ENEMY_TYPE.Squid:
-                setHp = (int)((float)setHp * 4.2f);
+                setHp = (int)(setHp * 4.2f);
                 Status.damgeAddPar = 2.4f;
                 gold = Random.Range(55, 110);
                 weaponStatus = new EnemyWeaponStatus(6f, 3);
                 break;
 
             case EnemyStatus.ENEMY_TYPE.Shark:
-                setHp = (int)((float)setHp * 4.5f);
+                setHp = (int)(setHp * 4.5f);
                 Status.damgeAddPar = 2.5f;
                 gold = Random.Range(60, 130);
                 weaponStatus = new EnemyWeaponStatus(6.5f, 3);
                 break;
 
             case EnemyStatus.ENEMY_TYPE.Mandragora:
-                setHp = (int)((float)setHp * 4.8f);
+                setHp = (int)(setHp * 4.8f);
                 Status.damgeAddPar = 2.6f;
                 gold = Random.Range(65, 150);
                 weaponStatus = new EnemyWeaponStatus(7f, 2);
@@ -333,27 +333,27 @@ public class EnemyMove : MonoBehaviour
 
             //ここから森
             case EnemyStatus.ENEMY_TYPE.DeadTree:
-                setHp = (int)((float)setHp * 5.1f);
+                setHp = (int)(setHp * 5.1f);
                 Status.damgeAddPar = 2.7f;
                 gold = Random.Range(75, 200);
                 weaponStatus = new EnemyWeaponStatus(7.5f, 2);
                 break;
 
             case EnemyStatus.ENEMY_TYPE.Gargoyle:
-                setHp = (int)((float)setHp * 5.4f);
+                setHp = (int)(setHp * 5.4f);
                 Status.damgeAddPar = 2.8f;
                 gold = Random.Range(100,230);
                 weaponStatus = new EnemyWeaponStatus(8f, 2);
                 break;
 
             case EnemyStatus.ENEMY_TYPE.Chimera:
-                setHp = (int)((float)setHp * 5.7f);
+                setHp = (int)(setHp * 5.7f);
                 Status.damgeAddPar = 2.9f;
                 gold = Random.Range(300, 500);
                 weaponStatus = new EnemyWeaponStatus(9f, 1);
                 break;
             case EnemyStatus.ENEMY_TYPE.Lich:
-                setHp = (int)((float)setHp * 6f);
+                setHp = (int)(setHp * 6f);
                 Status.damgeAddPar = 3f;
                 gold = Random.Range(500, 1000);
                 weaponStatus = new EnemyWeaponStatus(10.5f, 1);
@@ -368,9 +368,9 @@ public class EnemyMove : MonoBehaviour
 
         // strong scales HP and gold together. With strong 1.5, 200 HP becomes 300 and 40 gold
         // becomes 60.
-        setHp = (int)((float)setHp * strong);
+        setHp = (int)(setHp * strong);
 
-        gold = (int)((float)gold*strong);
+        gold = (int)(gold*strong);
 
 
         if (level >= 1)
@@ -421,12 +421,12 @@ public class EnemyMove : MonoBehaviour
         if (condition == EnemyStatus.ENEMY_CONDITION.NORMAL_BOSS)
         {
             attackFlag = true;
-            Time = Random.Range(4f, 6f);
+            attackTime = Random.Range(4f, 6f);
         }
-        else if (Random.Range(0, 100) <= doGold) attackFlag = true;
-        if (flag)attackFlag = false;
+        else if (Random.Range(0, 100) <= attackPar) attackFlag = true;
+        if (isTreasure)attackFlag = false;
 
-        EnemyAttack.StartEnemyAttack(attackFlag, Time, weaponStatus);
+        EnemyAttack.StartEnemyAttack(attackFlag, attackTime, weaponStatus);
 
         // Level scaling is applied after the weapon status is handed over in StartEnemyAttack.
         EnemyAttack.PowerAddToLevel(level);
@@ -672,8 +672,8 @@ public class EnemyMove : MonoBehaviour
 
         EnemyManager.getInstance().DelCrateTimer();
 
-        float tox = 0f;
-        float toy = 0f;
+        float targetY = 0f;
+        float targetX = 0f;
 
         EnemyStatus.DEAD_TYPE deadType = getDeadType();
 
@@ -690,35 +690,34 @@ public class EnemyMove : MonoBehaviour
             case EnemyStatus.DEAD_TYPE.RANDOM:
                 if (deadType == EnemyStatus.DEAD_TYPE.UPPER)
                 {
-                    // tox holds the target Y and toy holds the target X (see the MoveTo hash).
                     // Each range sends the body along its own direction off the field.
-                    tox = Random.Range(1315f, 2715f);
+                    targetY = Random.Range(1315f, 2715f);
                     // The offset is based on the current x position, and it is used as the x
                     // target.
-                    toy = gameObject.transform.localPosition.x + Random.Range(600, 1300);
+                    targetX = gameObject.transform.localPosition.x + Random.Range(600, 1300);
                     Status.deadScaleVal = Random.Range(0.5f, 1.5f);
                 }
                 else if (deadType == EnemyStatus.DEAD_TYPE.UNDER)
                 {
-                    tox = Random.Range(-385f, -2735f);
-                    toy = gameObject.transform.localPosition.x + Random.Range(-200, 300);
+                    targetY = Random.Range(-385f, -2735f);
+                    targetX = gameObject.transform.localPosition.x + Random.Range(-200, 300);
                 }
                 else if (deadType == EnemyStatus.DEAD_TYPE.STRAIGHT)
                 {
-                    tox = Random.Range(465f, 565f);
-                    toy = gameObject.transform.localPosition.x + Random.Range(1500, 2800);
+                    targetY = Random.Range(465f, 565f);
+                    targetX = gameObject.transform.localPosition.x + Random.Range(1500, 2800);
                     Status.deadScaleVal = Random.Range(0.5f, 1.5f);
                 }
                 else if (deadType == EnemyStatus.DEAD_TYPE.STRAIGHT_L)
                 {
-                    tox = Random.Range(465f, 565f);
-                    toy = gameObject.transform.localPosition.x - Random.Range(1500, 2800);
+                    targetY = Random.Range(465f, 565f);
+                    targetX = gameObject.transform.localPosition.x - Random.Range(1500, 2800);
                     Status.deadScaleVal = Random.Range(0.5f, 1.5f);
                 }
                 else if(deadType == EnemyStatus.DEAD_TYPE.RANDOM)
                 {
-                    tox = Random.Range(-1985f, 3015f);
-                    toy = gameObject.transform.localPosition.x + Random.Range(-2500, 2500);
+                    targetY = Random.Range(-1985f, 3015f);
+                    targetX = gameObject.transform.localPosition.x + Random.Range(-2500, 2500);
 
                     // Half the time the body shrinks (0.2–1) and half the time it grows (1–2).
                     if(Random.Range(0,2) == 0)
@@ -732,7 +731,7 @@ public class EnemyMove : MonoBehaviour
                 }
 
                 iTween.Stop(gameObject);
-                iTween.MoveTo(this.gameObject, iTween.Hash("x", toy, "y", tox, "time", 2.5f, "easetype", iTween.EaseType.linear, "islocal", true));
+                iTween.MoveTo(this.gameObject, iTween.Hash("x", targetX, "y", targetY, "time", 2.5f, "easetype", iTween.EaseType.linear, "islocal", true));
                 // Four full turns over 2.2 s. Erasing starts after 1–2 s, so the spin and the
                 // flight are cut short by EraseMove's iTween.Stop.
                 iTween.RotateTo(this.gameObject, iTween.Hash("z", 1440, "time", 2.2f, "easetype", iTween.EaseType.linear));
@@ -941,7 +940,7 @@ public class EnemyMove : MonoBehaviour
         for (int i = 0; i < 5; i++)
         {
             // Alpha steps 1.0, 0.8 … 0.2 over 0.5 s after a 0.5 s hold.
-            _animeBase.setColor(new Color(0.0f, 0.0f, 1.0f, 1.0f - ((float)i * 0.2f)));
+            _animeBase.setColor(new Color(0.0f, 0.0f, 1.0f, 1.0f - (i * 0.2f)));
             yield return new WaitForSeconds(0.1f);
         }
         setErase();
@@ -964,7 +963,7 @@ public class EnemyMove : MonoBehaviour
 
         for (int i = 0; i < 5; i++)
         {
-            _animeBase.setColor(new Color(0.3f, 0.3f, 0.3f, 1f - ((float)i * 0.2f)));
+            _animeBase.setColor(new Color(0.3f, 0.3f, 0.3f, 1f - (i * 0.2f)));
             yield return new WaitForSeconds(0.1f);
         }
         setErase();

@@ -23,7 +23,7 @@ public class ItemManager : MonoBehaviour {
 		main = this;
 
 		for(int i=0;i < MAX_ITEM; i++){
-			ItemMove item = Instantiate(itemOriginal) as ItemMove;
+			ItemMove item = Instantiate(itemOriginal);
 			item.setErase();
 			item.transform.parent = this.transform;
 			items.Add(item);
@@ -69,8 +69,7 @@ public class ItemManager : MonoBehaviour {
 
                         if (val >= 10)
                         {
-                            int dev = val / 2 + Library.getRandomInt(-val / 3, val / 3);
-                            item_val = dev;
+                            item_val = val / 2 + Library.getRandomInt(-val / 3, val / 3);
                         }
                         break;
                     case ItemMove.ITEM_TYPE.CRISTAL:
@@ -115,9 +114,9 @@ public class ItemManager : MonoBehaviour {
 	}
 	
 	//===========================================================================
-	public void CristalDel(int money)
+	public void CristalDel(int cristal)
 	{
-		AllCristal -= money;
+		AllCristal -= cristal;
 	}
 
 	//===========================================================================
@@ -129,8 +128,7 @@ public class ItemManager : MonoBehaviour {
 	//===========================================================================
 	public Vector3 GetCristalMovePoint()
 	{
-		Vector3 point = ItemMovePoint.transform.localPosition;
-		return point;
+		return ItemMovePoint.transform.localPosition;
 	}
 
 	//===========================================================================
@@ -138,8 +136,6 @@ public class ItemManager : MonoBehaviour {
 	{
 		for(int i = 0;i < items.Count;i++){
 			if(items[i].gameObject.activeSelf){
-				ItemMove.ITEM_TYPE type =  items[i].getType();
-
 				return false;
 			}
 		}
