@@ -45,8 +45,6 @@ public class OpeningManager : MonoBehaviour
 
 	}
 
-	static System.Action qv;
-
 
 	/// <summary>
 	/// Holding a touch plays the opening at 4.5 times speed.
