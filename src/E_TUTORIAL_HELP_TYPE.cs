@@ -7,5 +7,5 @@ public static class E_TUTORIAL_HELP_TYPE
 	public const int BATTLE_TOUCH = 3;
 	public const int SPECIAL_READY = 4;
 	public const int SPECIAL_USE = 5;
-	public const int szSTEP_NONE = 6;
+	public const int STEP_NONE = 6;
 }

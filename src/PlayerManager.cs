@@ -224,7 +224,7 @@ public class PlayerManager : PlayerManagerBase
 
             if (SaveLoad.GetTutorialHelp() == E_TUTORIAL_HELP_TYPE.SPECIAL_USE)
             {
-                SaveLoad.SetTutorialFirstHelp(E_TUTORIAL_HELP_TYPE.szSTEP_NONE);
+                SaveLoad.SetTutorialFirstHelp(E_TUTORIAL_HELP_TYPE.STEP_NONE);
             }
 
             return true;
