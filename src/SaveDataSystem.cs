@@ -416,7 +416,7 @@ public static class SaveLoad
 	/// <summary>
 	/// Guards the load so later calls only rebuild the helpers.
 	/// </summary>
-	private	static	bool	Inisitilzed = false;				//is loaded ?
+	private	static	bool	Initialized = false;				//is loaded ?
 
 	public	const	int		PROGRESS_FIRST		= 1;
 	public	const	int		PROGRESS_MUZU		= 2;
@@ -540,7 +540,7 @@ public static class SaveLoad
 
 		Library.LogNumber( "InitializeAuto" , 3 );
 
-		if( Inisitilzed == false ){
+		if( Initialized == false ){
 
 			if( HasSaveData() ){
 
@@ -563,7 +563,7 @@ public static class SaveLoad
 
 			}
 
-			Inisitilzed = true;
+			Initialized = true;
 		
 		}
 

@@ -72,7 +72,7 @@ public static class TestGame
 	{
 		Engine.Reset(true);
 		Engine.Out = TextWriter.Null;
-		typeof(SaveLoad).GetField("Inisitilzed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		typeof(SaveLoad).GetField("Initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		PlayerManagerMap.First_Point_Type = PlayerManagerMap.FIRST_POINT_TYPE.TITLE;
 	}
 }
