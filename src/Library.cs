@@ -247,9 +247,8 @@ public class Library : MonoBehaviour
     /// </summary>
     /// <param name="c"></param>
     /// <returns>0x41-0x5A(大文字) 0x61-0x7A(小文字) 0xFF21-0xFF3A(全角大文字) 0xFF41-0xFF5A(全角小文字)</returns>
-    public static bool IsUpperLatin(char c)
+    public static bool IsAlphabet(char c)
     {
-        // Despite its name, this also matches lowercase and full-width letters.
         return((('A' <= c && c <= 'Z') || (0xFF21 <= c && c <= 0xFF3A) || ('a' <= c && c <= 'z') || (0xFF41 <= c && c <= 0xFF5A)));
     }
     #endregion
