@@ -285,15 +285,15 @@ public class GameManager : MonoBehaviour {
 
 		//ここがチュートリアル!
 		if (SaveLoad.GetTutorialHelp() == 2) {
-			SaveLoad.SetTutorialFirstHelp (3);
+			SaveLoad.SetTutorialFirstHelp (E_TUTORIAL_HELP_TYPE.BATTLE_TOUCH);
 			DialogManager.GetInstance ().createDialog (null, "发动攻击吧！"
 				, "终于该做任务了！\n要做的事很简单!点击想要攻击的敌人即可！\n之后角色会自动进攻的！\n带有剑图标的家伙会攻击我方，所以要优先干掉！"
 				, DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.S);
 		}
 
 		// Step 8 moves to 9 and is saved at once so the help text does not come back.
-		if (SaveLoad.GetTutorialHelp () == 8) {
-			SaveLoad.SetTutorialFirstHelp (9);
+		if (SaveLoad.GetTutorialHelp () == (int)SaveLoad.TUTORIAL_KIND.RANK_PRESENT) {
+			SaveLoad.SetTutorialFirstHelp ((int)SaveLoad.TUTORIAL_KIND.STEP_BOSS_INIT);
 			UI_HOME.main.UpdateHelp ();
 			SaveLoad.SaveAll ();
 		}
