@@ -1337,7 +1337,7 @@ public static class SaveLoad
 		
 		// Slot 14 is KIND_LONG_RANDOM_TIMER, reset after 30 minutes. The hour argument is ignored
 		// when minutes are given.
-		if(CheckResetTime(14,0,30))
+		if(CheckResetTime((int)SAVE_LONG_KIND.KIND_LONG_RANDOM_TIMER,0,GameConst.LEVEL_RESET_RANDOMSTAGE_MINUTE))
 		{
 			return true;
 		}
@@ -1473,13 +1473,13 @@ public	class	SaveLoadGacha
 				break;
 			}
 			
-			if(SaveLoad.CheckResetTime((int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GACHA_TIMER,1 , -1))
+			if(SaveLoad.CheckResetTime((int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GACHA_TIMER,GameConst.GACHA_HOUR , -1))
 			{							
 				MySystemData.saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_FREE_GACHA_NUM]++;								
 				// 36,000,000,000 ticks is one hour (10^7 ticks per second × 3600). Advancing by
 				// exactly one hour, rather than to now, carries leftover time forward. Five hours
 				// offline gives 5 draws.
-				MySystemData.saveDataValLong[(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GACHA_TIMER]+= 36000000000;
+				MySystemData.saveDataValLong[(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GACHA_TIMER]+= TimeSpan.TicksPerHour;
 			}
 			else
 			{
