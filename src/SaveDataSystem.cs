@@ -691,7 +691,7 @@ public static class SaveLoad
 		
 		//------------------------------------------------
 		//	無料ガチャの回数
-		MySystemData.saveDataVal[(int)SAVE_KIND.KIND_FREE_GACHA_NUM] = 10;
+		MySystemData.saveDataVal[(int)SAVE_KIND.KIND_FREE_GACHA_NUM] = GameConst.MAX_NORMAL_GACHA;
 		
 		
 		//サウンドの設定
@@ -1466,9 +1466,9 @@ public	class	SaveLoadGacha
 		
 		
 		//10回溜めるとカウントしない
-		for(int i = 0 ; i < 10 ; i++){
+		for(int i = 0 ; i < GameConst.MAX_NORMAL_GACHA ; i++){
 			// The cap is 10 free draws. The loop grants at most 10 in one call.
-			if(MySystemData.saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_FREE_GACHA_NUM] >= 10)
+			if(MySystemData.saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_FREE_GACHA_NUM] >= GameConst.MAX_NORMAL_GACHA)
 			{
 				break;
 			}
@@ -1507,7 +1507,7 @@ public	class	SaveLoadGacha
 	
 	public	bool	IsMaxFreeGachaOk(){
 		
-		if( MySystemData.saveDataVal[ (int)SaveLoad.SAVE_KIND.KIND_FREE_GACHA_NUM ] >= 10){
+		if( MySystemData.saveDataVal[ (int)SaveLoad.SAVE_KIND.KIND_FREE_GACHA_NUM ] >= GameConst.MAX_NORMAL_GACHA){
 			
 			return	true;
 			
@@ -1521,7 +1521,7 @@ public	class	SaveLoadGacha
 		
 		// While the count was full the timer did not advance, so it restarts from now. Otherwise
 		// the running timer keeps its partial progress.
-		if( MySystemData.saveDataVal[ (int)SaveLoad.SAVE_KIND.KIND_FREE_GACHA_NUM ]    == 10 ){
+		if( MySystemData.saveDataVal[ (int)SaveLoad.SAVE_KIND.KIND_FREE_GACHA_NUM ]    == GameConst.MAX_NORMAL_GACHA ){
 			
 			//時間設定
 			SaveLoad.NowTimeSetting((int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GACHA_TIMER);
