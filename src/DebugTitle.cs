@@ -221,8 +221,8 @@ public class DebugTitle : MonoBehaviour {
     private void charaTest(SkillStatusFixingManager.CHARA_KIND skillType) {
         SaveLoad.set_party_List(0, (int)skillType);
         // 100 is written into party slots 1 and 2 so that the chosen character fights alone.
-        SaveLoad.set_party_List(1, 100);
-        SaveLoad.set_party_List(2, 100);
+        SaveLoad.set_party_List(1, (int)SkillStatusFixingManager.CHARA_KIND.NONE);
+        SaveLoad.set_party_List(2, (int)SkillStatusFixingManager.CHARA_KIND.NONE);
 
         charaMax((int)skillType);
     }

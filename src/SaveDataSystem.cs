@@ -753,9 +753,9 @@ public static class SaveLoad
 		MySystemData.party_List				=new List<int>();
 		{
 			// Three empty slots (100).
-			MySystemData.party_List.Add(100);
-			MySystemData.party_List.Add(100);
-			MySystemData.party_List.Add(100);
+			MySystemData.party_List.Add((int)SkillStatusFixingManager.CHARA_KIND.NONE);
+			MySystemData.party_List.Add((int)SkillStatusFixingManager.CHARA_KIND.NONE);
+			MySystemData.party_List.Add((int)SkillStatusFixingManager.CHARA_KIND.NONE);
 		}
 		
 		
@@ -1163,11 +1163,11 @@ public static class SaveLoad
 	//レベルが上がるか？
 	public	static		bool	IsOkCharaLevelUp(){
 
-		for(int i = 0 ; i < 3 ; i++){
+		for(int i = 0 ; i < GameConst.PARTY_PLAYER_MAX ; i++){
 			
 			int	charaId			=	Get_Party_List(i);
 			
-			if( charaId == 100){
+			if( charaId == (int)SkillStatusFixingManager.CHARA_KIND.NONE){
 				continue;
 			}
 			
@@ -1218,12 +1218,12 @@ public static class SaveLoad
 		
 		long BattlePoint = 0;
 		
-		for(int i = 0 ; i < 3 ; i++){
+		for(int i = 0 ; i < GameConst.PARTY_PLAYER_MAX ; i++){
 			
 			//使用しているキャラのIDのみ取得
 			int	charaId			=	Get_Party_List(i);
 			
-			if( charaId == 100){
+			if( charaId == (int)SkillStatusFixingManager.CHARA_KIND.NONE){
 				continue;
 			}
 			
