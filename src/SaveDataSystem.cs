@@ -674,20 +674,20 @@ public static class SaveLoad
 		//------------------------------------------------
 		//ランキング情報
 		
-		MySystemData.Ranking_Top_Id = new long[30];
-		MySystemData.Ranking_Top_Name = new string[30];
-		MySystemData.Ranking_Top_Score = new long[30];
-		MySystemData.Ranking_Top_BattlePower = new long[30];
-		MySystemData.Ranking_Top_Party = new string[30];
-		MySystemData.Ranking_Top_Rank = new long[30];
+		MySystemData.Ranking_Top_Id = new long[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Top_Name = new string[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Top_Score = new long[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Top_BattlePower = new long[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Top_Party = new string[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Top_Rank = new long[GameConst.MAX_RANKING_NUM];
 		
 		
-		MySystemData.Ranking_Around_Id = new long[30];
-		MySystemData.Ranking_Around_Name = new string[30];
-		MySystemData.Ranking_Around_Score = new long[30];
-		MySystemData.Ranking_Around_BattlePower = new long[30];
-		MySystemData.Ranking_Around_Party = new string[30];
-		MySystemData.Ranking_Around_Rank = new long[30];
+		MySystemData.Ranking_Around_Id = new long[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Around_Name = new string[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Around_Score = new long[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Around_BattlePower = new long[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Around_Party = new string[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Around_Rank = new long[GameConst.MAX_RANKING_NUM];
 		
 		//------------------------------------------------
 		//	無料ガチャの回数
@@ -723,10 +723,10 @@ public static class SaveLoad
 		//-----------------------------------------------
 		//クリア等の情報
 		
-		MySystemData.save_stage_level					= new int[ 300 ];
-		MySystemData.save_stage_levelMemory				= new int[ 300 ];
-		MySystemData.save_stage_PlayNum					= new int[ 300 ];
-		MySystemData.saveStageTimer						= new long[ 300 ];
+		MySystemData.save_stage_level					= new int[ StageDataBaseManager.MAX_ID ];
+		MySystemData.save_stage_levelMemory				= new int[ StageDataBaseManager.MAX_ID ];
+		MySystemData.save_stage_PlayNum					= new int[ StageDataBaseManager.MAX_ID ];
+		MySystemData.saveStageTimer						= new long[ StageDataBaseManager.MAX_ID ];
 		
 		for( int fo = 0 ; fo < MySystemData.save_stage_level.Length ; fo++ ){
 			

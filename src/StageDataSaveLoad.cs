@@ -118,7 +118,7 @@ public class StageDataSaveLoad
 		if (_saveSystemData.saveStageTimer == null)
 		{
 			// Creates the timer array lazily for saves that lack it, in the save too; ids must stay below 300.
-			_saveSystemData.saveStageTimer = SaveLoad.MySystemData.saveStageTimer = new long[300];
+			_saveSystemData.saveStageTimer = SaveLoad.MySystemData.saveStageTimer = new long[StageDataBaseManager.MAX_ID];
 		}
 		return _saveSystemData.saveStageTimer[id];
 	}
