@@ -991,7 +991,7 @@ public static class SaveLoad
 	//レベルに関する攻撃力計算
 	public static int GetPlayerLevelPower(SkillStatusFixingManager.CHARA_KIND index)
 	{
-		int level = MySystemData.player_Levels[ (int)index ] * 3;
+		int level = MySystemData.player_Levels[ (int)index ] * GameConst.LEVEL_POWERUP;
 		return	level;
 	}
 	
@@ -1076,7 +1076,7 @@ public static class SaveLoad
 		// math. Level 3 on 200 gives 200 * 2 * 10 / 100 = 40.
 		int skillLevel = get_skill_Level( (int)index , 0) - 1;
 		if(skillLevel >= 1){
-			level += (power * skillLevel * 10 / 100);
+			level += (power * skillLevel * GameConst.SKILL_LEVEL_POWER / 100);
 		}
 		
 		return	level;
@@ -1089,7 +1089,7 @@ public static class SaveLoad
 
 
 		// 15% per awakening, truncated. Power 40 with awakening 2 gives 12.
-		level = power * skillLevel * 15 / 100;
+		level = power * skillLevel * GameConst.SKILL_AWAKENING_POWER / 100;
 
 		return	level;
 	}
@@ -1248,13 +1248,13 @@ public static class SaveLoad
 				//レベルの計算
 				if( level >= 1		){
 					temp			= resultPlayerPower * 3.5f;
-					temp			+= (temp * level * 10f  / 100f);
+					temp			+= (temp * level * GameConst.SKILL_LEVEL_POWER  / 100f);
 				}
 				
 				int	skillLevel																= GetSkillAwakening( charaId , S );
 				
 				if(skillLevel >= 1){
-					temp	+= (temp * skillLevel * 15f / 100f);
+					temp	+= (temp * skillLevel * GameConst.SKILL_AWAKENING_POWER / 100f);
 				}
 				
 				power += temp;
