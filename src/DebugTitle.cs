@@ -57,7 +57,7 @@ public class DebugTitle : MonoBehaviour {
         if (GUI.Button(new Rect(10, mina + addx, 210, 20), "全スキル習得")) {
             // Loops over the seven CHARA_KIND values 0 to 6; charaMax itself saves and reloads the
             // scene on the first pass.
-            for (int i = 0; i < 7; i++) {
+            for (int i = 0; i < GameConst.CHARA_KIND_MAX; i++) {
                 charaMax(i);
             }
             SaveLoad.SaveAll();
@@ -229,7 +229,7 @@ public class DebugTitle : MonoBehaviour {
 
     private void AllLevelUp()
     {
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < GameConst.CHARA_KIND_MAX; i++)
         {
             // int.MaxValue experience sends each character to its highest level.
             GameManager.getInstance().charaStatusSaveData.Add_player_Exps(i, int.MaxValue);

@@ -51,7 +51,7 @@ public class SpecialItemStatus {
     public void UpdateSpecialItemData(List<SpecialItemBase> itemDatas) {
 		// The arrays are sized for 7 characters, and a character-specific item indexes them by its
 		// CHARA_KIND value, so that value must stay below 7.
-		int charakind_max = 7;//チャラ全員の数
+		int charakind_max = GameConst.CHARA_KIND_MAX;//チャラ全員の数
 		// The arrays are reallocated on every update, so references handed out earlier keep the
 		// old totals.
 		Powers = new float[charakind_max];
