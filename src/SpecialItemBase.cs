@@ -136,22 +136,22 @@ public class SpecialItemBase {
 
 		switch (rank) {
 		case 0:
-			rankStr = "[ffffff]";
+			rankStr = GameConst.REA_1;
 			break;
 		case 1:
-			rankStr = "[44ff44]";
+			rankStr = GameConst.REA_2;
 			break;
 		case 2:
-			rankStr = "[8888ff]";
+			rankStr = GameConst.REA_3;
 			break;
 		case 3:
-			rankStr = "[ff44ff]";
+			rankStr = GameConst.REA_4;
 			break;
 		case 4:
-			rankStr = "[ff0000]";
+			rankStr = GameConst.REA_5;
 			break;
 		case 5:
-			rankStr = "[ffff00]";
+			rankStr = GameConst.REA_6;
 			break;
 		}
 
