@@ -219,14 +219,14 @@ public class StageDataBaseManager : MonoBehaviour
 		difStage = difStage.FindAll(x => IsPlayOkStage(x.stageId, true));
 		// The party filter is used only if it leaves at least three stages; otherwise the unlock
 		// list alone is used.
-		if (difStage.Count >= 3)
+		if (difStage.Count >= GameConst.RANDOM_STAGE_NUM)
 		{
 			Stage = difStage;
 		}
 
 		List<int> retIdList = new List<int>();
 
-		if (Stage.Count >= 3)
+		if (Stage.Count >= GameConst.RANDOM_STAGE_NUM)
 		{
 
 			int loopCounter = 0;
@@ -277,7 +277,7 @@ public class StageDataBaseManager : MonoBehaviour
 
 				retIdList.Add(stageId);
 
-				if (retIdList.Count >= 3)
+				if (retIdList.Count >= GameConst.RANDOM_STAGE_NUM)
 				{
 					break;
 				}
