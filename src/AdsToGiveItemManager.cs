@@ -74,19 +74,19 @@ public class AdsToGiveItemManager : MonoBehaviour {
         {
             case 0:
                 {
-                    SaveLoad.MaterialData.AddCristal(10);
+                    SaveLoad.MaterialData.AddCristal(GameConst.MOVIE_CRISTAL);
                     //手に入った宝珠数を表示するObjectを出す。
-                    ItemManager.getInstance().createItem(new Vector3(0, 0, 0), 10, ItemMove.ITEM_TYPE.CRISTAL, false);
+                    ItemManager.getInstance().createItem(new Vector3(0, 0, 0), GameConst.MOVIE_CRISTAL, ItemMove.ITEM_TYPE.CRISTAL, false);
 
-                    msg = "获得宝珠" + 10 + "个了哟！";
+                    msg = "获得宝珠" + GameConst.MOVIE_CRISTAL + "个了哟！";
                 }
                 break;
             case 1:
                 {
-                    SaveLoad.MaterialData.AddCristal(10);
-                    ItemManager.getInstance().createItem(new Vector3(0, 0, 0), 10, ItemMove.ITEM_TYPE.CRISTAL, false);
+                    SaveLoad.MaterialData.AddCristal(GameConst.MOVIE_CRISTAL);
+                    ItemManager.getInstance().createItem(new Vector3(0, 0, 0), GameConst.MOVIE_CRISTAL, ItemMove.ITEM_TYPE.CRISTAL, false);
 
-                    msg = "获得宝珠" + 10 + "个了哟！";
+                    msg = "获得宝珠" + GameConst.MOVIE_CRISTAL + "个了哟！";
                 }
                 break;
             case 2:
