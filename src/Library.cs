@@ -417,7 +417,7 @@ public class Library : MonoBehaviour
             if(t.phase != TouchPhase.Began){
                 continue;
             }
-            return pos = (Vector3)Input.GetTouch(i).position;
+            return pos = Input.GetTouch(i).position;
         }
         
         return Vector3.zero;

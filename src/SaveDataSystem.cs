@@ -977,14 +977,14 @@ public static class SaveLoad
 		float level = GetPlayerLevelPower(index);
 		
 		// Three percent per player level. Level 10 gives 30 / 100 = 0.3.
-		return (float)level / 100f;
+		return level / 100f;
 	}
 
 	//神器に関係する攻撃力の計算
 	public static float AddSpecialItemAttack(float val,SkillStatusFixingManager.CHARA_KIND index)
 	{
 		// GetAddPower is a percentage. A value of 20 on 500 gives 100.
-		return (float)(val * GameManager.getInstance().specialItemDataBase.GetAddPower((int)index) / 100f);
+		return val * GameManager.getInstance().specialItemDataBase.GetAddPower((int)index) / 100f;
 		
 	}
 	
@@ -1021,7 +1021,7 @@ public static class SaveLoad
 		
 		power += GameManager.getInstance().specialItemDataBase.GetAddHp((int)kind);
 		
-		return (float)power;
+		return power;
 	}
 	
 
@@ -1053,7 +1053,7 @@ public static class SaveLoad
 		
 		power += (int)(		basePower * GetPlayerAttakPar (charaKind)					);
 		
-		power += (int)(AddSpecialItemAttack ( (float)power , charaKind)   );
+		power += (int)(AddSpecialItemAttack ( power , charaKind)   );
 
 		return power;
 		
@@ -1266,7 +1266,7 @@ public static class SaveLoad
 			// Ninety percent of total HP, including the special-item HP bonus.
 			float SumForce = GetPlayerHP( (SkillStatusFixingManager.CHARA_KIND)charaId) * 90f / 100f;
 			
-			BattlePoint +=  (long)((float)power * (float)SumForce + (float)SpecialItemBonus);
+			BattlePoint +=  (long)(power * SumForce + SpecialItemBonus);
 		}
 		
 		return BattlePoint;

@@ -40,7 +40,7 @@ public class StageDataBase : CsvLoadBase
 		string[] enemyFront = columns[num++].Split('/');
 
 
-		int enemyPairNum = (int)(enemyFront.Length / 2);
+		int enemyPairNum = enemyFront.Length / 2;
 		InitEnemy();
 		for (int i = 0; i < enemyPairNum; ++i)
 		{
