@@ -340,9 +340,7 @@ public struct SaveSystemData {
 		}
 		
 		
-		int index = -1;
-		
-		index = specialItemIdList.FindIndex(x => x == id);
+		int index = specialItemIdList.FindIndex(x => x == id);
 
 		// Overflow is applied in full. For example, progress 90 plus 230 makes 320, which becomes
 		// level +3 with 20 left over.
@@ -366,8 +364,7 @@ public struct SaveSystemData {
 			return null;
 		}
 		
-		int index = -1;
-		index = specialItemIdList.FindIndex(x => x == id);
+		int index = specialItemIdList.FindIndex(x => x == id);
 		return new Save_SpecialItemStatus(specialItemIdList[index],specialItemLevelList[index],specialItemParList[index]);
 	}
 	
