@@ -1149,7 +1149,7 @@ public static class SaveLoad
 	public static		int		GetSkillMaxLevel(int chara , int skillIndex){
 		
 		// Player level 13 gives 13 / 6 + 3 = 5, and level 0 gives 3.
-		int		maxLevel													= MySystemData.player_Levels[chara] / 6	+3;
+		int		maxLevel													= MySystemData.player_Levels[chara] / GameConst.SKILL_MAX_LEVEL_VAL	+GameConst.SKILL_MAX_LEVEL_FIRST;
 
 		return	maxLevel;
 	}
@@ -1236,7 +1236,7 @@ public static class SaveLoad
 			
 			float power						= 0;
 			
-			for(int S = 0 ; S < 6 ; S++ ){
+			for(int S = 0 ; S < GameConst.MAX_SKILLNUM ; S++ ){
 				
 				int   level		= MySystemData.skill_Levels[charaId,S];
 				
