@@ -57,7 +57,7 @@ public class DebugTitle : MonoBehaviour {
         if (GUI.Button(new Rect(10, mina + addx, 210, 20), "全スキル習得")) {
             // Loops over the seven CHARA_KIND values 0 to 6; charaMax itself saves and reloads the
             // scene on the first pass.
-            for (int i = 0; i < 7; i++) {
+            for (int i = 0; i < GameConst.CHARA_KIND_MAX; i++) {
                 charaMax(i);
             }
             SaveLoad.SaveAll();
@@ -221,15 +221,15 @@ public class DebugTitle : MonoBehaviour {
     private void charaTest(SkillStatusFixingManager.CHARA_KIND skillType) {
         SaveLoad.set_party_List(0, (int)skillType);
         // 100 is written into party slots 1 and 2 so that the chosen character fights alone.
-        SaveLoad.set_party_List(1, 100);
-        SaveLoad.set_party_List(2, 100);
+        SaveLoad.set_party_List(1, (int)SkillStatusFixingManager.CHARA_KIND.NONE);
+        SaveLoad.set_party_List(2, (int)SkillStatusFixingManager.CHARA_KIND.NONE);
 
         charaMax((int)skillType);
     }
 
     private void AllLevelUp()
     {
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < GameConst.CHARA_KIND_MAX; i++)
         {
             // int.MaxValue experience sends each character to its highest level.
             GameManager.getInstance().charaStatusSaveData.Add_player_Exps(i, int.MaxValue);

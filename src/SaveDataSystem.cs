@@ -340,9 +340,7 @@ public struct SaveSystemData {
 		}
 		
 		
-		int index = -1;
-		
-		index = specialItemIdList.FindIndex(x => x == id);
+		int index = specialItemIdList.FindIndex(x => x == id);
 
 		// Overflow is applied in full. For example, progress 90 plus 230 makes 320, which becomes
 		// level +3 with 20 left over.
@@ -366,8 +364,7 @@ public struct SaveSystemData {
 			return null;
 		}
 		
-		int index = -1;
-		index = specialItemIdList.FindIndex(x => x == id);
+		int index = specialItemIdList.FindIndex(x => x == id);
 		return new Save_SpecialItemStatus(specialItemIdList[index],specialItemLevelList[index],specialItemParList[index]);
 	}
 	
@@ -416,7 +413,7 @@ public static class SaveLoad
 	/// <summary>
 	/// Guards the load so later calls only rebuild the helpers.
 	/// </summary>
-	private	static	bool	Inisitilzed = false;				//is loaded ?
+	private	static	bool	Initialized = false;				//is loaded ?
 
 	public	const	int		PROGRESS_FIRST		= 1;
 	public	const	int		PROGRESS_MUZU		= 2;
@@ -540,7 +537,7 @@ public static class SaveLoad
 
 		Library.LogNumber( "InitializeAuto" , 3 );
 
-		if( Inisitilzed == false ){
+		if( Initialized == false ){
 
 			if( HasSaveData() ){
 
@@ -563,7 +560,7 @@ public static class SaveLoad
 
 			}
 
-			Inisitilzed = true;
+			Initialized = true;
 		
 		}
 
@@ -674,24 +671,24 @@ public static class SaveLoad
 		//------------------------------------------------
 		//ランキング情報
 		
-		MySystemData.Ranking_Top_Id = new long[30];
-		MySystemData.Ranking_Top_Name = new string[30];
-		MySystemData.Ranking_Top_Score = new long[30];
-		MySystemData.Ranking_Top_BattlePower = new long[30];
-		MySystemData.Ranking_Top_Party = new string[30];
-		MySystemData.Ranking_Top_Rank = new long[30];
+		MySystemData.Ranking_Top_Id = new long[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Top_Name = new string[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Top_Score = new long[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Top_BattlePower = new long[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Top_Party = new string[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Top_Rank = new long[GameConst.MAX_RANKING_NUM];
 		
 		
-		MySystemData.Ranking_Around_Id = new long[30];
-		MySystemData.Ranking_Around_Name = new string[30];
-		MySystemData.Ranking_Around_Score = new long[30];
-		MySystemData.Ranking_Around_BattlePower = new long[30];
-		MySystemData.Ranking_Around_Party = new string[30];
-		MySystemData.Ranking_Around_Rank = new long[30];
+		MySystemData.Ranking_Around_Id = new long[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Around_Name = new string[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Around_Score = new long[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Around_BattlePower = new long[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Around_Party = new string[GameConst.MAX_RANKING_NUM];
+		MySystemData.Ranking_Around_Rank = new long[GameConst.MAX_RANKING_NUM];
 		
 		//------------------------------------------------
 		//	無料ガチャの回数
-		MySystemData.saveDataVal[(int)SAVE_KIND.KIND_FREE_GACHA_NUM] = 10;
+		MySystemData.saveDataVal[(int)SAVE_KIND.KIND_FREE_GACHA_NUM] = GameConst.MAX_NORMAL_GACHA;
 		
 		
 		//サウンドの設定
@@ -723,10 +720,10 @@ public static class SaveLoad
 		//-----------------------------------------------
 		//クリア等の情報
 		
-		MySystemData.save_stage_level					= new int[ 300 ];
-		MySystemData.save_stage_levelMemory				= new int[ 300 ];
-		MySystemData.save_stage_PlayNum					= new int[ 300 ];
-		MySystemData.saveStageTimer						= new long[ 300 ];
+		MySystemData.save_stage_level					= new int[ StageDataBaseManager.MAX_ID ];
+		MySystemData.save_stage_levelMemory				= new int[ StageDataBaseManager.MAX_ID ];
+		MySystemData.save_stage_PlayNum					= new int[ StageDataBaseManager.MAX_ID ];
+		MySystemData.saveStageTimer						= new long[ StageDataBaseManager.MAX_ID ];
 		
 		for( int fo = 0 ; fo < MySystemData.save_stage_level.Length ; fo++ ){
 			
@@ -753,9 +750,9 @@ public static class SaveLoad
 		MySystemData.party_List				=new List<int>();
 		{
 			// Three empty slots (100).
-			MySystemData.party_List.Add(100);
-			MySystemData.party_List.Add(100);
-			MySystemData.party_List.Add(100);
+			MySystemData.party_List.Add((int)SkillStatusFixingManager.CHARA_KIND.NONE);
+			MySystemData.party_List.Add((int)SkillStatusFixingManager.CHARA_KIND.NONE);
+			MySystemData.party_List.Add((int)SkillStatusFixingManager.CHARA_KIND.NONE);
 		}
 		
 		
@@ -977,21 +974,21 @@ public static class SaveLoad
 		float level = GetPlayerLevelPower(index);
 		
 		// Three percent per player level. Level 10 gives 30 / 100 = 0.3.
-		return (float)level / 100f;
+		return level / 100f;
 	}
 
 	//神器に関係する攻撃力の計算
 	public static float AddSpecialItemAttack(float val,SkillStatusFixingManager.CHARA_KIND index)
 	{
 		// GetAddPower is a percentage. A value of 20 on 500 gives 100.
-		return (float)(val * GameManager.getInstance().specialItemDataBase.GetAddPower((int)index) / 100f);
+		return val * GameManager.getInstance().specialItemDataBase.GetAddPower((int)index) / 100f;
 		
 	}
 	
 	//レベルに関する攻撃力計算
 	public static int GetPlayerLevelPower(SkillStatusFixingManager.CHARA_KIND index)
 	{
-		int level = MySystemData.player_Levels[ (int)index ] * 3;
+		int level = MySystemData.player_Levels[ (int)index ] * GameConst.LEVEL_POWERUP;
 		return	level;
 	}
 	
@@ -1021,7 +1018,7 @@ public static class SaveLoad
 		
 		power += GameManager.getInstance().specialItemDataBase.GetAddHp((int)kind);
 		
-		return (float)power;
+		return power;
 	}
 	
 
@@ -1053,7 +1050,7 @@ public static class SaveLoad
 		
 		power += (int)(		basePower * GetPlayerAttakPar (charaKind)					);
 		
-		power += (int)(AddSpecialItemAttack ( (float)power , charaKind)   );
+		power += (int)(AddSpecialItemAttack ( power , charaKind)   );
 
 		return power;
 		
@@ -1076,7 +1073,7 @@ public static class SaveLoad
 		// math. Level 3 on 200 gives 200 * 2 * 10 / 100 = 40.
 		int skillLevel = get_skill_Level( (int)index , 0) - 1;
 		if(skillLevel >= 1){
-			level += (power * skillLevel * 10 / 100);
+			level += (power * skillLevel * GameConst.SKILL_LEVEL_POWER / 100);
 		}
 		
 		return	level;
@@ -1089,7 +1086,7 @@ public static class SaveLoad
 
 
 		// 15% per awakening, truncated. Power 40 with awakening 2 gives 12.
-		level = power * skillLevel * 15 / 100;
+		level = power * skillLevel * GameConst.SKILL_AWAKENING_POWER / 100;
 
 		return	level;
 	}
@@ -1152,7 +1149,7 @@ public static class SaveLoad
 	public static		int		GetSkillMaxLevel(int chara , int skillIndex){
 		
 		// Player level 13 gives 13 / 6 + 3 = 5, and level 0 gives 3.
-		int		maxLevel													= MySystemData.player_Levels[chara] / 6	+3;
+		int		maxLevel													= MySystemData.player_Levels[chara] / GameConst.SKILL_MAX_LEVEL_VAL	+GameConst.SKILL_MAX_LEVEL_FIRST;
 
 		return	maxLevel;
 	}
@@ -1163,11 +1160,11 @@ public static class SaveLoad
 	//レベルが上がるか？
 	public	static		bool	IsOkCharaLevelUp(){
 
-		for(int i = 0 ; i < 3 ; i++){
+		for(int i = 0 ; i < GameConst.PARTY_PLAYER_MAX ; i++){
 			
 			int	charaId			=	Get_Party_List(i);
 			
-			if( charaId == 100){
+			if( charaId == (int)SkillStatusFixingManager.CHARA_KIND.NONE){
 				continue;
 			}
 			
@@ -1218,12 +1215,12 @@ public static class SaveLoad
 		
 		long BattlePoint = 0;
 		
-		for(int i = 0 ; i < 3 ; i++){
+		for(int i = 0 ; i < GameConst.PARTY_PLAYER_MAX ; i++){
 			
 			//使用しているキャラのIDのみ取得
 			int	charaId			=	Get_Party_List(i);
 			
-			if( charaId == 100){
+			if( charaId == (int)SkillStatusFixingManager.CHARA_KIND.NONE){
 				continue;
 			}
 			
@@ -1239,7 +1236,7 @@ public static class SaveLoad
 			
 			float power						= 0;
 			
-			for(int S = 0 ; S < 6 ; S++ ){
+			for(int S = 0 ; S < GameConst.MAX_SKILLNUM ; S++ ){
 				
 				int   level		= MySystemData.skill_Levels[charaId,S];
 				
@@ -1248,13 +1245,13 @@ public static class SaveLoad
 				//レベルの計算
 				if( level >= 1		){
 					temp			= resultPlayerPower * 3.5f;
-					temp			+= (temp * level * 10f  / 100f);
+					temp			+= (temp * level * GameConst.SKILL_LEVEL_POWER  / 100f);
 				}
 				
 				int	skillLevel																= GetSkillAwakening( charaId , S );
 				
 				if(skillLevel >= 1){
-					temp	+= (temp * skillLevel * 15f / 100f);
+					temp	+= (temp * skillLevel * GameConst.SKILL_AWAKENING_POWER / 100f);
 				}
 				
 				power += temp;
@@ -1266,7 +1263,7 @@ public static class SaveLoad
 			// Ninety percent of total HP, including the special-item HP bonus.
 			float SumForce = GetPlayerHP( (SkillStatusFixingManager.CHARA_KIND)charaId) * 90f / 100f;
 			
-			BattlePoint +=  (long)((float)power * (float)SumForce + (float)SpecialItemBonus);
+			BattlePoint +=  (long)(power * SumForce + SpecialItemBonus);
 		}
 		
 		return BattlePoint;
@@ -1337,7 +1334,7 @@ public static class SaveLoad
 		
 		// Slot 14 is KIND_LONG_RANDOM_TIMER, reset after 30 minutes. The hour argument is ignored
 		// when minutes are given.
-		if(CheckResetTime(14,0,30))
+		if(CheckResetTime((int)SAVE_LONG_KIND.KIND_LONG_RANDOM_TIMER,0,GameConst.LEVEL_RESET_RANDOMSTAGE_MINUTE))
 		{
 			return true;
 		}
@@ -1466,20 +1463,20 @@ public	class	SaveLoadGacha
 		
 		
 		//10回溜めるとカウントしない
-		for(int i = 0 ; i < 10 ; i++){
+		for(int i = 0 ; i < GameConst.MAX_NORMAL_GACHA ; i++){
 			// The cap is 10 free draws. The loop grants at most 10 in one call.
-			if(MySystemData.saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_FREE_GACHA_NUM] >= 10)
+			if(MySystemData.saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_FREE_GACHA_NUM] >= GameConst.MAX_NORMAL_GACHA)
 			{
 				break;
 			}
 			
-			if(SaveLoad.CheckResetTime((int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GACHA_TIMER,1 , -1))
+			if(SaveLoad.CheckResetTime((int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GACHA_TIMER,GameConst.GACHA_HOUR , -1))
 			{							
 				MySystemData.saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_FREE_GACHA_NUM]++;								
 				// 36,000,000,000 ticks is one hour (10^7 ticks per second × 3600). Advancing by
 				// exactly one hour, rather than to now, carries leftover time forward. Five hours
 				// offline gives 5 draws.
-				MySystemData.saveDataValLong[(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GACHA_TIMER]+= 36000000000;
+				MySystemData.saveDataValLong[(int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GACHA_TIMER]+= TimeSpan.TicksPerHour;
 			}
 			else
 			{
@@ -1507,7 +1504,7 @@ public	class	SaveLoadGacha
 	
 	public	bool	IsMaxFreeGachaOk(){
 		
-		if( MySystemData.saveDataVal[ (int)SaveLoad.SAVE_KIND.KIND_FREE_GACHA_NUM ] >= 10){
+		if( MySystemData.saveDataVal[ (int)SaveLoad.SAVE_KIND.KIND_FREE_GACHA_NUM ] >= GameConst.MAX_NORMAL_GACHA){
 			
 			return	true;
 			
@@ -1521,7 +1518,7 @@ public	class	SaveLoadGacha
 		
 		// While the count was full the timer did not advance, so it restarts from now. Otherwise
 		// the running timer keeps its partial progress.
-		if( MySystemData.saveDataVal[ (int)SaveLoad.SAVE_KIND.KIND_FREE_GACHA_NUM ]    == 10 ){
+		if( MySystemData.saveDataVal[ (int)SaveLoad.SAVE_KIND.KIND_FREE_GACHA_NUM ]    == GameConst.MAX_NORMAL_GACHA ){
 			
 			//時間設定
 			SaveLoad.NowTimeSetting((int)SaveLoad.SAVE_LONG_KIND.KIND_LONG_GACHA_TIMER);
