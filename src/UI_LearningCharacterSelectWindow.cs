@@ -9,15 +9,15 @@ using System.Collections.Generic;
 public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
 {
     private GameObject _skillLearningBaseObject;
-    private UI_SkillLearning _ui_Treasure;
+    private UI_SkillLearning _ui_SkillLearning;
     private UIButton _turnButton;
     private UILabel _learningLabel;
     MonoBehaviour _mono;
     Coroutine _coroutine;
 
-    public UI_LearningCharacterSelectWindow(GameObject window, GameObject baseObject, UIButton button, UI_SkillLearning Treasure, UILabel label) : base(window)
+    public UI_LearningCharacterSelectWindow(GameObject window, GameObject baseObject, UIButton button, UI_SkillLearning skillLearning, UILabel label) : base(window)
     {
-        _ui_Treasure = Treasure;
+        _ui_SkillLearning = skillLearning;
 
         _turnButton = button;
         _turnButton.onClick.Clear();
@@ -51,7 +51,7 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
         base.CharaButtonPush(charaID);
 
         // スキルブックが0だったら終了
-        if(SaveLoad.MaterialData.GetSkillBock(_ui_Treasure.GetKeyIndex()) <= 0)
+        if(SaveLoad.MaterialData.GetSkillBock(_ui_SkillLearning.GetKeyIndex()) <= 0)
         {
             SoundManager.main.Play(SoundManager.SOUND_TYPE.Buzzer, false);
             return;
@@ -61,7 +61,7 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
         string preMessage = string.Empty;
 
         // スキルのインデックスを取得
-        int skillIndex = _ui_Treasure.GetKeyIndex() + 1;
+        int skillIndex = _ui_SkillLearning.GetKeyIndex() + 1;
 
         SkillFixingBase skillFixing = SkillStatusFixingManager.getInstance().getSkillData((SkillStatusFixingManager.CHARA_KIND)charaID);
 
@@ -70,10 +70,10 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
         bool learningFlag = false;
 
         //覚醒の確認
-        int skillAwakeningPar = SaveLoad.GetSkillAwakeningPar(charaID, _ui_Treasure.GetKeyIndex() + 1);
+        int skillAwakeningPar = SaveLoad.GetSkillAwakeningPar(charaID, _ui_SkillLearning.GetKeyIndex() + 1);
 
         // スキルに初めて入った場合
-        if (SaveLoad.get_skill_Level(charaID, _ui_Treasure.GetKeyIndex() + 1) <= 0)
+        if (SaveLoad.get_skill_Level(charaID, _ui_SkillLearning.GetKeyIndex() + 1) <= 0)
         {
             SoundManager.main.Play(SoundManager.SOUND_TYPE.congratulations, false);
 
@@ -86,7 +86,7 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
         List<int> ids = SaveLoad.get_player_Id_List();
         // charaID is used directly for the skill data above but mapped through the party id list
         // here.
-        int skillParUp = TreasureBoxManager.GetInstance().SettingGiveBockTreasure((SkillStatusFixingManager.CHARA_KIND)ids[charaID], _ui_Treasure.GetKeyIndex());
+        int skillParUp = TreasureBoxManager.GetInstance().SettingGiveBockTreasure((SkillStatusFixingManager.CHARA_KIND)ids[charaID], _ui_SkillLearning.GetKeyIndex());
 
         //学習し取立てていない場合
         if(learningFlag == false)
@@ -133,10 +133,10 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
     }
     private void UpdateDisplays()
     {
-        int keyIndex = _ui_Treasure.GetKeyIndex();
+        int keyIndex = _ui_SkillLearning.GetKeyIndex();
         string skillBookName = TreasureBoxDataBase.SKILL_BOCK_NAMES[keyIndex];
         int skillBookNum = (int)SaveLoad.MaterialData.GetSkillBock(keyIndex);
-        _ui_Treasure.SetTitleLabel(skillBookName + " " + skillBookNum +"个\n要学习哪个角色的技能？");
+        _ui_SkillLearning.SetTitleLabel(skillBookName + " " + skillBookNum +"个\n要学习哪个角色的技能？");
 
         UpdateCharaWindow();
 
@@ -162,7 +162,7 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
         base.OffWindow();
 
         // Closing this window always returns to the book list.
-        _ui_Treasure.OpenKeySelect();
+        _ui_SkillLearning.OpenKeySelect();
 
         _skillLearningBaseObject.SetActive(false);
     }
@@ -176,21 +176,21 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
     /// <param name="charaId"></param>
     protected override string SettingStatusText(int charaId)
     {
-        if (_ui_Treasure == null)
+        if (_ui_SkillLearning == null)
         {
             return string.Empty;
         }
 
         // Unlearned skills show a fixed text instead of awakening level and rate.
-        if (SaveLoad.get_skill_Level(charaId, _ui_Treasure.GetKeyIndex() + 1) <= 0)
+        if (SaveLoad.get_skill_Level(charaId, _ui_SkillLearning.GetKeyIndex() + 1) <= 0)
         {
             return "未修得";
         }
 
 
-        int skillAwakeningLevel = SaveLoad.GetSkillAwakening(charaId, _ui_Treasure.GetKeyIndex() + 1);
+        int skillAwakeningLevel = SaveLoad.GetSkillAwakening(charaId, _ui_SkillLearning.GetKeyIndex() + 1);
 
-        int skillAwakeningPar = SaveLoad.GetSkillAwakeningPar(charaId, _ui_Treasure.GetKeyIndex() + 1);
+        int skillAwakeningPar = SaveLoad.GetSkillAwakeningPar(charaId, _ui_SkillLearning.GetKeyIndex() + 1);
 
 
         return "觉醒Lv" + skillAwakeningLevel + " " + skillAwakeningPar + "%";
@@ -203,19 +203,19 @@ public class UI_LearningCharacterSelectWindow : PlayerSelectUIBase
     /// <param name="index"></param>
     protected override void SettingActionMark(int index)
     {
-        if (_ui_Treasure == null)
+        if (_ui_SkillLearning == null)
         {
             return;
         }
 
         //　スキルブックがある場合
-        if (SaveLoad.MaterialData.GetSkillBock(_ui_Treasure.GetKeyIndex()) >= 1)
+        if (SaveLoad.MaterialData.GetSkillBock(_ui_SkillLearning.GetKeyIndex()) >= 1)
         {
             //プレイヤーのIDを取得
             List<int> ids = SaveLoad.get_player_Id_List();
  
             //まだ覚えてない場合NEW表示
-            if(SaveLoad.get_skill_Level(ids[index], _ui_Treasure.GetKeyIndex() + 1) <= 0)
+            if(SaveLoad.get_skill_Level(ids[index], _ui_SkillLearning.GetKeyIndex() + 1) <= 0)
             {
                 charaButtonIconList[index].objs[0].gameObject.SetActive(true);
             }

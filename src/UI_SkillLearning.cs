@@ -36,7 +36,7 @@ public class UI_SkillLearning : UIBase
     private GameObject charaWindow;
 
     private UI_SkillLearningLevelSelect _skillLearningLevelSelect;
-    private UI_LearningCharacterSelectWindow _treasureCharaSelect;
+    private UI_LearningCharacterSelectWindow _charaSelectWindow;
 
     private int selectKeyIndex;
 
@@ -78,10 +78,10 @@ public class UI_SkillLearning : UIBase
         _skillLearningLevelSelect = new UI_SkillLearningLevelSelect(this, keyButtonOriginal, keyWindow);
 
         //キャラクター選択ウインドウを生成
-        _treasureCharaSelect = new UI_LearningCharacterSelectWindow(charaWindow, skillLearningObject, turnButton, this, learningLabel);
+        _charaSelectWindow = new UI_LearningCharacterSelectWindow(charaWindow, skillLearningObject, turnButton, this, learningLabel);
 
         // Passes this MonoBehaviour so the selector can run its delayed refresh coroutine.
-        _treasureCharaSelect.SetMono(this);
+        _charaSelectWindow.SetMono(this);
 
         //静的なメンバに自身を登録
         main = this;
@@ -98,7 +98,7 @@ public class UI_SkillLearning : UIBase
             // to UI_YADO.
             if (isOpenCharaSelectWindow)
             {
-                _treasureCharaSelect.OffWindow();
+                _charaSelectWindow.OffWindow();
                 isOpenCharaSelectWindow = false;
             }else{
                 UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_YADO);
@@ -117,7 +117,7 @@ public class UI_SkillLearning : UIBase
         _skillLearningLevelSelect.OnKeySelect();
         _skillLearningLevelSelect.UpdateKeyWindow();
 
-        _treasureCharaSelect.OffWindow();
+        _charaSelectWindow.OffWindow();
         isOpenCharaSelectWindow = false;
     }
 
@@ -129,7 +129,7 @@ public class UI_SkillLearning : UIBase
     public void OpenCharaSelect()
     {
         // 選択画面を出す
-        _treasureCharaSelect.OnWindow();
+        _charaSelectWindow.OnWindow();
 
         isOpenCharaSelectWindow = true;
     }

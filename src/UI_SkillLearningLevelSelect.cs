@@ -12,14 +12,14 @@ public class UI_SkillLearningLevelSelect {
     //スキルブック選択のウインドウ
     private GameObject _keyWindow;
 
-    private UI_SkillLearning _ui_Treasure;
+    private UI_SkillLearning _ui_SkillLearning;
 
     //選んだスキルブックのインデックス
     private int _selectKeyIndex;
 
-    public UI_SkillLearningLevelSelect(UI_SkillLearning treasure, ViewLabels keyButtonOriginal, GameObject window)
+    public UI_SkillLearningLevelSelect(UI_SkillLearning skillLearning, ViewLabels keyButtonOriginal, GameObject window)
     {
-        _ui_Treasure = treasure;
+        _ui_SkillLearning = skillLearning;
 
         /////////
         // スキルブック選択のラベルとボタン設定
@@ -58,8 +58,8 @@ public class UI_SkillLearningLevelSelect {
                 // Hides the grid and records the index before opening the member window, which
                 // reads it.
                 OffKeySelect();
-                _ui_Treasure.SetKeyIndex(_selectKeyIndex);
-                _ui_Treasure.OpenCharaSelect();
+                _ui_SkillLearning.SetKeyIndex(_selectKeyIndex);
+                _ui_SkillLearning.OpenCharaSelect();
             }));
             //スキルは数が0の場合使用不可を表示
             view.objs[0].gameObject.SetActive(false);
@@ -78,7 +78,7 @@ public class UI_SkillLearningLevelSelect {
     {
         _keyWindow.gameObject.SetActive(true);
  
-        _ui_Treasure.SetTitleLabel("要使用哪本技能书？");
+        _ui_SkillLearning.SetTitleLabel("要使用哪本技能书？");
     }
 
     /// <summary>
