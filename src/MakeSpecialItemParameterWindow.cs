@@ -44,11 +44,11 @@ public class MakeSpecialItemParameterWindow {
     /// </summary>
     static MemoryDatas _memoryData;
     //道具効果パラメータを作成して表示する
-    public static DialogBase MakeSpecialItemParamaeter()
+    public static DialogBase MakeSpecialItemParameter()
     {
         SpecialItemDataBase ItemData = GameManager.getInstance().specialItemDataBase;
 
-        return MakeSpecialItemParamaeter(
+        return MakeSpecialItemParameter(
             "道具效果一览",
             ItemData.GetAllAddPower(),
             ItemData.GetAllAddHP(),
@@ -59,7 +59,7 @@ public class MakeSpecialItemParameterWindow {
     }
 
     //道具効果パラメータを作成して表示する
-    public static DialogBase MakeSpecialItemParamaeter(string title,float allPower, float allLife,int allAddDamage,bool offMsg = false,float[] AddPowers = null,float[] AddHPs = null)
+    public static DialogBase MakeSpecialItemParameter(string title,float allPower, float allLife,int allAddDamage,bool offMsg = false,float[] AddPowers = null,float[] AddHPs = null)
 	{
         // The per-hero arrays may be null, in which case only the team-wide lines and skill lines
         // are produced.

@@ -63,7 +63,7 @@ public class UI_SPECIAL_ITEM : UIBase {
         ParameterButton.onClick.Add(new EventDelegate(() =>
         {
             SoundManager.main.Play(SoundManager.SOUND_TYPE.select, false);
-            MakeSpecialItemParameterWindow.MakeSpecialItemParamaeter();
+            MakeSpecialItemParameterWindow.MakeSpecialItemParameter();
         }));
 
         CreateSpecialItemIcons();

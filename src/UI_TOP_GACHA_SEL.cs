@@ -17,7 +17,7 @@ public class UI_TOP_GACHA_SEL : UIBase {
     [SerializeField]
     private ViewLabels normalGachaNum;
     [SerializeField]
-    private ViewLabels crsitalGachaNum;
+    private ViewLabels cristalGachaNum;
 
 
     public override void OnStart(UIManager manager)
@@ -72,14 +72,14 @@ public class UI_TOP_GACHA_SEL : UIBase {
 
 		if (SaveLoad.MaterialData.GetCristal() >= 30L)
         {
-            crsitalGachaNum.gameObject.SetActive(true);
+            cristalGachaNum.gameObject.SetActive(true);
 			// 30 crystals count as one draw here; 95 crystals show 3, because integer division
 			// drops the remainder.
-			crsitalGachaNum.labels[0].text = string.Empty + (SaveLoad.MaterialData.GetCristal() / 30L);
+			cristalGachaNum.labels[0].text = string.Empty + (SaveLoad.MaterialData.GetCristal() / 30L);
         }
         else
         {
-            crsitalGachaNum.gameObject.SetActive(false);
+            cristalGachaNum.gameObject.SetActive(false);
         }
 
     }
