@@ -146,9 +146,9 @@ public class CustomSkill
 	private const int					SKILL_DETAIL_AWAKEINGNAME	=	3;
 	private const int					SKILL_DETAIL_AWAKENINGDMSG	=	4;
 
-	public CustomSkill(CustomChara charaStatus, UIScrollView skillList, ViewLabels skillButton, ViewLabels skillDetailObject)
+	public CustomSkill(CustomChara chara, UIScrollView skillList, ViewLabels skillButton, ViewLabels skillDetailObject)
 	{
-		customChara = charaStatus;
+		customChara = chara;
 		skillListWindow = skillList;
 		skillButtonOriginal= skillButton;
 		_skillDetailObject = skillDetailObject;
@@ -482,9 +482,9 @@ public class SelectCharaIcon
 		for (int i = 0; i < 3; i++)
 		{
 
-			ViewLabels nowMes = Object.Instantiate(CharaIconOriginal);
+			ViewLabels nowIcon = Object.Instantiate(CharaIconOriginal);
 			
-			UIButton newButton = nowMes.buttons[0];
+			UIButton newButton = nowIcon.buttons[0];
 			newButton.name = string.Empty + i;
 			newButton.onClick.Clear();
 			newButton.onClick.Add(new EventDelegate(() =>
@@ -492,12 +492,12 @@ public class SelectCharaIcon
 					//キャラを置く
 					OffAllCharaIcon();
 					// The button name holds the slot index set at creation.
-					int deckMenber = int.Parse(newButton.name);
-					charaIconList[deckMenber].sprites[0].gameObject.SetActive(true);
+					int deckMember = int.Parse(newButton.name);
+					charaIconList[deckMember].sprites[0].gameObject.SetActive(true);
 					
 					// The selection must change before the two updates, which read the new chara
 					// id.
-					customChara.SetNowSelectChara(deckMenber);
+					customChara.SetNowSelectChara(deckMember);
 					//スキルの更新
 					customSkill.SpriteSkillUpdate();
 					settingCharaStatus.CharaStatusUpdate();
@@ -507,13 +507,13 @@ public class SelectCharaIcon
 			);
 			
 			//スクロールの親にアイテムを割り当て
-			nowMes.transform.parent = charaIconScroll.transform;
+			nowIcon.transform.parent = charaIconScroll.transform;
 			//スクロールバーに乗っけたアイテムの位置を計算
-			nowMes.transform.localPosition = new Vector3(i * 200, 50, 1);
-			nowMes.transform.localScale = new Vector3(1, 1, 1);
+			nowIcon.transform.localPosition = new Vector3(i * 200, 50, 1);
+			nowIcon.transform.localScale = new Vector3(1, 1, 1);
 			
-			nowMes.sprites[0].gameObject.SetActive(false);
-			charaIconList.Add(nowMes);
+			nowIcon.sprites[0].gameObject.SetActive(false);
+			charaIconList.Add(nowIcon);
 		}
 		charaIconScroll.ResetPosition();
 		
@@ -581,9 +581,9 @@ public class SettingCharaStatus
 	private const int Sprite_OffButton = 2;
 
 	private UIButton		_skillLevelUpButton;
-	public SettingCharaStatus(CustomChara charaStatus, CustomSkill cusSkill, ViewLabels statusBase)
+	public SettingCharaStatus(CustomChara chara, CustomSkill cusSkill, ViewLabels statusBase)
 	{
-		customChara = charaStatus;
+		customChara = chara;
 		customSkill = cusSkill;
 		charaStatusBase = statusBase;
 
@@ -656,16 +656,16 @@ public class SettingCharaStatus
 		int nowLevel = GameManager.getInstance().charaStatusSaveData.Get_player_Levels(nowSelectCharaId);
 		charaStatusBase.labels[3].text = nowLevel.ToString();
 
-		long nowNeedExp = GameManager.getInstance().charaStatusSaveData.Get_player_Exps(nowSelectCharaId);
-		long nowDataExp = GameManager.getInstance().charaStatusSaveData.GetBeforePlayerNextExp(nowSelectCharaId);
+		long nowExp = GameManager.getInstance().charaStatusSaveData.Get_player_Exps(nowSelectCharaId);
+		long levelStartExp = GameManager.getInstance().charaStatusSaveData.GetBeforePlayerNextExp(nowSelectCharaId);
 		// Experience is shown relative to the current level's start: start 100, next 300, now 160
 		// gives 60 of 200, 30%.
-		long nowEixtExp = nowNeedExp - nowDataExp;
-		long maxNeedExp = GameManager.getInstance().charaStatusSaveData.GetPlayerNextExp(nowSelectCharaId) - nowDataExp;
+		long nowLevelExp = nowExp - levelStartExp;
+		long maxNeedExp = GameManager.getInstance().charaStatusSaveData.GetPlayerNextExp(nowSelectCharaId) - levelStartExp;
 		// If next and start are equal the division is by zero and the result is undefined.
-		int parcent = (int)((float)(nowNeedExp-nowDataExp) / (float)maxNeedExp * 100.0f);
+		int parcent = (int)((float)(nowExp-levelStartExp) / (float)maxNeedExp * 100.0f);
 
-		charaStatusBase.labels[Label_ExpVal].text = nowEixtExp.ToString();
+		charaStatusBase.labels[Label_ExpVal].text = nowLevelExp.ToString();
 		charaStatusBase.labels[Label_ExpValPar].text = parcent.ToString() + "%";
 		charaStatusBase.labels[Label_ExpNextVal].text = maxNeedExp.ToString();
 		charaStatusBase.sprites[Sprite_ExpParGage].transform.localScale = new Vector3( parcent / 100f, 1, 1);

@@ -55,13 +55,13 @@ public class PartyMemberList : MonoBehaviour
             memberObj.transform.parent = this.transform;
 
             //位置
-            Vector3 scale = memberObj.transform.localPosition;
+            Vector3 position = memberObj.transform.localPosition;
 
             // Slots sit 200 apart starting at -200, so slots 0, 1 and 2 land at -200, 0 and 200.
-            scale.x = (-200) + (200 * i);
+            position.x = (-200) + (200 * i);
 
-            scale.y = 0;
-            memberObj.transform.localPosition = scale;
+            position.y = 0;
+            memberObj.transform.localPosition = position;
             memberObj.transform.localScale = new Vector3(1, 1, 1);
 
             //名前

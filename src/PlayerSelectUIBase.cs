@@ -132,7 +132,7 @@ public class PlayerSelectUIBase {
 	protected void UpdateCharaWindow()
 	{
 		// パーティー編成順番リスト
-		var meberList = SaveLoad.get_player_Id_List();
+		var memberList = SaveLoad.get_player_Id_List();
 		
 		// 一旦すべての選択を解除
 		SelectErase();
@@ -151,12 +151,12 @@ public class PlayerSelectUIBase {
 		}
 		
 		// 所持キャラを更新する
-		for(int index = 0; index < meberList.Count; index++) {
-			SkillFixingBase skillData = SkillStatusFixingManager.getInstance().getSkillData((SkillStatusFixingManager.CHARA_KIND)meberList[index]);
+		for(int index = 0; index < memberList.Count; index++) {
+			SkillFixingBase skillData = SkillStatusFixingManager.getInstance().getSkillData((SkillStatusFixingManager.CHARA_KIND)memberList[index]);
 			charaButtonIconList[index].objs[0].gameObject.SetActive(false);
 			charaButtonIconList[index].labels[LABEL_NAME].text = skillData.player_name;
 			charaButtonIconList[index].labels[LABEL_INDEX].text = string.Empty;
-			charaButtonIconList[index].labels[LABEL_LEVEL].text = SettingStatusText(meberList[index]);
+			charaButtonIconList[index].labels[LABEL_LEVEL].text = SettingStatusText(memberList[index]);
 			charaButtonIconList[index].sprites[SPRITE_CHARA].spriteName = skillData.charaIcon;
 			
 			UIButton button = charaButtonIconList[index].buttons[0];

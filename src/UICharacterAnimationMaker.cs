@@ -31,10 +31,10 @@ public class UICharacterAnimationMaker : MonoBehaviour
         {
             // If the count of CHARA_KIND.CHARA_MAX is greater than this array, this throws
             // IndexOutOfRange.
-            Object preb = Resources.Load("Character/" + charaList[i]);
+            Object prefab = Resources.Load("Character/" + charaList[i]);
 
             //キャラ生成
-            GameObject charaObj = Instantiate(preb) as GameObject;
+            GameObject charaObj = Instantiate(prefab) as GameObject;
 
             animeBase animeBase = charaObj.GetComponent<animeBase>();
             //親子の管理

@@ -107,26 +107,26 @@ public class UI_SkillLearningLevelSelect {
         // ウインドウ毎に繰り返し
         for (int i = 0; i < _keyWindowList.Count; ++i)
         {
-            ViewLabels viewLablel = _keyWindowList[i];
+            ViewLabels viewLabel = _keyWindowList[i];
 
             int skillBockNum = (int)SaveLoad.MaterialData.GetSkillBock(i);
 
-            viewLablel.labels[1].text = skillBockNum + "个";
+            viewLabel.labels[1].text = skillBockNum + "个";
 
-            UIButton button = viewLablel.buttons[0];
-            UISprite buttonSprite = viewLablel.buttons[0].GetComponent<UISprite>();
+            UIButton button = viewLabel.buttons[0];
+            UISprite buttonSprite = viewLabel.buttons[0].GetComponent<UISprite>();
             //1以上の場合
             if (skillBockNum >= 1)
             {
-                viewLablel.objs[0].gameObject.SetActive(true);
-                viewLablel.buttons[0].enabled = true;
+                viewLabel.objs[0].gameObject.SetActive(true);
+                viewLabel.buttons[0].enabled = true;
 
                 buttonSprite.color = new Color(1.0f, 1.0f, 1.0f);
             }
             else//0以下の場合
             {
-                viewLablel.objs[0].gameObject.SetActive(false);
-                viewLablel.buttons[0].enabled = false;
+                viewLabel.objs[0].gameObject.SetActive(false);
+                viewLabel.buttons[0].enabled = false;
 
                 buttonSprite.color = new Color(0.6f, 0.6f, 0.6f);
             }
