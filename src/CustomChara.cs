@@ -234,7 +234,7 @@ public class CustomSkill
 					int plusPower = SaveLoad.GetSkillUIDamage(nowSelectSkill,charaKind);
 					int LvPow = SaveLoad.GetSkillLevelPower(getSkillData.skillPower,charaKind);					// 加算されているスキルレベルの威力
 					int awakPower = SaveLoad.GetAwakeningPower( LvPow, charaKind,nowSelectSkill );				// 覚醒スキルの威力
-					int skillForChara = (int)((float)getSkillData.skillPower * SaveLoad.GetPlayerAttakPar(charaKind));					// 特技補正威力
+					int skillForChara = (int)(getSkillData.skillPower * SaveLoad.GetPlayerAttakPar(charaKind));					// 特技補正威力
 					// Whatever remains of the total once base, level, awakening and chara bonus
 					// are taken out; base 100, level 20, awakening 10, chara 15, total 150 gives
 					// 5.

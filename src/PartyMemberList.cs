@@ -47,7 +47,7 @@ public class PartyMemberList : MonoBehaviour
         for (int i = 0; i < GameConst.PARTY_PLAYER_MAX; i++)
         {
             //生成
-            ViewLabels memberObj = Instantiate(OriginalPartyIcon) as ViewLabels;
+            ViewLabels memberObj = Instantiate(OriginalPartyIcon);
             //表示名設定
             memberObj.labels[Label_Index].text = (i + 1).ToString();
 
@@ -113,7 +113,7 @@ public class PartyMemberList : MonoBehaviour
         FirstSetting();
 
         // The index must be a valid slot (0 up to PARTY_NUM.MAX minus one), or this throws.
-        ViewLabels viewLabels = memberIconList[(int)index];
+        ViewLabels viewLabels = memberIconList[index];
 
         //性格NONEの時
         if (kind == (int)SkillStatusFixingManager.CHARA_KIND.NONE)

@@ -45,7 +45,7 @@ public class PartySelectButtonsManager : MonoBehaviour
         //キャラ数分
         for (int i = 0; i < (int)SkillStatusFixingManager.CHARA_KIND.CHARA_MAX; i++)
         {
-            var buttonObject = Instantiate(buttonOriginal) as UIButton;
+            var buttonObject = Instantiate(buttonOriginal);
             // Buttons go in a 4-wide grid: kind 5 is at column 1, row 1, so its position is (-70,
             // -90).
             int x = i % 4;
@@ -56,7 +56,7 @@ public class PartySelectButtonsManager : MonoBehaviour
 
             //位置
             buttonObject.transform.localScale = new Vector3(1, 1, 1);
-            buttonObject.transform.localPosition = new Vector3(-210 + (int)(x * 140), 65 - (int)(y * 155), 0);
+            buttonObject.transform.localPosition = new Vector3(-210 + (x * 140), 65 - (y * 155), 0);
 
             buttonObject.onClick.Clear();
             //名前
@@ -106,7 +106,7 @@ public class PartySelectButtonsManager : MonoBehaviour
 
             // Home spots use the same grid with 600 spacing; they are recorded so SettingClear and
             // ReturnCharacter can send characters back.
-            _uiCharacterAnimationMaker.CharaAnimeList[i].transform.localPosition = new Vector3(-900 + (int)(x * 600), 200 - (int)(y * 600), 0);
+            _uiCharacterAnimationMaker.CharaAnimeList[i].transform.localPosition = new Vector3(-900 + (x * 600), 200 - (y * 600), 0);
 
             _firstPointList.Add(_uiCharacterAnimationMaker.CharaAnimeList[i].transform.localPosition);
         }

@@ -35,7 +35,7 @@ public class PlayerSelectUIBase {
 		// -220, so slot 6 sits at 1100.
 		for(int count = 0; count < 7; count++)
 		{
-			ViewLabels icon = (ViewLabels)GameObject.Instantiate(original);
+			ViewLabels icon = GameObject.Instantiate(original);
 			icon.transform.transform.parent = scrollBase.transform;
 			icon.transform.localPosition = new Vector3(-220 + (count * INTERVAL_ICON_SIZE), 0.0f);
 			icon.name = "" + count;

@@ -116,7 +116,7 @@ public class UI_SPECIAL_ITEM : UIBase {
         // Location count 18 must match the length of ItemPlaceNameText and ItemPlaceNamePict.
         for (int i = 0; i < 18; i++)
         {
-            ViewLabels obj = Instantiate(itemKindOriginal) as ViewLabels;
+            ViewLabels obj = Instantiate(itemKindOriginal);
             obj.transform.parent = itemKindScroll.transform;
             obj.transform.localScale = new Vector3(1f, 1f, 1f);
             // Tabs are laid out 180 apart in a row.
@@ -147,7 +147,7 @@ public class UI_SPECIAL_ITEM : UIBase {
         itemIconObjList = new List<ViewLabels>();
         for (int i = 0; i < MAX_VIEW_ITEM; i++)
         {
-            ViewLabels obj = Instantiate(itemIconOriginal) as ViewLabels;
+            ViewLabels obj = Instantiate(itemIconOriginal);
             obj.transform.parent = itemIconScroll.transform;
             obj.transform.localScale = new Vector3(1f, 1f, 1f);
 
@@ -208,7 +208,7 @@ public class UI_SPECIAL_ITEM : UIBase {
 
             itemIconObjList[i].labels[1].text = par.ToString() + "%";
             // The bar width scales with the rate, 50% giving half width.
-            itemIconObjList[i].sprites[1].transform.localScale = new Vector3(1f * (float)par / 100f, 1f, 1f);
+            itemIconObjList[i].sprites[1].transform.localScale = new Vector3(1f * par / 100f, 1f, 1f);
 
             UIButton button = itemIconObjList[i].buttons[0];
             button.name = i.ToString();

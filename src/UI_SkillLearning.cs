@@ -47,7 +47,7 @@ public class UI_SkillLearning : UIBase
         base.OnStart(manager);
 
         //生成
-        charaWindow = GameObject.Instantiate(charaWindowOriginal) as GameObject;
+        charaWindow = GameObject.Instantiate(charaWindowOriginal);
         charaWindow.transform.parent = transform;
         charaWindow.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         charaWindow.transform.localPosition = new Vector3(0.0f, -15.0f, 0.0f);

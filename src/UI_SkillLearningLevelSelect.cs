@@ -33,10 +33,10 @@ public class UI_SkillLearningLevelSelect {
             /////ーーーーーーーーーーーーーーーーーーーーーーーーー
             //スキルの追加
             /////ーーーーーーーーーーーーーーーーーーーーーーーーー
-            ViewLabels view = GameObject.Instantiate(keyButtonOriginal) as ViewLabels;
+            ViewLabels view = GameObject.Instantiate(keyButtonOriginal);
             view.transform.parent = _keyWindow.transform;
             // Three per row, 240 apart: i=0..2 at y=140, i=3..4 at y=-100, x from -240 to 240.
-            view.transform.localPosition = new Vector3(-240 + 240 * (i % 3), 140 - ((int)(i/3) * 240), 0);
+            view.transform.localPosition = new Vector3(-240 + 240 * (i % 3), 140 - ((i/3) * 240), 0);
             view.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             _keyWindowList.Add(view);
 
