@@ -85,14 +85,12 @@ public class CustomChara : UIBase
 		// 初回は自キャラ
 		if ( nowSelectCharaIdx == -1 )
 		{
-			int charaKind = SaveLoad.Get_Party_List(0);
-			nowSelectCharaId = charaKind;
+			nowSelectCharaId = SaveLoad.Get_Party_List(0);
 			nowSelectCharaIdx = 0;
 		}
 		else
 		{
-			int charaKind = SaveLoad.Get_Party_List(nowSelectCharaIdx);
-			nowSelectCharaId = charaKind;
+			nowSelectCharaId = SaveLoad.Get_Party_List(nowSelectCharaIdx);
 		}
 		// Both helpers hold their own copy of the chara id, so each must be told before the update
 		// calls below read it.
@@ -116,8 +114,7 @@ public class CustomChara : UIBase
 	{
 		nowSelectCharaIdx = index;
 
-		int charaKind = SaveLoad.Get_Party_List(index);
-		nowSelectCharaId = charaKind;
+		nowSelectCharaId = SaveLoad.Get_Party_List(index);
 		charaStatusClass.SelectCharaIdOfStatus(nowSelectCharaId);
 		customSkillClass.SelectCharaIdOfSkill(nowSelectCharaId);
 	}
@@ -608,9 +605,7 @@ public class SettingCharaStatus
 						,DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.S);
 				}
 
-				int skillLevel = SaveLoad.get_skill_Level(nowSelectCharaId,0);
 				int NeedG = SaveLoad.getSkillLevelUpMoney( nowSelectCharaId, 0 );
-				int maxLevel = SaveLoad.GetSkillMaxLevel(nowSelectCharaId,0);
 
 				SoundManager.main.Play(SoundManager.SOUND_TYPE.coin05, false, 1.0f, 0.8f);
 				// Always raises skill 0, the chara's first skill.

@@ -74,7 +74,6 @@ public class MakeSpecialItemParameterWindow {
     public static string MakePowerUpText(float allPower, float allLife, int allAddDamage, bool offMsg = false, float[] AddPowers = null, float[] AddHPs = null)
     {
         string text = string.Empty;
-        SpecialItemDataBase _ItemData = GameManager.getInstance().specialItemDataBase;
 
         if (allPower > 0)
         {
@@ -217,7 +216,6 @@ public class MakeSpecialItemParameterWindow {
     //全メンバーのパラメータメッセージを生成
     private static string CreateAllMemberParameterMsg(Parameter param, float[] valList, float baseParam)
     {
-        SpecialItemDataBase _ItemData = GameManager.getInstance().specialItemDataBase;
         string text = string.Empty;
         // With a null array no per-hero lines are made.
         if (valList == null) return text;

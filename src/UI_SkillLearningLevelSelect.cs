@@ -53,8 +53,6 @@ public class UI_SkillLearningLevelSelect {
 
                 _selectKeyIndex = int.Parse(addKeyButton.name);
 
-                int skillBockNum = (int)SaveLoad.MaterialData.GetSkillBock(_selectKeyIndex);
-
                 // Hides the grid and records the index before opening the member window, which
                 // reads it.
                 OffKeySelect();
@@ -113,7 +111,6 @@ public class UI_SkillLearningLevelSelect {
 
             viewLabel.labels[1].text = skillBockNum + "个";
 
-            UIButton button = viewLabel.buttons[0];
             UISprite buttonSprite = viewLabel.buttons[0].GetComponent<UISprite>();
             //1以上の場合
             if (skillBockNum >= 1)
