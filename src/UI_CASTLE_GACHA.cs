@@ -13,7 +13,7 @@ public class UI_CASTLE_GACHA : UI_PrivateHome
 
     //所持クリスタル
     [SerializeField]
-    UILabel RunOwnGachaCristalLabel;
+    UILabel RunOneGachaCristalLabel;
 
     [SerializeField]
     UILabel RunGachaNumLabel;
@@ -50,7 +50,7 @@ public class UI_CASTLE_GACHA : UI_PrivateHome
         }));
 
         //所持クリスタル表示
-        RunOwnGachaCristalLabel.text = 30 + "个";
+        RunOneGachaCristalLabel.text = GameConst.CRISTAL_GACHA_COST + "个";
 
     }
 
@@ -141,7 +141,7 @@ public class UI_CASTLE_GACHA : UI_PrivateHome
     protected override void GoRun(int numRandom)
     {
         //クリスタル使用計算
-        _useCristal = 30 * numRandom;
+        _useCristal = GameConst.CRISTAL_GACHA_COST * numRandom;
 
         //もしもクリスタルが足りなかったら
         if (SaveLoad.MaterialData.GetCristal() < _useCristal)
@@ -169,11 +169,11 @@ public class UI_CASTLE_GACHA : UI_PrivateHome
     protected override int GetMaxGachaNum()
     {
         // For example, 250 crystals gives 8 pulls, and any amount from 300 up gives 10.
-        int num = (int)SaveLoad.MaterialData.GetCristal() / 30;
+        int num = (int)SaveLoad.MaterialData.GetCristal() / GameConst.CRISTAL_GACHA_COST;
 
-        if (num >= 10)
+        if (num >= GameConst.MAX_CRISTAL_GACHA)
         {
-            num = 10;
+            num = GameConst.MAX_CRISTAL_GACHA;
         }
 
         return num;
@@ -193,7 +193,7 @@ public class UI_CASTLE_GACHA : UI_PrivateHome
             RunButton.enabled = true;
             RunButton.GetComponent<UISprite>().color = new Color(1, 1, 1);
             RunGachaNumLabel.text = "扭蛋" + GetMaxGachaNum() + "次";
-            RunGachaCristalLabel.text = (GetMaxGachaNum() * 30) + "个";
+            RunGachaCristalLabel.text = (GetMaxGachaNum() * GameConst.CRISTAL_GACHA_COST) + "个";
         }
         else
         {
@@ -229,9 +229,9 @@ public class UI_CASTLE_GACHA : UI_PrivateHome
 
                     // The crystals are granted right after the review page opens, whether or not a
                     // review is posted.
-                    SaveLoad.MaterialData.AddCristal(100);
+                    SaveLoad.MaterialData.AddCristal(GameConst.REVIEW_CRISTAL);
 
-                    ItemManager.getInstance().createItem(Vector3.zero, 100, ItemMove.ITEM_TYPE.CRISTAL, false);
+                    ItemManager.getInstance().createItem(Vector3.zero, GameConst.REVIEW_CRISTAL, ItemMove.ITEM_TYPE.CRISTAL, false);
                     SaveLoad.SaveAll();
                     DialogManager.GetInstance().createDialog(null, "感谢评价！", "一定给了我们很高的评价吧？\n真是个好人啊！谢谢啦！\n用这些宝珠去拿到一些好的道具\n把德拉莫斯那家伙给打败吧！", DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.S);
                     reviewDialog.close();

@@ -70,12 +70,12 @@ public class UI_TOP_GACHA_SEL : UIBase {
             normalGachaNum.gameObject.SetActive(false);
         }
 
-		if (SaveLoad.MaterialData.GetCristal() >= 30L)
+		if (SaveLoad.MaterialData.GetCristal() >= GameConst.CRISTAL_GACHA_COST)
         {
             cristalGachaNum.gameObject.SetActive(true);
 			// 30 crystals count as one draw here; 95 crystals show 3, because integer division
 			// drops the remainder.
-			cristalGachaNum.labels[0].text = string.Empty + (SaveLoad.MaterialData.GetCristal() / 30L);
+			cristalGachaNum.labels[0].text = string.Empty + (SaveLoad.MaterialData.GetCristal() / GameConst.CRISTAL_GACHA_COST);
         }
         else
         {
