@@ -172,7 +172,7 @@ public class CustomSkill
 		//スキル格納
 		skillButtonList = new List<ViewLabels>();
 		//スキルのプレハブを生成して、それをスクロールバーの子に入れて、バーを工事して作成する
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < GameConst.MAX_SKILLNUM; i++)
 		{
 			ViewLabels nowSkill = GameObject.Instantiate(skillButtonOriginal);
 
@@ -255,9 +255,9 @@ public class CustomSkill
 						string	color = "000000";
 						// Awakening level is shown capped at 10 and drawn red once it reaches the
 						// cap.
-						if ( awakLevel >= 10 )
+						if ( awakLevel >= GameConst.MAX_AWAKENING_LEVEL )
 						{
-							awakLevel = 10;
+							awakLevel = GameConst.MAX_AWAKENING_LEVEL;
 							color = "ff0000";
 						}
 						SkillFixingBase.Awakening_Skill Awakening_Skill = getSkillData.skill_Awakening;
@@ -265,7 +265,7 @@ public class CustomSkill
 						
 						// The awakening kind indexes the name and detail tables, so both need an
 						// entry for every kind.
-						objView.labels[++idx].text = "[ffff33]觉醒技能　[" + color + "]"+SkillFixingBase.AWAKENING_SKILL_NAME[(int)AWAKENING_SKILL_KIND] + " Lv "+awakLevel+" / "+10;
+						objView.labels[++idx].text = "[ffff33]觉醒技能　[" + color + "]"+SkillFixingBase.AWAKENING_SKILL_NAME[(int)AWAKENING_SKILL_KIND] + " Lv "+awakLevel+" / "+GameConst.MAX_AWAKENING_LEVEL;
 						objView.labels[++idx].text = SkillFixingBase.AWAKENING_SKILL_DETAIL[(int)AWAKENING_SKILL_KIND] ;					
 					}
 
@@ -299,7 +299,7 @@ public class CustomSkill
 		// スキルデータ取得
 		
 
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < GameConst.MAX_SKILLNUM; i++)
 		{
 			// Assumes exactly six skills per chara, matching the six rows built above.
 			var getSkillData = _skillDataBase.GetSkillData(i);
@@ -476,7 +476,7 @@ public class SelectCharaIcon
 	{
 		
 		charaIconList = new List<ViewLabels>();
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < GameConst.PARTY_PLAYER_MAX; i++)
 		{
 
 			ViewLabels nowIcon = Object.Instantiate(CharaIconOriginal);
@@ -527,7 +527,7 @@ public class SelectCharaIcon
 		{
 			int charaKind = SaveLoad.Get_Party_List(i);
 			// 100 in the party list marks an empty slot; later slots are not refreshed.
-			if ( charaKind == 100 )	break;
+			if ( charaKind == (int)SkillStatusFixingManager.CHARA_KIND.NONE )	break;
 			if ( isOpenStart )
 			{
 				// Name and icon only change on open; other updates refresh just the level-up

@@ -18,9 +18,9 @@ public class MakeSpecialItemParameterWindow {
         /// Each per-hero array has one slot per hero kind, 0 to 6, matching the names in
         /// MakeCharacterNameMsg.
         /// </summary>
-        public float[] MemoryPower = new float[7];
-        public float[] MemoryHP = new float[7];
-        public int[] MemoryAddDamage = new int[7];
+        public float[] MemoryPower = new float[GameConst.CHARA_KIND_MAX];
+        public float[] MemoryHP = new float[GameConst.CHARA_KIND_MAX];
+        public int[] MemoryAddDamage = new int[GameConst.CHARA_KIND_MAX];
         public float MemoryAllPower;
         public float MemoryAllHP;
         public int MemoryAllAddDamage;
@@ -120,7 +120,7 @@ public class MakeSpecialItemParameterWindow {
         _memoryData.MemoryAllPower = _ItemData.GetAllAddPower();
         _memoryData.MemoryAllHP = _ItemData.GetAllAddHP();
         _memoryData.MemoryAllAddDamage = _ItemData.GetAllAddDamage();
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < GameConst.CHARA_KIND_MAX; i++)
         {
             _memoryData.MemoryPower[i] = _ItemData.GetAddPower(i);
             _memoryData.MemoryHP[i] = _ItemData.GetAddHp(i);
@@ -162,14 +162,14 @@ public class MakeSpecialItemParameterWindow {
     {
         SpecialItemDataBase _ItemData = GameManager.getInstance().specialItemDataBase;
 
-        float[] power = new float[7];
+        float[] power = new float[GameConst.CHARA_KIND_MAX];
         for (int i = 0;i < power.Length;i++)
         {
             // Differences are passed as the per-hero values, so a hero whose value did not rise
             // gets no line.
             power[i] = _ItemData.GetAddPower(i) - _memoryData.MemoryPower[i];
         }
-        float[] hp = new float[7];
+        float[] hp = new float[GameConst.CHARA_KIND_MAX];
         for (int i = 0;i < hp.Length;i++)
         {
             hp[i] = _ItemData.GetAddHp(i) - _memoryData.MemoryHP[i]; 
@@ -219,7 +219,7 @@ public class MakeSpecialItemParameterWindow {
         string text = string.Empty;
         // With a null array no per-hero lines are made.
         if (valList == null) return text;
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < GameConst.CHARA_KIND_MAX; i++)
         {
             string name = MakeCharacterNameMsg(i);
             float val = valList[i] - baseParam;

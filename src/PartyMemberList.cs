@@ -112,7 +112,7 @@ public class PartyMemberList : MonoBehaviour
     {
         FirstSetting();
 
-        // The index must be a valid slot (0 up to PARTY_NUM.MAX minus one), or this throws.
+        // The index must be a valid slot (0 up to GameConst.PARTY_PLAYER_MAX minus one), or this throws.
         ViewLabels viewLabels = memberIconList[index];
 
         //性格NONEの時

@@ -33,7 +33,7 @@ public class PlayerSelectUIBase {
 	    charaButtonIconList = new List<ViewLabels>();
 		// Exactly seven icons are built, one per character slot, spaced 220 apart starting at
 		// -220, so slot 6 sits at 1100.
-		for(int count = 0; count < 7; count++)
+		for(int count = 0; count < GameConst.CHARA_KIND_MAX; count++)
 		{
 			ViewLabels icon = GameObject.Instantiate(original);
 			icon.transform.transform.parent = scrollBase.transform;
@@ -91,12 +91,12 @@ public class PlayerSelectUIBase {
 		// Holds the seven character ids; an entry set to -1 has already been placed.
 		int[] checkList = new int[7] { 0, 1, 2, 3, 4, 5, 6 };
 		// カウンター表示の並びを変えるための処理
-		for(int i = 0; i < 7; i++) {
+		for(int i = 0; i < GameConst.CHARA_KIND_MAX; i++) {
 			ViewLabels target = null;
 			int index = 0;
 			
 			// パーティ編成順に表示を変更していく
-			if(i < 3) {
+			if(i < GameConst.PARTY_PLAYER_MAX) {
 				// The first three positions take the party order; a party id must lie in 0 to 6,
 				// and a repeated id would leave one position unfilled while another character is
 				// placed twice.
@@ -105,7 +105,7 @@ public class PlayerSelectUIBase {
 			}
 			else {
 				// 使用済み(-1)はスルー
-				for(int j = 0; j < 7; j++) {
+				for(int j = 0; j < GameConst.CHARA_KIND_MAX; j++) {
 					if(checkList[j] != -1) {
 						index = checkList[j];
 						checkList[j] = -1;

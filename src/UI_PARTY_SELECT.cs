@@ -203,8 +203,7 @@ public class UI_PARTY_SELECT : UIBase
         //パーティ初期化
         nowPartyList = new List<int>();
 
-        // This is fixed at 3 slots, while PartyMemberList builds PARTY_NUM.MAX slots.
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < GameConst.PARTY_PLAYER_MAX; i++)
         {
             nowPartyList.Add((int)SkillStatusFixingManager.CHARA_KIND.NONE);
         }

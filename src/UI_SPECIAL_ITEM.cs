@@ -114,7 +114,7 @@ public class UI_SPECIAL_ITEM : UIBase {
         //所在地一覧作成
         itemKindObjList = new List<ViewLabels>();
         // Location count 18 must match the length of ItemPlaceNameText and ItemPlaceNamePict.
-        for (int i = 0; i < 18; i++)
+        for (int i = 0; i < (int)SpecialItemBase.SPECIAL_ITEM_PLACE.NUM; i++)
         {
             ViewLabels obj = Instantiate(itemKindOriginal);
             obj.transform.parent = itemKindScroll.transform;
@@ -163,7 +163,7 @@ public class UI_SPECIAL_ITEM : UIBase {
     void UpdateSpecialItemPlaceIcons()
     {
         TitleLabel.text = "道具一览" + (int)specialItemDataBase.GetAllItemPercent() + "%";
-        for (int i = 0; i < 18; i++)
+        for (int i = 0; i < (int)SpecialItemBase.SPECIAL_ITEM_PLACE.NUM; i++)
         {
             itemKindObjList[i].labels[0].text = SpecialItemBase.ItemPlaceNameText[i].ToString() + "\n" + (int)specialItemDataBase.GetItemPlacePercent((SpecialItemBase.SPECIAL_ITEM_PLACE)i) + "%";
         }
