@@ -208,7 +208,7 @@ public class UI_PARTY_SELECT : UIBase
             nowPartyList.Add((int)SkillStatusFixingManager.CHARA_KIND.NONE);
         }
 
-        UpdatDispNowMember();
+        UpdateDispNowMember();
     }
 
     public override void Close()
@@ -227,7 +227,7 @@ public class UI_PARTY_SELECT : UIBase
     }
 
     //今のメンバーの更新
-    void UpdatDispNowMember()
+    void UpdateDispNowMember()
     {
         //今のメンバーリスト更新
         for (int i = 0; i < nowPartyList.Count; i++)
