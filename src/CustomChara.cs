@@ -85,14 +85,12 @@ public class CustomChara : UIBase
 		// 初回は自キャラ
 		if ( nowSelectCharaIdx == -1 )
 		{
-			int charaKind = SaveLoad.Get_Party_List(0);
-			nowSelectCharaId = charaKind;
+			nowSelectCharaId = SaveLoad.Get_Party_List(0);
 			nowSelectCharaIdx = 0;
 		}
 		else
 		{
-			int charaKind = SaveLoad.Get_Party_List(nowSelectCharaIdx);
-			nowSelectCharaId = charaKind;
+			nowSelectCharaId = SaveLoad.Get_Party_List(nowSelectCharaIdx);
 		}
 		// Both helpers hold their own copy of the chara id, so each must be told before the update
 		// calls below read it.
@@ -116,8 +114,7 @@ public class CustomChara : UIBase
 	{
 		nowSelectCharaIdx = index;
 
-		int charaKind = SaveLoad.Get_Party_List(index);
-		nowSelectCharaId = charaKind;
+		nowSelectCharaId = SaveLoad.Get_Party_List(index);
 		charaStatusClass.SelectCharaIdOfStatus(nowSelectCharaId);
 		customSkillClass.SelectCharaIdOfSkill(nowSelectCharaId);
 	}
@@ -146,9 +143,9 @@ public class CustomSkill
 	private const int					SKILL_DETAIL_AWAKEINGNAME	=	3;
 	private const int					SKILL_DETAIL_AWAKENINGDMSG	=	4;
 
-	public CustomSkill(CustomChara charaStatus, UIScrollView skillList, ViewLabels skillButton, ViewLabels skillDetailObject)
+	public CustomSkill(CustomChara chara, UIScrollView skillList, ViewLabels skillButton, ViewLabels skillDetailObject)
 	{
-		customChara = charaStatus;
+		customChara = chara;
 		skillListWindow = skillList;
 		skillButtonOriginal= skillButton;
 		_skillDetailObject = skillDetailObject;
@@ -175,7 +172,7 @@ public class CustomSkill
 		//スキル格納
 		skillButtonList = new List<ViewLabels>();
 		//スキルのプレハブを生成して、それをスクロールバーの子に入れて、バーを工事して作成する
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < GameConst.MAX_SKILLNUM; i++)
 		{
 			ViewLabels nowSkill = GameObject.Instantiate(skillButtonOriginal);
 
@@ -234,7 +231,7 @@ public class CustomSkill
 					int plusPower = SaveLoad.GetSkillUIDamage(nowSelectSkill,charaKind);
 					int LvPow = SaveLoad.GetSkillLevelPower(getSkillData.skillPower,charaKind);					// 加算されているスキルレベルの威力
 					int awakPower = SaveLoad.GetAwakeningPower( LvPow, charaKind,nowSelectSkill );				// 覚醒スキルの威力
-					int skillForChara = (int)((float)getSkillData.skillPower * SaveLoad.GetPlayerAttakPar(charaKind));					// 特技補正威力
+					int skillForChara = (int)(getSkillData.skillPower * SaveLoad.GetPlayerAttakPar(charaKind));					// 特技補正威力
 					// Whatever remains of the total once base, level, awakening and chara bonus
 					// are taken out; base 100, level 20, awakening 10, chara 15, total 150 gives
 					// 5.
@@ -258,9 +255,9 @@ public class CustomSkill
 						string	color = "000000";
 						// Awakening level is shown capped at 10 and drawn red once it reaches the
 						// cap.
-						if ( awakLevel >= 10 )
+						if ( awakLevel >= GameConst.MAX_AWAKENING_LEVEL )
 						{
-							awakLevel = 10;
+							awakLevel = GameConst.MAX_AWAKENING_LEVEL;
 							color = "ff0000";
 						}
 						SkillFixingBase.Awakening_Skill Awakening_Skill = getSkillData.skill_Awakening;
@@ -268,7 +265,7 @@ public class CustomSkill
 						
 						// The awakening kind indexes the name and detail tables, so both need an
 						// entry for every kind.
-						objView.labels[++idx].text = "[ffff33]觉醒技能　[" + color + "]"+SkillFixingBase.AWAKENING_SKILL_NAME[(int)AWAKENING_SKILL_KIND] + " Lv "+awakLevel+" / "+10;
+						objView.labels[++idx].text = "[ffff33]觉醒技能　[" + color + "]"+SkillFixingBase.AWAKENING_SKILL_NAME[(int)AWAKENING_SKILL_KIND] + " Lv "+awakLevel+" / "+GameConst.MAX_AWAKENING_LEVEL;
 						objView.labels[++idx].text = SkillFixingBase.AWAKENING_SKILL_DETAIL[(int)AWAKENING_SKILL_KIND] ;					
 					}
 
@@ -302,7 +299,7 @@ public class CustomSkill
 		// スキルデータ取得
 		
 
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < GameConst.MAX_SKILLNUM; i++)
 		{
 			// Assumes exactly six skills per chara, matching the six rows built above.
 			var getSkillData = _skillDataBase.GetSkillData(i);
@@ -479,12 +476,12 @@ public class SelectCharaIcon
 	{
 		
 		charaIconList = new List<ViewLabels>();
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < GameConst.PARTY_PLAYER_MAX; i++)
 		{
 
-			ViewLabels nowMes = Object.Instantiate(CharaIconOriginal);
+			ViewLabels nowIcon = Object.Instantiate(CharaIconOriginal);
 			
-			UIButton newButton = nowMes.buttons[0];
+			UIButton newButton = nowIcon.buttons[0];
 			newButton.name = string.Empty + i;
 			newButton.onClick.Clear();
 			newButton.onClick.Add(new EventDelegate(() =>
@@ -492,12 +489,12 @@ public class SelectCharaIcon
 					//キャラを置く
 					OffAllCharaIcon();
 					// The button name holds the slot index set at creation.
-					int deckMenber = int.Parse(newButton.name);
-					charaIconList[deckMenber].sprites[0].gameObject.SetActive(true);
+					int deckMember = int.Parse(newButton.name);
+					charaIconList[deckMember].sprites[0].gameObject.SetActive(true);
 					
 					// The selection must change before the two updates, which read the new chara
 					// id.
-					customChara.SetNowSelectChara(deckMenber);
+					customChara.SetNowSelectChara(deckMember);
 					//スキルの更新
 					customSkill.SpriteSkillUpdate();
 					settingCharaStatus.CharaStatusUpdate();
@@ -507,13 +504,13 @@ public class SelectCharaIcon
 			);
 			
 			//スクロールの親にアイテムを割り当て
-			nowMes.transform.parent = charaIconScroll.transform;
+			nowIcon.transform.parent = charaIconScroll.transform;
 			//スクロールバーに乗っけたアイテムの位置を計算
-			nowMes.transform.localPosition = new Vector3(i * 200, 50, 1);
-			nowMes.transform.localScale = new Vector3(1, 1, 1);
+			nowIcon.transform.localPosition = new Vector3(i * 200, 50, 1);
+			nowIcon.transform.localScale = new Vector3(1, 1, 1);
 			
-			nowMes.sprites[0].gameObject.SetActive(false);
-			charaIconList.Add(nowMes);
+			nowIcon.sprites[0].gameObject.SetActive(false);
+			charaIconList.Add(nowIcon);
 		}
 		charaIconScroll.ResetPosition();
 		
@@ -530,7 +527,7 @@ public class SelectCharaIcon
 		{
 			int charaKind = SaveLoad.Get_Party_List(i);
 			// 100 in the party list marks an empty slot; later slots are not refreshed.
-			if ( charaKind == 100 )	break;
+			if ( charaKind == (int)SkillStatusFixingManager.CHARA_KIND.NONE )	break;
 			if ( isOpenStart )
 			{
 				// Name and icon only change on open; other updates refresh just the level-up
@@ -581,9 +578,9 @@ public class SettingCharaStatus
 	private const int Sprite_OffButton = 2;
 
 	private UIButton		_skillLevelUpButton;
-	public SettingCharaStatus(CustomChara charaStatus, CustomSkill cusSkill, ViewLabels statusBase)
+	public SettingCharaStatus(CustomChara chara, CustomSkill cusSkill, ViewLabels statusBase)
 	{
-		customChara = charaStatus;
+		customChara = chara;
 		customSkill = cusSkill;
 		charaStatusBase = statusBase;
 
@@ -608,9 +605,7 @@ public class SettingCharaStatus
 						,DialogBase.DIALOG_TYPE.OK, DialogBase.SCREEN_SIZE.S);
 				}
 
-				int skillLevel = SaveLoad.get_skill_Level(nowSelectCharaId,0);
 				int NeedG = SaveLoad.getSkillLevelUpMoney( nowSelectCharaId, 0 );
-				int maxLevel = SaveLoad.GetSkillMaxLevel(nowSelectCharaId,0);
 
 				SoundManager.main.Play(SoundManager.SOUND_TYPE.coin05, false, 1.0f, 0.8f);
 				// Always raises skill 0, the chara's first skill.
@@ -656,16 +651,16 @@ public class SettingCharaStatus
 		int nowLevel = GameManager.getInstance().charaStatusSaveData.Get_player_Levels(nowSelectCharaId);
 		charaStatusBase.labels[3].text = nowLevel.ToString();
 
-		long nowNeedExp = GameManager.getInstance().charaStatusSaveData.Get_player_Exps(nowSelectCharaId);
-		long nowDataExp = GameManager.getInstance().charaStatusSaveData.GetBeforePlayerNextExp(nowSelectCharaId);
+		long nowExp = GameManager.getInstance().charaStatusSaveData.Get_player_Exps(nowSelectCharaId);
+		long levelStartExp = GameManager.getInstance().charaStatusSaveData.GetBeforePlayerNextExp(nowSelectCharaId);
 		// Experience is shown relative to the current level's start: start 100, next 300, now 160
 		// gives 60 of 200, 30%.
-		long nowEixtExp = nowNeedExp - nowDataExp;
-		long maxNeedExp = GameManager.getInstance().charaStatusSaveData.GetPlayerNextExp(nowSelectCharaId) - nowDataExp;
+		long nowLevelExp = nowExp - levelStartExp;
+		long maxNeedExp = GameManager.getInstance().charaStatusSaveData.GetPlayerNextExp(nowSelectCharaId) - levelStartExp;
 		// If next and start are equal the division is by zero and the result is undefined.
-		int parcent = (int)((float)(nowNeedExp-nowDataExp) / (float)maxNeedExp * 100.0f);
+		int parcent = (int)((float)(nowExp-levelStartExp) / (float)maxNeedExp * 100.0f);
 
-		charaStatusBase.labels[Label_ExpVal].text = nowEixtExp.ToString();
+		charaStatusBase.labels[Label_ExpVal].text = nowLevelExp.ToString();
 		charaStatusBase.labels[Label_ExpValPar].text = parcent.ToString() + "%";
 		charaStatusBase.labels[Label_ExpNextVal].text = maxNeedExp.ToString();
 		charaStatusBase.sprites[Sprite_ExpParGage].transform.localScale = new Vector3( parcent / 100f, 1, 1);

@@ -18,9 +18,9 @@ public class MakeSpecialItemParameterWindow {
         /// Each per-hero array has one slot per hero kind, 0 to 6, matching the names in
         /// MakeCharacterNameMsg.
         /// </summary>
-        public float[] MemoryPower = new float[7];
-        public float[] MemoryHP = new float[7];
-        public int[] MemoryAddDamage = new int[7];
+        public float[] MemoryPower = new float[GameConst.CHARA_KIND_MAX];
+        public float[] MemoryHP = new float[GameConst.CHARA_KIND_MAX];
+        public int[] MemoryAddDamage = new int[GameConst.CHARA_KIND_MAX];
         public float MemoryAllPower;
         public float MemoryAllHP;
         public int MemoryAllAddDamage;
@@ -44,11 +44,11 @@ public class MakeSpecialItemParameterWindow {
     /// </summary>
     static MemoryDatas _memoryData;
     //道具効果パラメータを作成して表示する
-    public static DialogBase MakeSpecialItemParamaeter()
+    public static DialogBase MakeSpecialItemParameter()
     {
         SpecialItemDataBase ItemData = GameManager.getInstance().specialItemDataBase;
 
-        return MakeSpecialItemParamaeter(
+        return MakeSpecialItemParameter(
             "道具效果一览",
             ItemData.GetAllAddPower(),
             ItemData.GetAllAddHP(),
@@ -59,7 +59,7 @@ public class MakeSpecialItemParameterWindow {
     }
 
     //道具効果パラメータを作成して表示する
-    public static DialogBase MakeSpecialItemParamaeter(string title,float allPower, float allLife,int allAddDamage,bool offMsg = false,float[] AddPowers = null,float[] AddHPs = null)
+    public static DialogBase MakeSpecialItemParameter(string title,float allPower, float allLife,int allAddDamage,bool offMsg = false,float[] AddPowers = null,float[] AddHPs = null)
 	{
         // The per-hero arrays may be null, in which case only the team-wide lines and skill lines
         // are produced.
@@ -74,7 +74,6 @@ public class MakeSpecialItemParameterWindow {
     public static string MakePowerUpText(float allPower, float allLife, int allAddDamage, bool offMsg = false, float[] AddPowers = null, float[] AddHPs = null)
     {
         string text = string.Empty;
-        SpecialItemDataBase _ItemData = GameManager.getInstance().specialItemDataBase;
 
         if (allPower > 0)
         {
@@ -121,7 +120,7 @@ public class MakeSpecialItemParameterWindow {
         _memoryData.MemoryAllPower = _ItemData.GetAllAddPower();
         _memoryData.MemoryAllHP = _ItemData.GetAllAddHP();
         _memoryData.MemoryAllAddDamage = _ItemData.GetAllAddDamage();
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < GameConst.CHARA_KIND_MAX; i++)
         {
             _memoryData.MemoryPower[i] = _ItemData.GetAddPower(i);
             _memoryData.MemoryHP[i] = _ItemData.GetAddHp(i);
@@ -163,14 +162,14 @@ public class MakeSpecialItemParameterWindow {
     {
         SpecialItemDataBase _ItemData = GameManager.getInstance().specialItemDataBase;
 
-        float[] power = new float[7];
+        float[] power = new float[GameConst.CHARA_KIND_MAX];
         for (int i = 0;i < power.Length;i++)
         {
             // Differences are passed as the per-hero values, so a hero whose value did not rise
             // gets no line.
             power[i] = _ItemData.GetAddPower(i) - _memoryData.MemoryPower[i];
         }
-        float[] hp = new float[7];
+        float[] hp = new float[GameConst.CHARA_KIND_MAX];
         for (int i = 0;i < hp.Length;i++)
         {
             hp[i] = _ItemData.GetAddHp(i) - _memoryData.MemoryHP[i]; 
@@ -217,11 +216,10 @@ public class MakeSpecialItemParameterWindow {
     //全メンバーのパラメータメッセージを生成
     private static string CreateAllMemberParameterMsg(Parameter param, float[] valList, float baseParam)
     {
-        SpecialItemDataBase _ItemData = GameManager.getInstance().specialItemDataBase;
         string text = string.Empty;
         // With a null array no per-hero lines are made.
         if (valList == null) return text;
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < GameConst.CHARA_KIND_MAX; i++)
         {
             string name = MakeCharacterNameMsg(i);
             float val = valList[i] - baseParam;

@@ -47,7 +47,7 @@ public class PartyMemberList : MonoBehaviour
         for (int i = 0; i < GameConst.PARTY_PLAYER_MAX; i++)
         {
             //生成
-            ViewLabels memberObj = Instantiate(OriginalPartyIcon) as ViewLabels;
+            ViewLabels memberObj = Instantiate(OriginalPartyIcon);
             //表示名設定
             memberObj.labels[Label_Index].text = (i + 1).ToString();
 
@@ -55,13 +55,13 @@ public class PartyMemberList : MonoBehaviour
             memberObj.transform.parent = this.transform;
 
             //位置
-            Vector3 scale = memberObj.transform.localPosition;
+            Vector3 position = memberObj.transform.localPosition;
 
             // Slots sit 200 apart starting at -200, so slots 0, 1 and 2 land at -200, 0 and 200.
-            scale.x = (-200) + (200 * i);
+            position.x = (-200) + (200 * i);
 
-            scale.y = 0;
-            memberObj.transform.localPosition = scale;
+            position.y = 0;
+            memberObj.transform.localPosition = position;
             memberObj.transform.localScale = new Vector3(1, 1, 1);
 
             //名前
@@ -112,8 +112,8 @@ public class PartyMemberList : MonoBehaviour
     {
         FirstSetting();
 
-        // The index must be a valid slot (0 up to PARTY_NUM.MAX minus one), or this throws.
-        ViewLabels viewLabels = memberIconList[(int)index];
+        // The index must be a valid slot (0 up to GameConst.PARTY_PLAYER_MAX minus one), or this throws.
+        ViewLabels viewLabels = memberIconList[index];
 
         //性格NONEの時
         if (kind == (int)SkillStatusFixingManager.CHARA_KIND.NONE)

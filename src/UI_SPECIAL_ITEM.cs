@@ -63,7 +63,7 @@ public class UI_SPECIAL_ITEM : UIBase {
         ParameterButton.onClick.Add(new EventDelegate(() =>
         {
             SoundManager.main.Play(SoundManager.SOUND_TYPE.select, false);
-            MakeSpecialItemParameterWindow.MakeSpecialItemParamaeter();
+            MakeSpecialItemParameterWindow.MakeSpecialItemParameter();
         }));
 
         CreateSpecialItemIcons();
@@ -114,9 +114,9 @@ public class UI_SPECIAL_ITEM : UIBase {
         //所在地一覧作成
         itemKindObjList = new List<ViewLabels>();
         // Location count 18 must match the length of ItemPlaceNameText and ItemPlaceNamePict.
-        for (int i = 0; i < 18; i++)
+        for (int i = 0; i < (int)SpecialItemBase.SPECIAL_ITEM_PLACE.NUM; i++)
         {
-            ViewLabels obj = Instantiate(itemKindOriginal) as ViewLabels;
+            ViewLabels obj = Instantiate(itemKindOriginal);
             obj.transform.parent = itemKindScroll.transform;
             obj.transform.localScale = new Vector3(1f, 1f, 1f);
             // Tabs are laid out 180 apart in a row.
@@ -147,7 +147,7 @@ public class UI_SPECIAL_ITEM : UIBase {
         itemIconObjList = new List<ViewLabels>();
         for (int i = 0; i < MAX_VIEW_ITEM; i++)
         {
-            ViewLabels obj = Instantiate(itemIconOriginal) as ViewLabels;
+            ViewLabels obj = Instantiate(itemIconOriginal);
             obj.transform.parent = itemIconScroll.transform;
             obj.transform.localScale = new Vector3(1f, 1f, 1f);
 
@@ -163,7 +163,7 @@ public class UI_SPECIAL_ITEM : UIBase {
     void UpdateSpecialItemPlaceIcons()
     {
         TitleLabel.text = "道具一览" + (int)specialItemDataBase.GetAllItemPercent() + "%";
-        for (int i = 0; i < 18; i++)
+        for (int i = 0; i < (int)SpecialItemBase.SPECIAL_ITEM_PLACE.NUM; i++)
         {
             itemKindObjList[i].labels[0].text = SpecialItemBase.ItemPlaceNameText[i].ToString() + "\n" + (int)specialItemDataBase.GetItemPlacePercent((SpecialItemBase.SPECIAL_ITEM_PLACE)i) + "%";
         }
@@ -208,7 +208,7 @@ public class UI_SPECIAL_ITEM : UIBase {
 
             itemIconObjList[i].labels[1].text = par.ToString() + "%";
             // The bar width scales with the rate, 50% giving half width.
-            itemIconObjList[i].sprites[1].transform.localScale = new Vector3(1f * (float)par / 100f, 1f, 1f);
+            itemIconObjList[i].sprites[1].transform.localScale = new Vector3(1f * par / 100f, 1f, 1f);
 
             UIButton button = itemIconObjList[i].buttons[0];
             button.name = i.ToString();

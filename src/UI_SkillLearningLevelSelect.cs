@@ -12,14 +12,14 @@ public class UI_SkillLearningLevelSelect {
     //スキルブック選択のウインドウ
     private GameObject _keyWindow;
 
-    private UI_SkillLearning _ui_Treasure;
+    private UI_SkillLearning _ui_SkillLearning;
 
     //選んだスキルブックのインデックス
     private int _selectKeyIndex;
 
-    public UI_SkillLearningLevelSelect(UI_SkillLearning treasure, ViewLabels keyButtonOriginal, GameObject window)
+    public UI_SkillLearningLevelSelect(UI_SkillLearning skillLearning, ViewLabels keyButtonOriginal, GameObject window)
     {
-        _ui_Treasure = treasure;
+        _ui_SkillLearning = skillLearning;
 
         /////////
         // スキルブック選択のラベルとボタン設定
@@ -33,10 +33,10 @@ public class UI_SkillLearningLevelSelect {
             /////ーーーーーーーーーーーーーーーーーーーーーーーーー
             //スキルの追加
             /////ーーーーーーーーーーーーーーーーーーーーーーーーー
-            ViewLabels view = GameObject.Instantiate(keyButtonOriginal) as ViewLabels;
+            ViewLabels view = GameObject.Instantiate(keyButtonOriginal);
             view.transform.parent = _keyWindow.transform;
             // Three per row, 240 apart: i=0..2 at y=140, i=3..4 at y=-100, x from -240 to 240.
-            view.transform.localPosition = new Vector3(-240 + 240 * (i % 3), 140 - ((int)(i/3) * 240), 0);
+            view.transform.localPosition = new Vector3(-240 + 240 * (i % 3), 140 - ((i/3) * 240), 0);
             view.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             _keyWindowList.Add(view);
 
@@ -53,13 +53,11 @@ public class UI_SkillLearningLevelSelect {
 
                 _selectKeyIndex = int.Parse(addKeyButton.name);
 
-                int skillBockNum = (int)SaveLoad.MaterialData.GetSkillBock(_selectKeyIndex);
-
                 // Hides the grid and records the index before opening the member window, which
                 // reads it.
                 OffKeySelect();
-                _ui_Treasure.SetKeyIndex(_selectKeyIndex);
-                _ui_Treasure.OpenCharaSelect();
+                _ui_SkillLearning.SetKeyIndex(_selectKeyIndex);
+                _ui_SkillLearning.OpenCharaSelect();
             }));
             //スキルは数が0の場合使用不可を表示
             view.objs[0].gameObject.SetActive(false);
@@ -78,7 +76,7 @@ public class UI_SkillLearningLevelSelect {
     {
         _keyWindow.gameObject.SetActive(true);
  
-        _ui_Treasure.SetTitleLabel("要使用哪本技能书？");
+        _ui_SkillLearning.SetTitleLabel("要使用哪本技能书？");
     }
 
     /// <summary>
@@ -107,26 +105,25 @@ public class UI_SkillLearningLevelSelect {
         // ウインドウ毎に繰り返し
         for (int i = 0; i < _keyWindowList.Count; ++i)
         {
-            ViewLabels viewLablel = _keyWindowList[i];
+            ViewLabels viewLabel = _keyWindowList[i];
 
             int skillBockNum = (int)SaveLoad.MaterialData.GetSkillBock(i);
 
-            viewLablel.labels[1].text = skillBockNum + "个";
+            viewLabel.labels[1].text = skillBockNum + "个";
 
-            UIButton button = viewLablel.buttons[0];
-            UISprite buttonSprite = viewLablel.buttons[0].GetComponent<UISprite>();
+            UISprite buttonSprite = viewLabel.buttons[0].GetComponent<UISprite>();
             //1以上の場合
             if (skillBockNum >= 1)
             {
-                viewLablel.objs[0].gameObject.SetActive(true);
-                viewLablel.buttons[0].enabled = true;
+                viewLabel.objs[0].gameObject.SetActive(true);
+                viewLabel.buttons[0].enabled = true;
 
                 buttonSprite.color = new Color(1.0f, 1.0f, 1.0f);
             }
             else//0以下の場合
             {
-                viewLablel.objs[0].gameObject.SetActive(false);
-                viewLablel.buttons[0].enabled = false;
+                viewLabel.objs[0].gameObject.SetActive(false);
+                viewLabel.buttons[0].enabled = false;
 
                 buttonSprite.color = new Color(0.6f, 0.6f, 0.6f);
             }
