@@ -213,11 +213,11 @@ public class PlayerManager : PlayerManagerBase
     {
         // skillIndex is not read. Only the special, at slot 5, is reserved, and only on a full
         // gauge.
-        CharaBase auditor = Players[index];
+        CharaBase chara = Players[index];
         //スキルゲージが100%ならば奥義解禁
-        if (auditor.status.Now_Sp >= 100.0f && auditor.status.SkillSelectOk(5))
+        if (chara.status.Now_Sp >= 100.0f && chara.status.SkillSelectOk(5))
         {
-            auditor.status.PlaySpecialSkill();	//奥義の記号設置！
+            chara.status.PlaySpecialSkill();	//奥義の記号設置！
 
             //奥義をリセットします
             upDateSpecial(index);
@@ -491,14 +491,14 @@ public class PlayerManager : PlayerManagerBase
     /// <param name="renderCameraManager"></param>
     public void SettingRenderCamera(RenderCameraManager renderCameraManager)
     {
-        foreach (CharaBase auditor in Players)
+        foreach (CharaBase chara in Players)
         {
-            if (auditor == null)
+            if (chara == null)
             {
                 continue;
             }
 
-            auditor.SetRenderCamera(renderCameraManager);
+            chara.SetRenderCamera(renderCameraManager);
         }
     }
 
@@ -545,8 +545,8 @@ public class PlayerManager : PlayerManagerBase
     {
         for (int i = 0; i < Players.Length; i++)
         {
-            CharaBase auditor = Players[i];
-            if (auditor == null)
+            CharaBase chara = Players[i];
+            if (chara == null)
             {
                 continue;
             }
@@ -556,7 +556,7 @@ public class PlayerManager : PlayerManagerBase
             GameManager.getInstance().charaStatusSaveData.Add_player_Exps(partyCharaID, addExps[i]);
 
             //獲得した経験値を初期化する
-            auditor.status.InitExp();
+            chara.status.InitExp();
 
         }
     }
@@ -576,15 +576,15 @@ public class PlayerManager : PlayerManagerBase
 
         for (int i = 0; i < Players.Length; i++)
         {
-            CharaBase auditor = Players[i];
-            if (auditor == null)
+            CharaBase chara = Players[i];
+            if (chara == null)
             {
                 continue;
             }
 
             //キャラID
             int partyCharaID = GameManager.getInstance().charaStatusSaveData.GetPartyCharaId(i);
-            expResultData.addExps[i] = auditor.status.GetItemAddExp();
+            expResultData.addExps[i] = chara.status.GetItemAddExp();
             expResultData.allExps[i] = GameManager.getInstance().charaStatusSaveData.Get_player_Exps(partyCharaID);
             expResultData.levels[i] = GameManager.getInstance().charaStatusSaveData.Get_player_Levels(partyCharaID);
 
@@ -598,14 +598,14 @@ public class PlayerManager : PlayerManagerBase
     /// </summary>
     public void BattleStart()
     {
-        foreach (CharaBase auditor in Players)
+        foreach (CharaBase chara in Players)
         {
-            if (auditor == null)
+            if (chara == null)
             {
                 continue;
             }
 
-            auditor.BattleStart();
+            chara.BattleStart();
 
         }
 

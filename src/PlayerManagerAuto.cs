@@ -48,16 +48,16 @@ public class PlayerManagerAuto
 
 
                     //スキルの選択
-                    foreach (CharaBase auditor in _mgr.Players)
+                    foreach (CharaBase chara in _mgr.Players)
                     {
                         //自動でスキル配置をする
-                        if (auditor != null)
+                        if (chara != null)
                         {
                             // Range(0, 4) returns 0 to 3, so each hero tries the special with a 3
                             // in 4 chance. It fires only on a full gauge.
                             if (UnityEngine.Random.Range(0, 4) >= 1)
                             {
-                                _mgr.StackSkillReservation(auditor.charaIndex, 5);
+                                _mgr.StackSkillReservation(chara.charaIndex, 5);
                             }
                         }
                     }
