@@ -7,7 +7,7 @@ using UnityEngine;
 public class PichanMove : CharaBase
 {
     //通常攻撃
-    public enum AnimeBudouType
+    public enum AnimePichanType
     {
         Attack,
         Skill1,
@@ -26,7 +26,7 @@ public class PichanMove : CharaBase
     /// </summary>
     public override string getSkillAnime(int index)
     {
-        AnimeBudouType anime = (AnimeBudouType)System.Enum.Parse(typeof(AnimeBudouType), index.ToString());
+        AnimePichanType anime = (AnimePichanType)System.Enum.Parse(typeof(AnimePichanType), index.ToString());
         string ani = anime.ToString();
         return ani;
     }
@@ -88,22 +88,22 @@ public class PichanMove : CharaBase
         switch (flag)
         {
             case NORMAL:
-                setAnime(AnimeBudouType.Attack, string.Empty, true);
+                setAnime(AnimePichanType.Attack, string.Empty, true);
                 break;
             case SKILL_1:
-                setAnime(AnimeBudouType.Skill1, string.Empty, true);
+                setAnime(AnimePichanType.Skill1, string.Empty, true);
                 break;
             case SKILL_2:
-                setAnime(AnimeBudouType.Skill2, string.Empty, true);
+                setAnime(AnimePichanType.Skill2, string.Empty, true);
                 break;
             case SKILL_3:
-                setAnime(AnimeBudouType.Skill3, string.Empty, true);
+                setAnime(AnimePichanType.Skill3, string.Empty, true);
                 break;
             case SKILL_4:
-                setAnime(AnimeBudouType.Skill4, string.Empty, true);
+                setAnime(AnimePichanType.Skill4, string.Empty, true);
                 break;
             case SPECIAL:
-                setAnime(AnimeBudouType.Special, string.Empty, true);
+                setAnime(AnimePichanType.Special, string.Empty, true);
                 break;
         }
 
