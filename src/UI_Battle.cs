@@ -41,8 +41,8 @@ public class UI_Battle : UIBase {
             if (GameManager.getInstance().IsBattleScene())
             {
                 // Game speed is stored as 0 or 1; any value other than 0 is toggled back to 0.
-                int kawase = SaveLoad.MySystemData.GetGameSpeed();
-                if (kawase == 0)
+                int gameSpeed = SaveLoad.MySystemData.GetGameSpeed();
+                if (gameSpeed == 0)
                 {
                     SaveLoad.MySystemData.SetGameSpeed(1);
                 }
