@@ -152,7 +152,6 @@ public class UI_Battle : UIBase {
             CharaBase charaBase = PlayerManager.GetInstance().GetPlayer(index);
             if (charaBase == null)
                 continue;
-            string player_namecharaBase = charaBase.skillFixingStatus.player_name;
             uI_Battle_CharaStatusClass.SetPlayerName(index, charaBase.skillFixingStatus.charaIcon);
         }
     }
@@ -389,7 +388,7 @@ public class UI_BattleLifeBar
 
         // The ratio is clamped only from above; a maxLife of 0 gives an infinite or NaN ratio, so
         // SettingLifeData must run before the first update.
-        nowScaleVal = (float)life / maxLife;
+        nowScaleVal = life / maxLife;
         if (1f <= nowScaleVal)
         {
             nowScaleVal = 1f;
@@ -644,7 +643,6 @@ public class UI_Battle_CharaStatus {
     {
         SkillSpOk[index] = true;
         skillSpIndex[index] = skillIndex;
-        SkillFixingBase fix = PlayerManager.GetInstance().GetPlayer(index).skillFixingStatus;
     }
 
     //スペシャルが使われていないとき
