@@ -250,10 +250,10 @@ public class HitMain : MonoBehaviour {
 
             }
 
-            int agdam = 0;      //結果を受け取るためのint
+            int damage = 0;      //結果を受け取るためのint
 
             // Returns true only if this hit killed the enemy; a kill gives the character 1 SP.
-            bool deadFlag2 = enemy.EnemyDamageManager.DamageExecution(out agdam , hitAttack, charaData.charaIndex , DeadFlag, DeadType);
+            bool deadFlag2 = enemy.EnemyDamageManager.DamageExecution(out damage , hitAttack, charaData.charaIndex , DeadFlag, DeadType);
 
             if (deadFlag2== true) {
 
@@ -274,7 +274,7 @@ public class HitMain : MonoBehaviour {
             if (enemy.targetWeak) {
                 damageMagnification += 0.5f;
             }
-            effectNum.setNum( agdam ,damageMagnification , damageColor ,critical:isDefDown );
+            effectNum.setNum( damage ,damageMagnification , damageColor ,critical:isDefDown );
 		
 			effectMain.transform.position = enemy.transform.position;
 
