@@ -423,7 +423,7 @@ public class CharaBase : MonoBehaviour
 		status.act_Status = CharaStatus.CHARA_ACT_STATUS.DEAD;
 		iTween.ValueTo(gameObject, iTween.Hash(
 			"from", 0,
-			"to", (int)1100.0f,
+			"to", 1100,
 			"time", 3.0f,
 			"onupdate", "UpdateAngle"
 		));

@@ -37,7 +37,7 @@ public class HitManager : BattleObj {
         // A fixed pool of 40. HitClear assumes exactly this count.
         for (int i = 0; i < 40; i++)
         {
-            HitMain hit = Instantiate(originalHit) as HitMain;
+            HitMain hit = Instantiate(originalHit);
             HitData.Add(hit);
         }
         

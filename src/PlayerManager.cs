@@ -433,7 +433,7 @@ public class PlayerManager : PlayerManagerBase
             if (playerMakeFlag)
             {
                 //プレーヤーを作成させよう
-                Players[i] = Instantiate(PlayerOriginals[SaveLoad.Get_Party_List(i)]) as CharaBase;
+                Players[i] = Instantiate(PlayerOriginals[SaveLoad.Get_Party_List(i)]);
                 Players[i].charakind = (SkillStatusFixingManager.CHARA_KIND)SaveLoad.Get_Party_List(i);
             }
 
