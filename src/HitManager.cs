@@ -35,7 +35,7 @@ public class HitManager : BattleObj {
         createIndex = 0;
 
         // A fixed pool of 40. HitClear assumes exactly this count.
-        for (int i = 0; i < 40; i++)
+        for (int i = 0; i < GameConst.HIT_MAXNUM; i++)
         {
             HitMain hit = Instantiate(originalHit);
             HitData.Add(hit);
@@ -45,7 +45,7 @@ public class HitManager : BattleObj {
 	
 	//ビットをクリア
 	public void HitClear(){
-		for (int i = 0; i < 40; i++) {
+		for (int i = 0; i < GameConst.HIT_MAXNUM; i++) {
 
             // Each entry is destroyed on its own, so one failure is logged and does not stop the
             // rest.
