@@ -517,7 +517,7 @@ public class PlayerManager : PlayerManagerBase
                 continue;
             }
             //2番目以降のキャラだったらチェックを始める
-            if (Players[i].charaIndex > idx && 25.0f > Vector2.Distance(Players[i].transform.localPosition, Players[idx].transform.localPosition))
+            if (Players[i].charaIndex > idx && GameConst.OVERLAP_DISTANCE > Vector2.Distance(Players[i].transform.localPosition, Players[idx].transform.localPosition))
             {
                 return true;
             }
