@@ -118,8 +118,8 @@ public class CharaStatus {
 
 		Now_Sp += sp;
 
-		if( Now_Sp >= 100.0f ) {
-			Now_Sp = 100.0f;
+		if( Now_Sp >= GameConst.MAX_SP ) {
+			Now_Sp = GameConst.MAX_SP;
 		}
 
 		//プレイヤーマネージャーパネルへ経過通知

@@ -123,7 +123,7 @@ public class PlayerManager : PlayerManagerBase
         UI_Battle_CharaStatus.main.SetPlayerSpecial(index, Players[index].status.Now_Sp);
 
         //奥義ゲージが満タンになるとこのゲームシステムに気が付くチュートリアル	
-        if (SaveLoad.GetTutorialHelp() == E_TUTORIAL_HELP_TYPE.SPECIAL_READY && Players[index].status.Now_Sp >= 100.0f)
+        if (SaveLoad.GetTutorialHelp() == E_TUTORIAL_HELP_TYPE.SPECIAL_READY && Players[index].status.Now_Sp >= GameConst.MAX_SP)
         {
             //奥義つかっとらん
             SaveLoad.SetTutorialFirstHelp(E_TUTORIAL_HELP_TYPE.SPECIAL_USE);
@@ -215,7 +215,7 @@ public class PlayerManager : PlayerManagerBase
         // gauge.
         CharaBase chara = Players[index];
         //スキルゲージが100%ならば奥義解禁
-        if (chara.status.Now_Sp >= 100.0f && chara.status.SkillSelectOk(5))
+        if (chara.status.Now_Sp >= GameConst.MAX_SP && chara.status.SkillSelectOk(5))
         {
             chara.status.PlaySpecialSkill();	//奥義の記号設置！
 

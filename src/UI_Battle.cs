@@ -589,7 +589,7 @@ public class UI_Battle_CharaStatus {
     {
         // nowSp runs on a 0 to 100 scale; 50 gives a fill of 0.5. Negative values clamp to 0, but
         // values over 100 are passed through as they are.
-        float sp = (float)nowSp / (float)100;
+        float sp = nowSp / GameConst.MAX_SP;
         if (sp <= 0f)
         {
             sp = 0f;
@@ -600,7 +600,7 @@ public class UI_Battle_CharaStatus {
         CharaBase charaBase = PlayerManager.GetInstance().GetPlayer(index);
         // The special counts as ready only at a gauge of 100 or more and when skill slot 5 can be
         // selected.
-        if (100f <= nowSp && charaBase.status.SkillSelectOk(5))
+        if (GameConst.MAX_SP <= nowSp && charaBase.status.SkillSelectOk(5))
         {
             // The slide-up tween and the flash start only on the change from not usable to usable,
             // so per-frame calls at full gauge don't restart the animation.
