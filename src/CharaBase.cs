@@ -525,7 +525,7 @@ public class CharaBase : MonoBehaviour
 		status.setSkillDelay ( skillFixingStatus.getSkillFixingDelay (_nowActionSkillIndex), _nowActionSkillIndex );
 
 		// アクションスキル決定時にセリフ発生
-		if ( _nowActionSkillIndex == 5 || _nowActionSkillIndex >= 1 && Random.Range(0, 3) == 0 ){
+		if ( _nowActionSkillIndex == GameConst.SPECIAL_SKILL || _nowActionSkillIndex >= 1 && Random.Range(0, 3) == 0 ){
 			string SerihuString = skillFixingStatus.getSkillName(_nowActionSkillIndex);
 
 			// 必殺技のセリフ
@@ -1136,7 +1136,7 @@ public class CharaBase : MonoBehaviour
 			_awakeningHitDataBase.SetAwakeningData (SkillFixingBase.AWAKENING_SKILL_KIND.NONE, 0, 0);
 		}
 		// Skill index 5 is flagged as the special on the hit data.
-		if (_nowActionSkillIndex == 5) {
+		if (_nowActionSkillIndex == GameConst.SPECIAL_SKILL) {
 			_awakeningHitDataBase.SetIsSpecial();
 		}
 	}

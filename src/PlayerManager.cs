@@ -215,7 +215,7 @@ public class PlayerManager : PlayerManagerBase
         // gauge.
         CharaBase chara = Players[index];
         //スキルゲージが100%ならば奥義解禁
-        if (chara.status.Now_Sp >= GameConst.MAX_SP && chara.status.SkillSelectOk(5))
+        if (chara.status.Now_Sp >= GameConst.MAX_SP && chara.status.SkillSelectOk(GameConst.SPECIAL_SKILL))
         {
             chara.status.PlaySpecialSkill();	//奥義の記号設置！
 

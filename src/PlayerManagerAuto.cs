@@ -57,7 +57,7 @@ public class PlayerManagerAuto
                             // in 4 chance. It fires only on a full gauge.
                             if (UnityEngine.Random.Range(0, 4) >= 1)
                             {
-                                _mgr.StackSkillReservation(chara.charaIndex, 5);
+                                _mgr.StackSkillReservation(chara.charaIndex, GameConst.SPECIAL_SKILL);
                             }
                         }
                     }

@@ -600,7 +600,7 @@ public class UI_Battle_CharaStatus {
         CharaBase charaBase = PlayerManager.GetInstance().GetPlayer(index);
         // The special counts as ready only at a gauge of 100 or more and when skill slot 5 can be
         // selected.
-        if (GameConst.MAX_SP <= nowSp && charaBase.status.SkillSelectOk(5))
+        if (GameConst.MAX_SP <= nowSp && charaBase.status.SkillSelectOk(GameConst.SPECIAL_SKILL))
         {
             // The slide-up tween and the flash start only on the change from not usable to usable,
             // so per-frame calls at full gauge don't restart the animation.
