@@ -483,7 +483,7 @@ public class CharaBase : MonoBehaviour
 			// Only indices 0 to 5 are considered; a skill is skipped if it is unlearned (level 0),
 			// has zero weight, targets a boss while the current enemy's condition is NORMAL, or is
 			// refused by SkillUseOk.
-			for (int i = 0; i < 6; i++) {
+			for (int i = 0; i < GameConst.MAX_SKILLNUM; i++) {
 				if (getSkillLevel (i) == 0) {
 					continue;
 				}

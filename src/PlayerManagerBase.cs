@@ -35,7 +35,7 @@ public class PlayerManagerBase : MonoBehaviour
         PlayerOriginals = new List<CharaBase>();
         // Loads one prefab per CHARA_KIND from 0 to 6, named after the kind. List index equals the
         // kind value. A missing prefab throws at GetComponent.
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < GameConst.CHARA_KIND_MAX; i++)
         {
 
             SkillStatusFixingManager.CHARA_KIND kind = (SkillStatusFixingManager.CHARA_KIND)i;
