@@ -399,7 +399,7 @@ public class PlayerManager : PlayerManagerBase
     {
         // Always three slots. A saved party value of 100 marks an empty slot, which is left as it
         // is.
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < GameConst.PARTY_PLAYER_MAX; i++)
         {
             //キャラクターを使用してないならそのままスルーする
             if (SaveLoad.Get_Party_List(i) == 100)
@@ -570,9 +570,9 @@ public class PlayerManager : PlayerManagerBase
         ExpResultData expResultData = new ExpResultData();
 
         // Fixed at three slots. Empty slots keep zeros.
-        expResultData.addExps = new long[3];
-        expResultData.allExps = new long[3];
-        expResultData.levels = new int[3];
+        expResultData.addExps = new long[GameConst.PARTY_PLAYER_MAX];
+        expResultData.allExps = new long[GameConst.PARTY_PLAYER_MAX];
+        expResultData.levels = new int[GameConst.PARTY_PLAYER_MAX];
 
         for (int i = 0; i < Players.Length; i++)
         {

@@ -29,7 +29,7 @@ public class PlayerManagerBase : MonoBehaviour
     public virtual void startSetting()
     {
         //プレーヤーを設定
-        Players = new CharaBase[3];
+        Players = new CharaBase[GameConst.PARTY_PLAYER_MAX];
 
         //プレーヤーのオリジナル作る
         PlayerOriginals = new List<CharaBase>();

@@ -147,7 +147,7 @@ public class UI_Battle : UIBase {
 
     public void updateDataChara()
     {
-        for (int index = 0; index < 3; index++)
+        for (int index = 0; index < GameConst.PARTY_PLAYER_MAX; index++)
         {
             CharaBase charaBase = PlayerManager.GetInstance().GetPlayer(index);
             if (charaBase == null)
@@ -511,13 +511,13 @@ public class UI_Battle_CharaStatus {
 
     public void CreatePlayerData()
     {
-        playerStatusList = new ViewLabels[3];
-        SkillSpOk = new bool[3];
-        skillSpIndex = new int[3];
-        _special_SkillUseOk = new bool[3];
-        scores      = new long[3];
+        playerStatusList = new ViewLabels[GameConst.PARTY_PLAYER_MAX];
+        SkillSpOk = new bool[GameConst.PARTY_PLAYER_MAX];
+        skillSpIndex = new int[GameConst.PARTY_PLAYER_MAX];
+        _special_SkillUseOk = new bool[GameConst.PARTY_PLAYER_MAX];
+        scores      = new long[GameConst.PARTY_PLAYER_MAX];
 
-        for (int index = 0; index < 3; index++)
+        for (int index = 0; index < GameConst.PARTY_PLAYER_MAX; index++)
         {
             // One panel per character is cloned from the template, and the template is hidden
             // after the loop; indexes 0 to 2 are spaced 253 units apart, centred on x = 0.
