@@ -94,7 +94,7 @@ public class CharaStatus {
 		SkillDelay = new float[ 25 ];
 
 		//1回目のゲームだったら80%でスタート
-		if (SaveLoad.GetTutorialHelp() <= 3) {
+		if (SaveLoad.GetTutorialHelp() <= E_TUTORIAL_HELP_TYPE.BATTLE_TOUCH) {
 			SetSpecial( 80.0f ); 
 		}else{
 			//0%～50%で数値入力
