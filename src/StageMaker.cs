@@ -210,7 +210,7 @@ public class StageMaker : BattleObj {
 						speed = 100.0f;
 						// A ground tile is swapped out at -2305, which is GroundEnd less one more
 						// tile width.
-						endPoint = -1048 - 1257;
+						endPoint = GroundEnd - 1257;
 						if (groundFllow)
 						{
 							moveObject = ground[1].gameObject;
