@@ -560,9 +560,9 @@ public class UI_Battle_CharaStatus {
                 }
             }));
 
-            playerStatusList[index].labels[1].text = "0";
-            skillViewerList.Add(new UI_Battle_SkillDelayViewer(index, playerStatusList[index].objs[0], playerStatusList[index].objs[1].GetComponent<ViewLabels>()));
-            playerStatusList[index].objs[2].gameObject.SetActive(false);
+            playerStatusList[index].labels[SCORE_LABEL].text = "0";
+            skillViewerList.Add(new UI_Battle_SkillDelayViewer(index, playerStatusList[index].objs[SKILL_DELAY_OBJ], playerStatusList[index].objs[SKILL_ICON_ORIGINAL_OBJ].GetComponent<ViewLabels>()));
+            playerStatusList[index].objs[SKILL_FLASH].gameObject.SetActive(false);
 
             // Any running tween on this panel is stopped before the entrance tween, so two iTween
             // moves never fight over the same object.
@@ -581,7 +581,7 @@ public class UI_Battle_CharaStatus {
     public void SetPlayerName(int index, string charaIcon)
     {
         playerStatusList[index].gameObject.SetActive(true);
-        playerStatusList[index].sprites[0].spriteName = charaIcon;
+        playerStatusList[index].sprites[SPRITE_CHARA_ICON].spriteName = charaIcon;
         skillViewerList[index].IconInit();
     }
 
@@ -611,9 +611,9 @@ public class UI_Battle_CharaStatus {
                     "time", 0.4f,
                     "easeType", iTween.EaseType.linear,
                     "islocal", true));
-                FlashIcon spIcon = targetStatus.sprites[1].GetComponent<FlashIcon>();
+                FlashIcon spIcon = targetStatus.sprites[SPRITE_SP].GetComponent<FlashIcon>();
                 spIcon.isOffFlash = false;
-                targetStatus.objs[2].gameObject.SetActive(true);
+                targetStatus.objs[SKILL_FLASH].gameObject.SetActive(true);
             }
             _special_SkillUseOk[index] = true;
             OnSkillButton(index);
@@ -630,9 +630,9 @@ public class UI_Battle_CharaStatus {
                     "time", 0.4f,
                     "easeType", iTween.EaseType.linear,
                     "islocal", true));
-                FlashIcon spIcon = targetStatus.sprites[1].GetComponent<FlashIcon>();
+                FlashIcon spIcon = targetStatus.sprites[SPRITE_SP].GetComponent<FlashIcon>();
                 spIcon.isOffFlash = true;
-                targetStatus.objs[2].gameObject.SetActive(false);
+                targetStatus.objs[SKILL_FLASH].gameObject.SetActive(false);
             }
             _special_SkillUseOk[index] = false;
             OffSkillButton(index);
@@ -649,8 +649,8 @@ public class UI_Battle_CharaStatus {
     public void SettingNotUseSpecialSkill(int index)
     {
         SkillSpOk[index] = false;
-        playerStatusList[index].labels[0].text = "----";
-        playerStatusList[index].sprites[1].gameObject.transform.localScale = new Vector3(0f, 1f, 1f);
+        playerStatusList[index].labels[SKILL_LABEL].text = "----";
+        playerStatusList[index].sprites[SPRITE_SP].gameObject.transform.localScale = new Vector3(0f, 1f, 1f);
         OffSkillButton(index);
     }
 
@@ -658,26 +658,26 @@ public class UI_Battle_CharaStatus {
     void OnSkillButton(int index)
     {
         playerStatusList[index].buttons[0].GetComponent<UISprite>().color = new Color(1f, 1f, 1f);
-        playerStatusList[index].labels[0].color = new Color(1f, 0f, 0f);
+        playerStatusList[index].labels[SKILL_LABEL].color = new Color(1f, 0f, 0f);
     }
 
     //スペシャルが使えない
     void OffSkillButton(int index)
     {
-        playerStatusList[index].labels[0].color = new Color(0f, 0f, 0f,0.5f);
+        playerStatusList[index].labels[SKILL_LABEL].color = new Color(0f, 0f, 0f,0.5f);
     }
 
     //戦利品のスコアを加算する.
     public void AddScore(int index, long score) {
         scores[index] += score;
-        playerStatusList[index].labels[1].text = scores[index].ToString();
+        playerStatusList[index].labels[SCORE_LABEL].text = scores[index].ToString();
     }
 
     //戦利品のスコアを初期化する.
     public void ScoreInit() {
         for (int i = 0; i < scores.Length; i++) {
             scores[i] = 0;
-            playerStatusList[i].labels[1].text = "0";
+            playerStatusList[i].labels[SCORE_LABEL].text = "0";
         }
     }
 }
