@@ -25,10 +25,10 @@ public class ShotManager : BattleObj
 			ShotObjs = new List<ShotMain>();
 			for(int i = 0 ; i < MAX_SHOT ; i++)
 			{
-				ShotMain skill = Instantiate(ShotOriginal);			
-				skill.gameObject.SetActive(false);
-				skill.transform.parent = transform;
-				ShotObjs.Add(skill);
+				ShotMain shot = Instantiate(ShotOriginal);			
+				shot.gameObject.SetActive(false);
+				shot.transform.parent = transform;
+				ShotObjs.Add(shot);
 			}
 			
 			ShotOriginal.gameObject.SetActive (false);
