@@ -423,7 +423,7 @@ public class CharaBase : MonoBehaviour
 		status.act_Status = CharaStatus.CHARA_ACT_STATUS.DEAD;
 		iTween.ValueTo(gameObject, iTween.Hash(
 			"from", 0,
-			"to", (int)1100.0f,
+			"to", 1100,
 			"time", 3.0f,
 			"onupdate", "UpdateAngle"
 		));
@@ -483,7 +483,7 @@ public class CharaBase : MonoBehaviour
 			// Only indices 0 to 5 are considered; a skill is skipped if it is unlearned (level 0),
 			// has zero weight, targets a boss while the current enemy's condition is NORMAL, or is
 			// refused by SkillUseOk.
-			for (int i = 0; i < 6; i++) {
+			for (int i = 0; i < GameConst.MAX_SKILLNUM; i++) {
 				if (getSkillLevel (i) == 0) {
 					continue;
 				}
@@ -525,7 +525,7 @@ public class CharaBase : MonoBehaviour
 		status.setSkillDelay ( skillFixingStatus.getSkillFixingDelay (_nowActionSkillIndex), _nowActionSkillIndex );
 
 		// アクションスキル決定時にセリフ発生
-		if ( _nowActionSkillIndex == 5 || _nowActionSkillIndex >= 1 && Random.Range(0, 3) == 0 ){
+		if ( _nowActionSkillIndex == GameConst.SPECIAL_SKILL || _nowActionSkillIndex >= 1 && Random.Range(0, 3) == 0 ){
 			string SerihuString = skillFixingStatus.getSkillName(_nowActionSkillIndex);
 
 			// 必殺技のセリフ
@@ -1136,7 +1136,7 @@ public class CharaBase : MonoBehaviour
 			_awakeningHitDataBase.SetAwakeningData (SkillFixingBase.AWAKENING_SKILL_KIND.NONE, 0, 0);
 		}
 		// Skill index 5 is flagged as the special on the hit data.
-		if (_nowActionSkillIndex == 5) {
+		if (_nowActionSkillIndex == GameConst.SPECIAL_SKILL) {
 			_awakeningHitDataBase.SetIsSpecial();
 		}
 	}

@@ -123,7 +123,7 @@ public class PlayerManager : PlayerManagerBase
         UI_Battle_CharaStatus.main.SetPlayerSpecial(index, Players[index].status.Now_Sp);
 
         //奥義ゲージが満タンになるとこのゲームシステムに気が付くチュートリアル	
-        if (SaveLoad.GetTutorialHelp() == E_TUTORIAL_HELP_TYPE.SPECIAL_READY && Players[index].status.Now_Sp >= 100.0f)
+        if (SaveLoad.GetTutorialHelp() == E_TUTORIAL_HELP_TYPE.SPECIAL_READY && Players[index].status.Now_Sp >= GameConst.MAX_SP)
         {
             //奥義つかっとらん
             SaveLoad.SetTutorialFirstHelp(E_TUTORIAL_HELP_TYPE.SPECIAL_USE);
@@ -213,11 +213,11 @@ public class PlayerManager : PlayerManagerBase
     {
         // skillIndex is not read. Only the special, at slot 5, is reserved, and only on a full
         // gauge.
-        CharaBase auditor = Players[index];
+        CharaBase chara = Players[index];
         //スキルゲージが100%ならば奥義解禁
-        if (auditor.status.Now_Sp >= 100.0f && auditor.status.SkillSelectOk(5))
+        if (chara.status.Now_Sp >= GameConst.MAX_SP && chara.status.SkillSelectOk(GameConst.SPECIAL_SKILL))
         {
-            auditor.status.PlaySpecialSkill();	//奥義の記号設置！
+            chara.status.PlaySpecialSkill();	//奥義の記号設置！
 
             //奥義をリセットします
             upDateSpecial(index);
@@ -399,7 +399,7 @@ public class PlayerManager : PlayerManagerBase
     {
         // Always three slots. A saved party value of 100 marks an empty slot, which is left as it
         // is.
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < GameConst.PARTY_PLAYER_MAX; i++)
         {
             //キャラクターを使用してないならそのままスルーする
             if (SaveLoad.Get_Party_List(i) == 100)
@@ -433,7 +433,7 @@ public class PlayerManager : PlayerManagerBase
             if (playerMakeFlag)
             {
                 //プレーヤーを作成させよう
-                Players[i] = Instantiate(PlayerOriginals[SaveLoad.Get_Party_List(i)]) as CharaBase;
+                Players[i] = Instantiate(PlayerOriginals[SaveLoad.Get_Party_List(i)]);
                 Players[i].charakind = (SkillStatusFixingManager.CHARA_KIND)SaveLoad.Get_Party_List(i);
             }
 
@@ -491,14 +491,14 @@ public class PlayerManager : PlayerManagerBase
     /// <param name="renderCameraManager"></param>
     public void SettingRenderCamera(RenderCameraManager renderCameraManager)
     {
-        foreach (CharaBase auditor in Players)
+        foreach (CharaBase chara in Players)
         {
-            if (auditor == null)
+            if (chara == null)
             {
                 continue;
             }
 
-            auditor.SetRenderCamera(renderCameraManager);
+            chara.SetRenderCamera(renderCameraManager);
         }
     }
 
@@ -517,7 +517,7 @@ public class PlayerManager : PlayerManagerBase
                 continue;
             }
             //2番目以降のキャラだったらチェックを始める
-            if (Players[i].charaIndex > idx && 25.0f > Vector2.Distance(Players[i].transform.localPosition, Players[idx].transform.localPosition))
+            if (Players[i].charaIndex > idx && GameConst.OVERLAP_DISTANCE > Vector2.Distance(Players[i].transform.localPosition, Players[idx].transform.localPosition))
             {
                 return true;
             }
@@ -545,8 +545,8 @@ public class PlayerManager : PlayerManagerBase
     {
         for (int i = 0; i < Players.Length; i++)
         {
-            CharaBase auditor = Players[i];
-            if (auditor == null)
+            CharaBase chara = Players[i];
+            if (chara == null)
             {
                 continue;
             }
@@ -556,7 +556,7 @@ public class PlayerManager : PlayerManagerBase
             GameManager.getInstance().charaStatusSaveData.Add_player_Exps(partyCharaID, addExps[i]);
 
             //獲得した経験値を初期化する
-            auditor.status.InitExp();
+            chara.status.InitExp();
 
         }
     }
@@ -570,21 +570,21 @@ public class PlayerManager : PlayerManagerBase
         ExpResultData expResultData = new ExpResultData();
 
         // Fixed at three slots. Empty slots keep zeros.
-        expResultData.addExps = new long[3];
-        expResultData.allExps = new long[3];
-        expResultData.levels = new int[3];
+        expResultData.addExps = new long[GameConst.PARTY_PLAYER_MAX];
+        expResultData.allExps = new long[GameConst.PARTY_PLAYER_MAX];
+        expResultData.levels = new int[GameConst.PARTY_PLAYER_MAX];
 
         for (int i = 0; i < Players.Length; i++)
         {
-            CharaBase auditor = Players[i];
-            if (auditor == null)
+            CharaBase chara = Players[i];
+            if (chara == null)
             {
                 continue;
             }
 
             //キャラID
             int partyCharaID = GameManager.getInstance().charaStatusSaveData.GetPartyCharaId(i);
-            expResultData.addExps[i] = auditor.status.GetItemAddExp();
+            expResultData.addExps[i] = chara.status.GetItemAddExp();
             expResultData.allExps[i] = GameManager.getInstance().charaStatusSaveData.Get_player_Exps(partyCharaID);
             expResultData.levels[i] = GameManager.getInstance().charaStatusSaveData.Get_player_Levels(partyCharaID);
 
@@ -598,14 +598,14 @@ public class PlayerManager : PlayerManagerBase
     /// </summary>
     public void BattleStart()
     {
-        foreach (CharaBase auditor in Players)
+        foreach (CharaBase chara in Players)
         {
-            if (auditor == null)
+            if (chara == null)
             {
                 continue;
             }
 
-            auditor.BattleStart();
+            chara.BattleStart();
 
         }
 

@@ -41,8 +41,8 @@ public class UI_Battle : UIBase {
             if (GameManager.getInstance().IsBattleScene())
             {
                 // Game speed is stored as 0 or 1; any value other than 0 is toggled back to 0.
-                int kawase = SaveLoad.MySystemData.GetGameSpeed();
-                if (kawase == 0)
+                int gameSpeed = SaveLoad.MySystemData.GetGameSpeed();
+                if (gameSpeed == 0)
                 {
                     SaveLoad.MySystemData.SetGameSpeed(1);
                 }
@@ -147,12 +147,11 @@ public class UI_Battle : UIBase {
 
     public void updateDataChara()
     {
-        for (int index = 0; index < 3; index++)
+        for (int index = 0; index < GameConst.PARTY_PLAYER_MAX; index++)
         {
             CharaBase charaBase = PlayerManager.GetInstance().GetPlayer(index);
             if (charaBase == null)
                 continue;
-            string player_namecharaBase = charaBase.skillFixingStatus.player_name;
             uI_Battle_CharaStatusClass.SetPlayerName(index, charaBase.skillFixingStatus.charaIcon);
         }
     }
@@ -389,7 +388,7 @@ public class UI_BattleLifeBar
 
         // The ratio is clamped only from above; a maxLife of 0 gives an infinite or NaN ratio, so
         // SettingLifeData must run before the first update.
-        nowScaleVal = (float)life / maxLife;
+        nowScaleVal = life / maxLife;
         if (1f <= nowScaleVal)
         {
             nowScaleVal = 1f;
@@ -512,13 +511,13 @@ public class UI_Battle_CharaStatus {
 
     public void CreatePlayerData()
     {
-        playerStatusList = new ViewLabels[3];
-        SkillSpOk = new bool[3];
-        skillSpIndex = new int[3];
-        _special_SkillUseOk = new bool[3];
-        scores      = new long[3];
+        playerStatusList = new ViewLabels[GameConst.PARTY_PLAYER_MAX];
+        SkillSpOk = new bool[GameConst.PARTY_PLAYER_MAX];
+        skillSpIndex = new int[GameConst.PARTY_PLAYER_MAX];
+        _special_SkillUseOk = new bool[GameConst.PARTY_PLAYER_MAX];
+        scores      = new long[GameConst.PARTY_PLAYER_MAX];
 
-        for (int index = 0; index < 3; index++)
+        for (int index = 0; index < GameConst.PARTY_PLAYER_MAX; index++)
         {
             // One panel per character is cloned from the template, and the template is hidden
             // after the loop; indexes 0 to 2 are spaced 253 units apart, centred on x = 0.
@@ -561,9 +560,9 @@ public class UI_Battle_CharaStatus {
                 }
             }));
 
-            playerStatusList[index].labels[1].text = "0";
-            skillViewerList.Add(new UI_Battle_SkillDelayViewer(index, playerStatusList[index].objs[0], playerStatusList[index].objs[1].GetComponent<ViewLabels>()));
-            playerStatusList[index].objs[2].gameObject.SetActive(false);
+            playerStatusList[index].labels[SCORE_LABEL].text = "0";
+            skillViewerList.Add(new UI_Battle_SkillDelayViewer(index, playerStatusList[index].objs[SKILL_DELAY_OBJ], playerStatusList[index].objs[SKILL_ICON_ORIGINAL_OBJ].GetComponent<ViewLabels>()));
+            playerStatusList[index].objs[SKILL_FLASH].gameObject.SetActive(false);
 
             // Any running tween on this panel is stopped before the entrance tween, so two iTween
             // moves never fight over the same object.
@@ -582,7 +581,7 @@ public class UI_Battle_CharaStatus {
     public void SetPlayerName(int index, string charaIcon)
     {
         playerStatusList[index].gameObject.SetActive(true);
-        playerStatusList[index].sprites[0].spriteName = charaIcon;
+        playerStatusList[index].sprites[SPRITE_CHARA_ICON].spriteName = charaIcon;
         skillViewerList[index].IconInit();
     }
 
@@ -590,7 +589,7 @@ public class UI_Battle_CharaStatus {
     {
         // nowSp runs on a 0 to 100 scale; 50 gives a fill of 0.5. Negative values clamp to 0, but
         // values over 100 are passed through as they are.
-        float sp = (float)nowSp / (float)100;
+        float sp = nowSp / GameConst.MAX_SP;
         if (sp <= 0f)
         {
             sp = 0f;
@@ -601,7 +600,7 @@ public class UI_Battle_CharaStatus {
         CharaBase charaBase = PlayerManager.GetInstance().GetPlayer(index);
         // The special counts as ready only at a gauge of 100 or more and when skill slot 5 can be
         // selected.
-        if (100f <= nowSp && charaBase.status.SkillSelectOk(5))
+        if (GameConst.MAX_SP <= nowSp && charaBase.status.SkillSelectOk(GameConst.SPECIAL_SKILL))
         {
             // The slide-up tween and the flash start only on the change from not usable to usable,
             // so per-frame calls at full gauge don't restart the animation.
@@ -612,9 +611,9 @@ public class UI_Battle_CharaStatus {
                     "time", 0.4f,
                     "easeType", iTween.EaseType.linear,
                     "islocal", true));
-                FlashIcon spIcon = targetStatus.sprites[1].GetComponent<FlashIcon>();
+                FlashIcon spIcon = targetStatus.sprites[SPRITE_SP].GetComponent<FlashIcon>();
                 spIcon.isOffFlash = false;
-                targetStatus.objs[2].gameObject.SetActive(true);
+                targetStatus.objs[SKILL_FLASH].gameObject.SetActive(true);
             }
             _special_SkillUseOk[index] = true;
             OnSkillButton(index);
@@ -631,9 +630,9 @@ public class UI_Battle_CharaStatus {
                     "time", 0.4f,
                     "easeType", iTween.EaseType.linear,
                     "islocal", true));
-                FlashIcon spIcon = targetStatus.sprites[1].GetComponent<FlashIcon>();
+                FlashIcon spIcon = targetStatus.sprites[SPRITE_SP].GetComponent<FlashIcon>();
                 spIcon.isOffFlash = true;
-                targetStatus.objs[2].gameObject.SetActive(false);
+                targetStatus.objs[SKILL_FLASH].gameObject.SetActive(false);
             }
             _special_SkillUseOk[index] = false;
             OffSkillButton(index);
@@ -644,15 +643,14 @@ public class UI_Battle_CharaStatus {
     {
         SkillSpOk[index] = true;
         skillSpIndex[index] = skillIndex;
-        SkillFixingBase fix = PlayerManager.GetInstance().GetPlayer(index).skillFixingStatus;
     }
 
     //スペシャルが使われていないとき
     public void SettingNotUseSpecialSkill(int index)
     {
         SkillSpOk[index] = false;
-        playerStatusList[index].labels[0].text = "----";
-        playerStatusList[index].sprites[1].gameObject.transform.localScale = new Vector3(0f, 1f, 1f);
+        playerStatusList[index].labels[SKILL_LABEL].text = "----";
+        playerStatusList[index].sprites[SPRITE_SP].gameObject.transform.localScale = new Vector3(0f, 1f, 1f);
         OffSkillButton(index);
     }
 
@@ -660,26 +658,26 @@ public class UI_Battle_CharaStatus {
     void OnSkillButton(int index)
     {
         playerStatusList[index].buttons[0].GetComponent<UISprite>().color = new Color(1f, 1f, 1f);
-        playerStatusList[index].labels[0].color = new Color(1f, 0f, 0f);
+        playerStatusList[index].labels[SKILL_LABEL].color = new Color(1f, 0f, 0f);
     }
 
     //スペシャルが使えない
     void OffSkillButton(int index)
     {
-        playerStatusList[index].labels[0].color = new Color(0f, 0f, 0f,0.5f);
+        playerStatusList[index].labels[SKILL_LABEL].color = new Color(0f, 0f, 0f,0.5f);
     }
 
     //戦利品のスコアを加算する.
     public void AddScore(int index, long score) {
         scores[index] += score;
-        playerStatusList[index].labels[1].text = scores[index].ToString();
+        playerStatusList[index].labels[SCORE_LABEL].text = scores[index].ToString();
     }
 
     //戦利品のスコアを初期化する.
     public void ScoreInit() {
         for (int i = 0; i < scores.Length; i++) {
             scores[i] = 0;
-            playerStatusList[i].labels[1].text = "0";
+            playerStatusList[i].labels[SCORE_LABEL].text = "0";
         }
     }
 }
