@@ -397,12 +397,12 @@ public class PlayerManager : PlayerManagerBase
     /// </summary>
     public void playerStatusLoad()
     {
-        // Always three slots. A saved party value of 100 marks an empty slot, which is left as it
+        // Always three slots. A saved party value of CHARA_KIND.NONE marks an empty slot, which is left as it
         // is.
         for (int i = 0; i < GameConst.PARTY_PLAYER_MAX; i++)
         {
             //キャラクターを使用してないならそのままスルーする
-            if (SaveLoad.Get_Party_List(i) == 100)
+            if (SaveLoad.Get_Party_List(i) == (int)SkillStatusFixingManager.CHARA_KIND.NONE)
             {
                 continue;
             }

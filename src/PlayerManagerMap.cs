@@ -181,26 +181,26 @@ public class PlayerManagerMap : MonoBehaviour
     private void ActionInBuildings()
     {
         StopMapMove();
-        foreach (CharaBase auditor in PlayerManager.GetInstance().getPlayers())
+        foreach (CharaBase chara in PlayerManager.GetInstance().getPlayers())
         {
-            if (auditor == null)
+            if (chara == null)
             {
                 continue;
             }
-            auditor.getMapMove().ActionInBuilding();
+            chara.getMapMove().ActionInBuilding();
         }
     }
 
     // マップのどこかへ向かう設定をセットする
     private void SetWayTargets(List<GameObject> wayPoints)
     {
-        foreach (CharaBase auditor in PlayerManager.GetInstance().getPlayers())
+        foreach (CharaBase chara in PlayerManager.GetInstance().getPlayers())
         {
-            if (auditor == null)
+            if (chara == null)
             {
                 continue;
             }
-            auditor.getMapMove().SetMoveWayTarget(wayPoints);
+            chara.getMapMove().SetMoveWayTarget(wayPoints);
         }
     }
 
@@ -246,19 +246,19 @@ public class PlayerManagerMap : MonoBehaviour
     public void UpdateMoveStartRoute()
     {
         //最初のキャラクターを表す
-        CharaBase auditor = PlayerManager.GetInstance().getPlayers()[0];
+        CharaBase chara = PlayerManager.GetInstance().getPlayers()[0];
         // Only the lead character decides the start point. Without a current waypoint the old
         // start is kept.
-        if (auditor == null)
+        if (chara == null)
         {
             return;
         }
 
         //今向かっている道
-        GameObject nowTargetObj = auditor.getMapMove().GetNowTargetWay();
+        GameObject nowTargetObj = chara.getMapMove().GetNowTargetWay();
         if (nowTargetObj != null)
         {
-            Vector3 basePos = auditor.getMapMove().GetNowTargetWay().transform.localPosition;
+            Vector3 basePos = chara.getMapMove().GetNowTargetWay().transform.localPosition;
             RouteObj baseObj = RouteManager.GetInstance().getNearWayObj(basePos);
             startWayObj = baseObj;
         }

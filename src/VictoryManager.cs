@@ -223,10 +223,10 @@ public class VictoryManager
         isTutorialBossEnd = false;
 
         //チュートリアル！～３日間の旅～
-        if (SaveLoad.GetTutorialHelp() == 3 ||
-            SaveLoad.GetTutorialHelp() == 4 ||
-            SaveLoad.GetTutorialHelp() == 5 ||
-            SaveLoad.GetTutorialHelp() == 6
+        if (SaveLoad.GetTutorialHelp() == E_TUTORIAL_HELP_TYPE.BATTLE_TOUCH ||
+            SaveLoad.GetTutorialHelp() == E_TUTORIAL_HELP_TYPE.SPECIAL_READY ||
+            SaveLoad.GetTutorialHelp() == E_TUTORIAL_HELP_TYPE.SPECIAL_USE ||
+            SaveLoad.GetTutorialHelp() == E_TUTORIAL_HELP_TYPE.STEP_NONE
             )
         {
             SaveLoad.SetTutorialFirstHelp(7);
@@ -659,7 +659,7 @@ public class VictoryManager
         // tutorial again.
         if (SaveLoad.GetTutorialHelp() == 7)
         {
-            SaveLoad.SetTutorialFirstHelp(3);
+            SaveLoad.SetTutorialFirstHelp(E_TUTORIAL_HELP_TYPE.BATTLE_TOUCH);
             UI_HOME.main.UpdateHelp();
         }
 
