@@ -27,7 +27,7 @@ public class DialogManager : MonoBehaviour {
 	/// ダイアログ
 	/// </summary>
 	public DialogBase createDialog(GameObject baseObj, string title, string msg, DialogBase.DIALOG_TYPE diaType, DialogBase.SCREEN_SIZE size = DialogBase.SCREEN_SIZE.S) {
-		DialogBase dialog = (DialogBase)Instantiate(originalDigalog);
+		DialogBase dialog = Instantiate(originalDigalog);
 		dialog.transform.parent = transform;
 		dialog.transform.localPosition = new Vector3(0, 0, 0);
 		dialog.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
@@ -47,7 +47,7 @@ public class DialogManager : MonoBehaviour {
 	/// </summary>
 	/// <returns>The name dialog.</returns>
 	public NameDialog CreateNameDialog() {
-		NameDialog dialog = (NameDialog)Instantiate(originalNameDigalog);
+		NameDialog dialog = Instantiate(originalNameDigalog);
 		dialog.transform.parent = transform;
 		dialog.transform.localPosition = new Vector3(0, 0, 0);
 		dialog.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
@@ -63,7 +63,7 @@ public class DialogManager : MonoBehaviour {
 	/// </summary>
 	/// <returns></returns>
 	public DialogBase CreateCrystalOkNoDialog() {
-		DialogBase yd = (DialogBase)Instantiate(originalDigalog);
+		DialogBase yd = Instantiate(originalDigalog);
 		yd.transform.parent = transform;
 		yd.transform.localPosition = new Vector3(0, 0, 0);
 		yd.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);

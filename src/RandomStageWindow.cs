@@ -22,7 +22,7 @@ public class RandomStageWindow : MonoBehaviour {
 		for (int i = 0; i < 3; i++) {
 			// Row i also gets i extra copies of its first sprite, so the rows show one, two and
 			// three icons.
-			ViewLabels tmpObj = Instantiate<ViewLabels> (TreasureOriginal).GetComponent<ViewLabels> ();
+			ViewLabels tmpObj = Instantiate<ViewLabels> (TreasureOriginal);
 
 			tmpObj.transform.parent = TreasureScroll.transform;
 

@@ -50,7 +50,7 @@ public class UI_EXP_RESULT : UIBase {
 		
 		expCharaWindowList = new List<ViewLabels>();
 		for(int i=0; i<3; i++) {
-			ViewLabels obj = (ViewLabels)GameObject.Instantiate(expCharaWindowOriginal);
+			ViewLabels obj = GameObject.Instantiate(expCharaWindowOriginal);
 			obj.transform.parent = expWindoBase.transform;
 			obj.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 			// Three windows stacked 160 apart from y = 110: 110, -50, -210.
@@ -152,7 +152,7 @@ public class UI_EXP_RESULT : UIBase {
 			// Percentage through the current level, e.g. level start 1000, next 1500, total 1250
 			// gives 50. A zero span between levels divides by zero in float and the int cast gives
 			// an undefined value.
-			int ratio = (int)(((float)(expResultData.allExps[i] - nowLevelExp) / (float)toNextLevelExp) * 100.0f);
+			int ratio = (int)(((float)(expResultData.allExps[i] - nowLevelExp) / toNextLevelExp) * 100.0f);
 			expView.labels[Label_Name].text = skillData.player_name;
 			expView.labels[Label_Level].text = "" + expResultData.levels[i];
 			expView.labels[Label_GetExp].text = "" + expResultData.addExps[i];

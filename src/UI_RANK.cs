@@ -145,7 +145,7 @@ public class UI_RANK : UIBase {
         // throws and is caught there.
         for (int i = 0; i < 30; i++)
         {
-            UIRankMyData ranker = Instantiate(UIRankersObjectOriginal).GetComponent<UIRankMyData>();
+            UIRankMyData ranker = Instantiate(UIRankersObjectOriginal);
             ranker.transform.parent = RankerScrollObject.transform;
             ranker.transform.localPosition = new Vector3(UIRankersObjectOriginal.transform.localPosition.x, i * -200, 0);
             ranker.transform.localScale = new Vector3(1, 1, 1);

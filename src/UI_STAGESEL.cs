@@ -271,7 +271,7 @@ public class UI_STAGESEL : UIBase
 
 			for (int i = 0; i <obj; i++) 
 			{
-				var label = Instantiate<ViewLabels> (StageOriginal ).GetComponent<ViewLabels>();
+				var label = Instantiate<ViewLabels> (StageOriginal );
 
 				label.transform.parent = StageScroll.transform;
 

@@ -124,25 +124,25 @@ public class UI_TOPSTAGE_SEL : UIBase {
                 int id = int.Parse(button.name);
                 switch (id)
                 {
-                    case (int)0:
+                    case 0:
                         message = "通关此类任务后可解锁\n其他类型的任务。\n特点是容易入手「道具」，\n道具收集后只要持有\n就能起到强化作用。\n\n入手相同的「道具」收益率不高\n所以建议多多通关\n各种不同的任务！";
                         title = "关于通常任务";
                         screenSize = DialogBase.SCREEN_SIZE.M;
                         break;
-                    case (int)1:
+                    case 1:
                         message = "可与巨型BOSS进行战斗。\n战斗一次之后任务就会消失。\n最终目的是打倒魔王！\n多多锻炼，然后再挑战吧";
                         title = "关于BOSS任务";
                         break;
-                    case (int)2:
+                    case 2:
                         message = "可获得大量金钱，经验值，技能\n的任务。\n通关3次之后，一定时间内将不能再选择。\n\n每隔30分钟可进行一次任务洗牌\n可挑战其他的随机任务。\n要修行的话这里是最适合不过了！";
                         title = "关于培养任务";
                         screenSize = DialogBase.SCREEN_SIZE.M;
                         break;
-                    case (int)3:
+                    case 3:
                         message = "可与和打倒过的BOSS再战的任务。\nBOSS有时会掉落超稀有的「道具」！\n\n通关其他任务\n可触发复仇任务的出现。";
                         title = "关于复仇任务";
                         break;
-                    case (int)4:
+                    case 4:
                         message = "重置所有任务的Lv。\n感觉战斗变得吃力，\n或者使用新人进行冒险的时候\n可以考虑重置任务Lv。\n就像变强之后进行新游戏的感觉！";
                         title = "全任务Lv重置";
                         break;
