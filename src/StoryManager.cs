@@ -137,7 +137,7 @@ public class StoryManager
 		case SaveStoryTool.STORY_PROGRESS.PARTY_SETTING_NEXT:
 			SaveLoad.SetStoryProgress (SaveStoryTool.STORY_PROGRESS.SLIME_KING_END_CHECK);
 
-			UI_HOME home = UIManager.getInstance ().UI_Open (UIEnum.UI_TYPE.UI_HOME).GetComponent<UI_HOME> ();
+			UIManager.getInstance ().UI_Open (UIEnum.UI_TYPE.UI_HOME);
 			PlayerManagerMap.GetInstance().SettingFirstMap ();
 
 			PlayerManagerMap.GetInstance ().OffEventStop ();
@@ -227,26 +227,26 @@ public class StoryManager
 	{
 		PlayerManagerMap.GetInstance ().OffEventStop ();
 		RouteManager.GetInstance ().StoryYadoGo ();
-		UI_HOME home = UIManager.getInstance ().UI_Open (UIEnum.UI_TYPE.UI_HOME).GetComponent<UI_HOME> ();
+		UIManager.getInstance ().UI_Open (UIEnum.UI_TYPE.UI_HOME);
 	}
 
 	private void BattleGo()
 	{
 		RouteManager.GetInstance ().StoryBattleGo ();
-		UI_HOME home = UIManager.getInstance ().UI_Open (UIEnum.UI_TYPE.UI_HOME).GetComponent<UI_HOME> ();
+		UIManager.getInstance ().UI_Open (UIEnum.UI_TYPE.UI_HOME);
 	}
 
 
 	private void BossGo()
 	{
 		RouteManager.GetInstance ().StoryBossBattleGo ();
-		UI_HOME home = UIManager.getInstance ().UI_Open (UIEnum.UI_TYPE.UI_HOME).GetComponent<UI_HOME> ();
+		UIManager.getInstance ().UI_Open (UIEnum.UI_TYPE.UI_HOME);
 	}
 
 	private void TutorialEnd()
 	{
 		RouteManager.GetInstance ().TutorialEnd ();
-		UI_HOME home = UIManager.getInstance ().UI_Open (UIEnum.UI_TYPE.UI_HOME).GetComponent<UI_HOME> ();
+		UIManager.getInstance ().UI_Open (UIEnum.UI_TYPE.UI_HOME);
 	}
 
 
