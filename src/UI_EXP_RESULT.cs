@@ -49,7 +49,7 @@ public class UI_EXP_RESULT : UIBase {
 		main = this;
 		
 		expCharaWindowList = new List<ViewLabels>();
-		for(int i=0; i<3; i++) {
+		for(int i=0; i<GameConst.PARTY_PLAYER_MAX; i++) {
 			ViewLabels obj = GameObject.Instantiate(expCharaWindowOriginal);
 			obj.transform.parent = expWindoBase.transform;
 			obj.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
@@ -62,7 +62,7 @@ public class UI_EXP_RESULT : UIBase {
 	
 	public override void OpenMove() {
 		base.OpenMove();
-		for(int i=0; i<3; i++) {
+		for(int i=0; i<GameConst.PARTY_PLAYER_MAX; i++) {
 			expCharaWindowList[i].labels[Lavel_LevelUp].gameObject.SetActive(false);
 		}
 		coroutine = this.StartCoroutine(ResultMove());

@@ -143,7 +143,7 @@ public class UI_RANK : UIBase {
         UIRankersObjectList = new List<UIRankMyData>();
         // 30 rows are made up front. RankerUpdate fills as many as the data has; any index past 29
         // throws and is caught there.
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < GameConst.MAX_RANKING_NUM; i++)
         {
             UIRankMyData ranker = Instantiate(UIRankersObjectOriginal);
             ranker.transform.parent = RankerScrollObject.transform;

@@ -856,7 +856,7 @@ public class UI_STAGESEL : UIBase
 		{
 	
 			//シャッフル時間
-			var restTime = SaveLoad.getRestTimeSpan(14);
+			var restTime = SaveLoad.getRestTimeSpan(SpecialTimerManager.RESET_TYPE.SPECIAL_QUEST_RESHUFFLE);
 			// The cooldown display assumes a 30-minute window. Example: 12 min 20 s elapsed shows
 			// 30-12-1 = 17 and 59-20 = 39, so "17:39".
 			int Rest_min = 30 - restTime.Minutes - 1;
