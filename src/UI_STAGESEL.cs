@@ -267,9 +267,9 @@ public class UI_STAGESEL : UIBase
 
 			// The rows are a pool built only while the list is empty, one per stage of the master,
 			// so any list of stages fits. They sit 160 units apart, so row 3 is at y = -480.
-			int obj = StageDataBaseManager.getInstance().GetStageList().Count;
+			int stageNum = StageDataBaseManager.getInstance().GetStageList().Count;
 
-			for (int i = 0; i <obj; i++) 
+			for (int i = 0; i <stageNum; i++) 
 			{
 				var label = Instantiate<ViewLabels> (StageOriginal );
 
@@ -323,17 +323,17 @@ public class UI_STAGESEL : UIBase
 					
 					if (StageDataBaseManager.getInstance().IsBossStageNotClear(this.stageIdList[i]) == false)
 					{
-						int GetTmpInt = this.stageIdList[i];
+						int stageId = this.stageIdList[i];
 					
 						// Moves a cleared boss stage to the end of the list. The index and the
 						// loop bound both step back, so the entry that slides into slot i is
 						// checked next, and moved entries are never looked at again. Example: ids
 						// 7,8,9 with 7 cleared give 8,9,7, and the loop then checks 8 and 9 only.
-						this.stageIdList.Remove(GetTmpInt);
+						this.stageIdList.Remove(stageId);
 					
-						this.stageIdList.Add(GetTmpInt);
+						this.stageIdList.Add(stageId);
 					
-						alreadyCompleteIds.Add(GetTmpInt);
+						alreadyCompleteIds.Add(stageId);
 					
 					
 						i--;
@@ -476,18 +476,18 @@ public class UI_STAGESEL : UIBase
 
 				string c = "[ffffff]";
 				
-				long BatterlPoint = StageCalculate.CalcStageBattlePower(selectLv, tempSD);
+				long StageBattlePower = StageCalculate.CalcStageBattlePower(selectLv, tempSD);
 		
 				long NowPlayerBattlePower = SaveLoad.CalculationBattlePoint();
 
 				// Colour the stage power red when it is at or above the player's power and yellow
 				// when it is at least half of it. Example: with a player power of 1000, 600 shows
 				// yellow and 1000 shows red.
-				if (BatterlPoint >= NowPlayerBattlePower)
+				if (StageBattlePower >= NowPlayerBattlePower)
 				{
 					c = "[ff0000]";
 				}
-				else if (BatterlPoint >= (NowPlayerBattlePower / 2))
+				else if (StageBattlePower >= (NowPlayerBattlePower / 2))
 				{
 					c = "[ffff00]";
 				}
@@ -547,11 +547,11 @@ public class UI_STAGESEL : UIBase
 
 					int StageLvMemory = _stageDataSaveLoad.GetStageLevelMemory (StageData.stageId);
 					
-					string aA = "[过去最高的通关Lv" +StageLvMemory+"]";
+					string levelMemoryText = "[过去最高的通关Lv" +StageLvMemory+"]";
 					
 
 					DialogBase dialog = DialogManager.GetInstance ().createDialog (this.gameObject, StageData.stageName,
-					                                                         "" + StageData.detail + "\n" + aA +"\n要前往这个关卡吗？",
+					                                                         "" + StageData.detail + "\n" + levelMemoryText +"\n要前往这个关卡吗？",
 					                                                         DialogBase.DIALOG_TYPE.YES_NO,
 					                                                         DialogBase.SCREEN_SIZE.S);
 					
@@ -602,9 +602,9 @@ public class UI_STAGESEL : UIBase
 							string str = string.Empty;
 
 							//ダイアログを出すか出さないか
-							bool ada = _stageDataSaveLoad.IsFreeReset();
+							bool isFreeReset = _stageDataSaveLoad.IsFreeReset();
 
-							if (ada)
+							if (isFreeReset)
 							{
 								str = "要重置此关卡的Lv吗？\n感觉难度吃不消的时候就重置Lv吧！\n[000fff]※每天可重置5次";
 							}
@@ -614,7 +614,7 @@ public class UI_STAGESEL : UIBase
 							                                                               DialogBase.DIALOG_TYPE.YES_NO,
 							                                                               DialogBase.SCREEN_SIZE.S);
 
-							if (ada)
+							if (isFreeReset)
 							{
 								// When no free reset is left, the dialog has an empty body and no
 								// callback, so confirming does nothing.
