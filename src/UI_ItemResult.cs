@@ -78,7 +78,7 @@ public class UI_ItemResult : UIBase
         // ガチャの結果を反映
         for (int i = 0; i < GetMaxItem(); ++i)
         {
-            ViewLabels        textInc = ItemIcons[i];
+            ViewLabels        itemIcon = ItemIcons[i];
 
             if (itemList.Count > i)
             {
@@ -86,17 +86,17 @@ public class UI_ItemResult : UIBase
 
                 var itemBase = GameManager.getInstance().specialItemDataBase.GetItemData(data.itemId);
 
-                textInc.gameObject.SetActive(true);
+                itemIcon.gameObject.SetActive(true);
 
                 // スプライト変更
-                textInc.sprites[0].spriteName = data.charaIconName; 
+                itemIcon.sprites[0].spriteName = data.charaIconName; 
 
                 switch (data.kind)
                 {
                     case TreasureBoxDataBase.ITEM_KIND.ITEM_GOLD:
                     case TreasureBoxDataBase.ITEM_KIND.ITEM_CRISTAL:
-                        textInc.labels[0].text = data.itemVal.ToString();
-                        textInc.labels[1].gameObject.SetActive(false);
+                        itemIcon.labels[0].text = data.itemVal.ToString();
+                        itemIcon.labels[1].gameObject.SetActive(false);
                         break;
 
                     case TreasureBoxDataBase.ITEM_KIND.ITEM_SKILL:
@@ -115,11 +115,11 @@ public class UI_ItemResult : UIBase
                         var rankStr = SpecialItemBase.MakeRankColor(rank);
                         rankStr += "★" + (rank + 1);
 
-                        textInc.labels[0].text = rankStr;
+                        itemIcon.labels[0].text = rankStr;
 
                         if(data.isNewDrop == true)
                         {
-                            textInc.labels[1].gameObject.SetActive(true);
+                            itemIcon.labels[1].gameObject.SetActive(true);
                             if (rank >= 4)
                             {
                                 Handheld.Vibrate();
@@ -127,14 +127,14 @@ public class UI_ItemResult : UIBase
                         }
                         else
                         {
-                            textInc.labels[1].gameObject.SetActive(false);
+                            itemIcon.labels[1].gameObject.SetActive(false);
                         }
 
                         break;
                 }
 
                 // タップ時処理
-                var button = textInc.buttons[0];
+                var button = itemIcon.buttons[0];
                 button.name = (i).ToString();
                 button.onClick.Clear();
                 button.onClick.Add(new EventDelegate(() =>
@@ -149,7 +149,7 @@ public class UI_ItemResult : UIBase
             }
             else
             {
-                textInc.gameObject.SetActive(false);
+                itemIcon.gameObject.SetActive(false);
             }
         }        
 
