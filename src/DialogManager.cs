@@ -59,31 +59,31 @@ public class DialogManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// クリスタルOkailoダイアログ
+	/// クリスタルOkNoダイアログ
 	/// </summary>
 	/// <returns></returns>
 	public DialogBase CreateCrystalOkNoDialog() {
-		DialogBase yd = Instantiate(originalDigalog);
-		yd.transform.parent = transform;
-		yd.transform.localPosition = new Vector3(0, 0, 0);
-		yd.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-		yd.setData(
+		DialogBase dialog = Instantiate(originalDigalog);
+		dialog.transform.parent = transform;
+		dialog.transform.localPosition = new Vector3(0, 0, 0);
+		dialog.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+		dialog.setData(
 			DialogBase.DIALOG_TYPE.YES_NO, this.gameObject,
 			"宝珠可通过看广告获得或用钱买(国内不太能)。要打开购买界面吗？", "宝珠不够哟");
-		yd.SetScreenSize(DialogBase.SCREEN_SIZE.S);
-		_dialogList.Add(yd);
+		dialog.SetScreenSize(DialogBase.SCREEN_SIZE.S);
+		_dialogList.Add(dialog);
 		
 		// OnYes is assigned with =, replacing any earlier handler; callers should add to it rather
 		// than overwrite it.
-		yd.OnYes = ()=>{
+		dialog.OnYes = ()=>{
 			UIManager.getInstance().UI_Clear(UIEnum.UI_TYPE.UI_HOME);
 			UIManager.getInstance().UI_Open(UIEnum.UI_TYPE.UI_TOP_SHOP_SEL);
 		};
 		
-		yd.OnClose += ()=>{
-			_dialogList.Remove(yd);
+		dialog.OnClose += ()=>{
+			_dialogList.Remove(dialog);
 		};
-		return yd;
+		return dialog;
 	}
 	
 	/// <summary>
