@@ -43,9 +43,7 @@ public class RandomStageWindow : MonoBehaviour {
 
 					// Use-all reads the count when clicked, so it takes whatever number is stored
 					// at that moment.
-					int tmpNum = (int)SaveLoad.MaterialData.GetSkillBock (index);
-
-					TresureOpen (index, tmpNum);
+					TresureOpen (index, (int)SaveLoad.MaterialData.GetSkillBock (index));
 				}));
 
 			tmpObj.buttons [1].onClick.Clear ();
@@ -96,9 +94,7 @@ public class RandomStageWindow : MonoBehaviour {
 			ViewLabels target = TreasureList [i];
 
 			// SKILL_BOCK_NAMES must have at least as many entries as TreasureList, which holds 3.
-			string t = TreasureBoxDataBase.SKILL_BOCK_NAMES [i];
-
-			target.labels [0].text = t;
+			target.labels [0].text = TreasureBoxDataBase.SKILL_BOCK_NAMES [i];
 			
 			int sum = (int)SaveLoad.MaterialData.GetSkillBock(i);
 			
