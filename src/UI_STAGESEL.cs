@@ -429,16 +429,16 @@ public class UI_STAGESEL : UIBase
 				//限定ステージ
 				int PlayNum = _stageDataSaveLoad.GetStagePlayNum(tempSD.stageId);
 				
-				string s1 = "000000";
+				string playNumColor = "000000";
 				
 				// Three plays per random stage. At 3 or more the count turns red, and the
 				// remaining value can go negative if PlayNum ever goes above 3.
 				if (PlayNum >= 3)
 				{
-					s1 = "ff0000";
+					playNumColor = "ff0000";
 				}
 				//可挑戦回数	表示
-				showString = "[" + s1+"]"+"可挑战次数"+(3 - PlayNum)+"　";
+				showString = "[" + playNumColor+"]"+"可挑战次数"+(3 - PlayNum)+"　";
 			}
 
 			
@@ -449,9 +449,9 @@ public class UI_STAGESEL : UIBase
 				
 				//フレーとうしでも知りたいので実データ入れとく
 
-				string s2 = StageDataBaseManager.getInstance().GetStage(tempSD.StageLvOpen.StageId).stageName;
+				string openStageName = StageDataBaseManager.getInstance().GetStage(tempSD.StageLvOpen.StageId).stageName;
 
-				temp.labels[Label_StageName].text = "[444444]开放条件:" + s2 + "Lv" + tempSD.StageLvOpen.StageLevel;
+				temp.labels[Label_StageName].text = "[444444]开放条件:" + openStageName + "Lv" + tempSD.StageLvOpen.StageLevel;
 					
 				
 				//不明に設定しておく
