@@ -143,9 +143,9 @@ public class UI_RANK : UIBase {
         UIRankersObjectList = new List<UIRankMyData>();
         // 30 rows are made up front. RankerUpdate fills as many as the data has; any index past 29
         // throws and is caught there.
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < GameConst.MAX_RANKING_NUM; i++)
         {
-            UIRankMyData ranker = Instantiate(UIRankersObjectOriginal).GetComponent<UIRankMyData>();
+            UIRankMyData ranker = Instantiate(UIRankersObjectOriginal);
             ranker.transform.parent = RankerScrollObject.transform;
             ranker.transform.localPosition = new Vector3(UIRankersObjectOriginal.transform.localPosition.x, i * -200, 0);
             ranker.transform.localScale = new Vector3(1, 1, 1);
